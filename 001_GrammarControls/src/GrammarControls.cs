@@ -1125,7 +1125,8 @@ namespace GrammarControls
                         break;
                     }
                 }
-                xmlReader.Read();
+                else
+                    xmlReader.Read();
             }
         }
         #endregion

@@ -31,7 +31,7 @@ namespace GrammarControls
             _id = in_id;
             if (Kind != Lexicon.Kind.Terminal && Kind != Lexicon.Kind.DynamicNT)
                 isNgramFeature = false;
-            if (Index == 0)
+            else if (Index == 0)
                 isNgramFeature = false;
             else
                 isNgramFeature = true;

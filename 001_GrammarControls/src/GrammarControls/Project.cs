@@ -164,16 +164,16 @@ namespace GrammarControls
             if (_roots.Count == 0)
                 throw new NoRootException("A root rule has to be specified for the grammar. You can specify a root rule by checking the \"root\" box under the rule name");
 
+            _intermediateRules.Clear();
+            _ruleHash.Clear();
             string root;
             if (_roots.Count > 1)
                 root = AddVirtualRoot();
             else
                 root = _roots[0];
 
-            _intermediateRules.Clear();
             _libraryRules.Clear();
             _intermediateNTCount = 0;
-            _referenced.Clear();
 
             PCFGrammar.SaveSRGSHead(xmlWriter, root, "en-US", dtmf);
             foreach (Concept concept in _ruleName2Concept.Values)
@@ -202,7 +202,7 @@ namespace GrammarControls
             LexicalItem vRoot = _lexicon.Add(vRootName, Lexicon.Kind.NonTerminal);
             foreach (string r in _roots)
             {                
-                Token right = new Token(vRoot);
+                Token right = new Token(_lexicon.Add(r, Lexicon.Kind.NonTerminal));
                 ArrayList tempList = new ArrayList();
                 tempList.Add(right);
                 rhs.Add(tempList);
@@ -332,6 +332,7 @@ namespace GrammarControls
                         }
                         xmlRead2.Read();
                     }
+                    continue;
                 }
                 xmlRead.Read();
 

@@ -30,6 +30,8 @@ public class RegExpressionParser
             StringHead head = Reset(stringExpression);
             m_pRegExpression = ProcessRegExpression(ref head);
             Debug.Assert(null != m_pRegExpression);
+            if (!head.EndofInput())
+                throw new RegexpParsingException("Regular Expression error: Unexpected character ')'");
         }
         catch (RegexpParsingException)
         {
@@ -57,7 +59,7 @@ public class RegExpressionParser
         {
             Debug.Assert(inputExpression.ValidHead());
             RegularExpression regExpr = new RegularExpression();
-            while (!inputExpression.EndofInput())
+            while (!inputExpression.EndofInput() && ')' != inputExpression.GetCurrentHead())
             {
                 ExpressionBranch branch = null;
                 branch = ProcessBranch(ref inputExpression);
@@ -98,14 +100,15 @@ public class RegExpressionParser
                     case '(':
                         RegExpr = ProcessRegExpression(ref inputExpression);
                         Debug.Assert(null != RegExpr);
+                        inputExpression.AdvanceHead();
                         TempPiece = new ExpressionPiece();
                         TempPiece.SetAtom(RegExpr);
                         Branch.AddPiece(TempPiece);
                         break;
 
                     case ')':
-                        String = "Regular Expression error: Unexpected character ')'";
-                        throw new RegexpParsingException(String);
+                        inputExpression.Backward();
+                        return Branch;
 
                     case '[':
                         CharGroup = ProcessCharacterGroup(ref inputExpression);
@@ -223,7 +226,6 @@ public class RegExpressionParser
                             Debug.Assert(false);
                         }
                         Quantifier = new ExpressionQuantRange(Min, Max);
-                        inputExpression.AdvanceHead();
                         return Quantifier;
                     case '}':
                         if (null != NumberString && NumberString.Length > 0)
@@ -610,7 +612,7 @@ public class RegExpressionParser
             Debug.Assert(null != (Object)stringExpression);
         
             if (g_cacheExpressionGroupElement.Contains(stringExpression))
-                return (ExpressionGroupElement)g_cacheExpressionGroupElement[stringExpression];
+                return CopyGroup((ExpressionCharGroup)g_cacheExpressionGroupElement[stringExpression]);
 
             StringHead inputExpression = new StringHead(stringExpression, m_enOptions);
             ExpressionBranch TempRegExpr = this.ProcessBranch(ref inputExpression);
@@ -621,7 +623,7 @@ public class RegExpressionParser
             TempRegExpr = null;
 
             if ((((int)m_enOptions) & (int)EnumParseOptions.enCacheParsedExpressions) > 0)
-                g_cacheExpressionGroupElement.Add(stringExpression, CharGroup);
+                g_cacheExpressionGroupElement.Add(stringExpression, CopyGroup((ExpressionCharGroup)CharGroup));
         }
         catch (RegexpParsingException ExceptionObj)
         {
@@ -631,6 +633,14 @@ public class RegExpressionParser
             throw (ExceptionObj1);
         }
         return CharGroup;
+    }
+
+    // the cache keeps its own groups: callers change the groups they get (SetPositive, Normalize)
+    static ExpressionCharGroup CopyGroup(ExpressionCharGroup group)
+    {
+        ExpressionCharGroup copy = new ExpressionCharGroup(group.IsPositive());
+        copy.GetElementsVector().AddRange(group.GetElementsVector());
+        return copy;
     }
 
     static readonly string g_stringSimpleEsc = @"nrt\|.-^?*+{}()[]";

@@ -178,6 +178,7 @@ namespace GrammarControls
             if ( Loaded(fileRule) ) 
                 return Lexicon.DummyNonterminal;
             loadedGrammar.Add(fileRule, loadedGrammar.Count);
+            grammarRoots.Add(rootName);
             string directoryName = Path.GetDirectoryName(fileRule);
             string grammarName = Path.GetFileName(fileRule);
 
@@ -210,7 +211,7 @@ namespace GrammarControls
             xmlfr.Close();
             directoryName = (string)directoryStack.Pop();
             Directory.SetCurrentDirectory(directoryName);
-            grammarRoots.Add(rootName);
+            grammarRoots[(int)loadedGrammar[fileRule]] = rootName;
 
             // update rule activation map
             this.MapRules();
@@ -347,13 +348,13 @@ namespace GrammarControls
                         string ruleName = xmlReader.GetAttribute("uri");
                         string[] fileRule = String2URI(ruleName);
                         LexicalItem ruleRef;
-                        if ( ! this.Loaded(fileRule[0]) )
+                        if ( ! this.Loaded(Path.GetFullPath(fileRule[0])) )
                         {
                             ruleRef = this.Load(fileRule[0]);
                         }
                         else
                         {
-                            ruleRef = (LexicalItem)grammarRoots[(int)loadedGrammar[fileRule[0]]];
+                            ruleRef = (LexicalItem)grammarRoots[(int)loadedGrammar[Path.GetFullPath(fileRule[0])]];
                         }
                         Token tok;
                         if ( null == fileRule[1] || fileRule[1].Length == 0 )
@@ -495,13 +496,13 @@ namespace GrammarControls
                         LexicalItem ruleRef = null;
                         if ( fileRule[0].Length > 0 )
                         {
-                            if ( ! this.Loaded(fileRule[0]) )
+                            if ( ! this.Loaded(Path.GetFullPath(fileRule[0])) )
                             {
                                 ruleRef = this.Load(fileRule[0]);
                             }
                             else
                             {
-                                ruleRef = (LexicalItem)grammarRoots[(int)loadedGrammar[fileRule[0]]];
+                                ruleRef = (LexicalItem)grammarRoots[(int)loadedGrammar[Path.GetFullPath(fileRule[0])]];
                             }
                         }
 
@@ -703,9 +704,8 @@ namespace GrammarControls
                 XmlTextWriter xmlWriter = new XmlTextWriter(strURI, null);
                 xmlWriter.Formatting = Formatting.Indented;
                 xmlWriter.Indentation = 4;
-                SaveSRGSHead(xmlWriter, "start", "en-US", false);
+                SaveSRGSHead(xmlWriter, grammarRoots.Count > 0 ? grammarRoots[0].ToString() : "start", "en-US", false);
 
-                xmlWriter.WriteStartElement("grammar");
                 int nrule = 0;
                 foreach ( NonTerminal nonterm in fixed_nonterminals )
                 {
@@ -758,7 +758,7 @@ namespace GrammarControls
             {
                 xmlWriter.WriteStartElement("item");
                 xmlWriter.WriteAttributeString("weight",
-                    System.Convert.ToString(r.Weight));
+                    System.Convert.ToString(r.Weight.Prob));
                 WriteSequence(xmlWriter, r.RHS);
                 xmlWriter.WriteEndElement();
             }
@@ -801,7 +801,7 @@ namespace GrammarControls
 
                     if (  t.RepeatProb != 1 )
                     {
-                        xmlWriter.WriteAttributeString("repeat-prob", 
+                        xmlWriter.WriteAttributeString("repeat_prob", 
                             System.Convert.ToString(t.RepeatProb));
                     }
 
@@ -815,15 +815,9 @@ namespace GrammarControls
                     xmlWriter.WriteEndElement();
                 }
 
-                else if ( t.Kind == Lexicon.Kind.NonTerminal )
-                {
-                    xmlWriter.WriteStartElement("ruleref");
-                    xmlWriter.WriteAttributeString("uri", "#" + t.ToString());
-                    xmlWriter.WriteEndElement();
-                }
                 else
                 {
-                    xmlWriter.WriteString(t.ToString() + " ");
+                    ((IGNode)t).SaveSRGS(xmlWriter);
                 }
             }
         }
@@ -834,7 +828,7 @@ namespace GrammarControls
             if ( null == item )
                 throw new System.ArgumentException("Invalid null lexical item used to search for the dotted rules being trigged");
 
-            if ( item.Index >= this.terminalActivatedRules.Count )
+            if ( Lexicon.Kind.Terminal == item.Kind && item.Index >= this.terminalActivatedRules.Count )
                 return null;
             else if ( Lexicon.Kind.Terminal == item.Kind )
             {

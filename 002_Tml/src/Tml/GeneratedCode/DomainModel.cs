@@ -7,7 +7,7 @@ namespace Caldetix.Studio.Tml
 	[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource("Caldetix.Studio.Tml.TmlDomainModel.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), "Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 	[global::Microsoft.VisualStudio.Modeling.DomainObjectId("2b5402fa-6869-4167-a3be-133094c1bfc4")]
 	[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource("Caldetix.Studio.Tml.TmlDomainModel.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), "Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
-	public class TmlDomainModel : global::Microsoft.VisualStudio.Modeling.DomainModel
+	public partial class TmlDomainModel : global::Microsoft.VisualStudio.Modeling.DomainModel
 	{
 		#region Constructor, domain model Id
 		/// <summary>

@@ -513,14 +513,14 @@ namespace Caldetix.Studio.Tml
           if ( 0 < transaction.Input.Length )
           {
             string model = "";
-            Match match = Regex.Match( dte.ActiveDocument.FullName, @"\\([^\\]+)\.tml$" );
+            Match match = Regex.Match( dte.ActiveDocument.FullName, @"[\\/]([^\\/]+)\.tml$" );
 
             if ( match.Success )
             {
               model = match.Groups[ 1 ].Value;
             }
 
-            string grammars = String.Format( @"{0}\Grammars\{1}\{2}",
+            string grammars = String.Format( @"{0}\Grammars\{1}\{2}".Replace( '\\', Path.DirectorySeparatorChar ),
               Path.GetDirectoryName( project.FullName ), transaction.Grammar.AudioPresentation.Language, model );
 
             if ( !Directory.Exists( grammars ) )

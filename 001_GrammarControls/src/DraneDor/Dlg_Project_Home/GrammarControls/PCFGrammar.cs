@@ -1105,7 +1105,7 @@ namespace GrammarControls
 						}
 					} // subtraction loop of pGroupThis (one element after another)
 
-					if (bDeleteSubTemp)
+					if (bDeleteSubTemp && (0 == vCreatedElements.Count || !pGroupThis.IsPositive()))
 					{
 						pGroupSub.GetElementsVector().Remove(pGroupElementSub);
 						bSubtracted = true;

@@ -335,9 +335,9 @@ namespace Caldetix.Studio.Tml
 		/// <param name="domainDataDirectory">Domain data directory.</param>
 		private void ConstructDerivedClassesLookupTable(SerializationContext serializationContext, DomainDataDirectory domainDataDirectory)
 		{
-			Debug.Assert(derivedClasses == null);
+			Debug.Assert(this.derivedClasses == null);
 
-			derivedClasses = new Dictionary<string, DomainClassInfo>(StringComparer.CurrentCulture);
+			this.derivedClasses = new Dictionary<string, DomainClassInfo>(StringComparer.CurrentCulture);
 			DomainClassInfo domainClass = domainDataDirectory.GetDomainClass(AudioPresentation.DomainClassId);
 			Debug.Assert(domainClass != null, "Cannot find DomainClassInfo for ModelRoot!");
 

@@ -715,7 +715,7 @@ namespace Caldetix.Studio.Tml
 			catch (global::System.ArgumentOutOfRangeException ex)
 			{
 				global::System.Windows.Forms.MessageBox.Show(ex.ParamName, "Validation Error", global::System.Windows.Forms.MessageBoxButtons.OK);
-				this.count.Text = this.fDecision.Count.ToString();
+				this.confidenceThreshold.Text = this.fDecision.ConfidenceThreshold;
 			}
 		}
 		private void notes_LostFocus(object sender, global::System.EventArgs e)

@@ -5,7 +5,6 @@ using System.IO;
 using System.Collections;
 using System.Text;
 using Microsoft.VisualStudio.Modeling;
-using Caldetix.Studio.Tml.Helper;
 
 namespace Caldetix.Studio.Tml
 {

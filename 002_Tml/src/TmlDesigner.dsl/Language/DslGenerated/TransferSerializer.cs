@@ -9,7 +9,7 @@ namespace Caldetix.Studio.Tml
 	using Microsoft.VisualStudio.Modeling.Diagrams;
 	
 	
-	public class TransferSerializer : Microsoft.VisualStudio.Modeling.StateSerializer
+	public class TransferSerializer : StateSerializer
 	{
 		private System.Collections.Generic.Dictionary<string, Microsoft.VisualStudio.Modeling.DomainClassInfo> derivedClasses;
 		

@@ -1,0 +1,10 @@
+namespace GrammarControls
+{
+    public enum EnumEscCharType
+    {
+        enEscTypeNotEscape,
+        enEscTypeSimple,
+        enEscTypeComplexMultichar,
+        enEscTypeComplexOther
+    }
+}

@@ -1,0 +1,263 @@
+// Stand-in for the Visual Studio Modeling SDK (DSL Tools runtime), Microsoft.VisualStudio.Modeling:
+// transactions that nest, commit (firing the rules queued for commit time) and roll back what they changed.
+using System;
+using System.Collections.Generic;
+
+namespace Microsoft.VisualStudio.Modeling
+{
+	/// <summary>Starts transactions on a store and knows the one in progress.</summary>
+	public partial class TransactionManager
+	{
+		private readonly Store store;
+		private readonly List<Transaction> stack = new List<Transaction>();
+
+		internal TransactionManager(Store store)
+		{
+			this.store = store;
+		}
+
+		internal Store Store
+		{
+			get { return this.store; }
+		}
+
+		public Transaction BeginTransaction(string transactionName)
+		{
+			return this.BeginTransaction(transactionName, false);
+		}
+
+		/// <summary>Starts a transaction (nested in the current one, if any).</summary>
+		public Transaction BeginTransaction(string transactionName, bool isSerializing)
+		{
+			Transaction parent = this.CurrentTransaction;
+			Transaction transaction = new Transaction(this, transactionName, isSerializing || (parent != null && parent.IsSerializing), parent);
+			this.stack.Add(transaction);
+			return transaction;
+		}
+
+		/// <summary>The innermost transaction in progress, or null.</summary>
+		internal Transaction CurrentTransaction
+		{
+			get { return this.stack.Count > 0 ? this.stack[this.stack.Count - 1] : null; }
+		}
+
+		/// <summary>The outermost transaction in progress, or null.</summary>
+		internal Transaction TopLevelTransaction
+		{
+			get { return this.stack.Count > 0 ? this.stack[0] : null; }
+		}
+
+		internal bool InTransaction
+		{
+			get { return this.stack.Count > 0; }
+		}
+
+		internal void Pop(Transaction transaction)
+		{
+			this.stack.Remove(transaction);
+		}
+	}
+
+	/// <summary>A unit of change: Commit keeps it; Rollback, or Dispose without Commit, undoes it.</summary>
+	public partial class Transaction : IDisposable
+	{
+		private readonly TransactionManager manager;
+		private readonly string name;
+		private readonly bool isSerializing;
+		private readonly Transaction parent;
+		private readonly List<Action> undo = new List<Action>();
+		private readonly List<PendingRule> localCommitRules = new List<PendingRule>();
+		private readonly List<PendingRule> topLevelCommitRules = new List<PendingRule>();
+		private readonly List<ElementEventArgs> events = new List<ElementEventArgs>();
+		private bool active = true;
+		private bool committed;
+		private bool firingRules;
+		private readonly Dictionary<string, object> context = new Dictionary<string, object>();
+
+		internal Transaction(TransactionManager manager, string name, bool isSerializing, Transaction parent)
+		{
+			this.manager = manager;
+			this.name = name;
+			this.isSerializing = isSerializing;
+			this.parent = parent;
+		}
+
+		internal string Name
+		{
+			get { return this.name; }
+		}
+
+		/// <summary>Whether the transaction (or the one it is nested in) loads a model from a file.</summary>
+		internal bool IsSerializing
+		{
+			get { return this.isSerializing; }
+		}
+
+		internal Transaction Parent
+		{
+			get { return this.parent; }
+		}
+
+		internal bool IsActive
+		{
+			get { return this.active; }
+		}
+
+		internal bool HasCommitted
+		{
+			get { return this.committed; }
+		}
+
+		/// <summary>Values that code running in the transaction shares (like the SDK's TransactionContext).</summary>
+		internal Dictionary<string, object> Context
+		{
+			get { return this.context; }
+		}
+
+		internal Store Store
+		{
+			get { return this.manager.Store; }
+		}
+
+		internal void AddUndo(Action action)
+		{
+			this.undo.Add(action);
+		}
+
+		internal void AddEvent(ElementEventArgs args)
+		{
+			this.events.Add(args);
+		}
+
+		internal void QueueRule(PendingRule pending)
+		{
+			if (pending.Entry.FireTime == TimeToFire.LocalCommit)
+			{
+				this.localCommitRules.Add(pending);
+			}
+			else
+			{
+				this.topLevelCommitRules.Add(pending);
+			}
+		}
+
+		/// <summary>Keeps the changes: fires the rules due at this commit, then (outermost) raises the store's events.</summary>
+		public void Commit()
+		{
+			if (!this.active)
+			{
+				throw new InvalidOperationException("The transaction '" + this.name + "' is no longer active.");
+			}
+			if (this.manager.CurrentTransaction != this)
+			{
+				throw new InvalidOperationException("The transaction '" + this.name + "' cannot commit while a nested transaction is in progress.");
+			}
+			this.firingRules = true;
+			try
+			{
+				this.FireQueued(this.localCommitRules);
+				if (this.parent == null)
+				{
+					while (this.topLevelCommitRules.Count > 0 || this.localCommitRules.Count > 0)
+					{
+						this.FireQueued(this.topLevelCommitRules);
+						this.FireQueued(this.localCommitRules);
+					}
+				}
+			}
+			finally
+			{
+				this.firingRules = false;
+			}
+			this.active = false;
+			this.committed = true;
+			this.manager.Pop(this);
+			Store store = this.Store;
+			if (this.parent != null)
+			{
+				this.parent.undo.AddRange(this.undo);
+				this.parent.topLevelCommitRules.AddRange(this.topLevelCommitRules);
+				this.parent.events.AddRange(this.events);
+			}
+			else
+			{
+				foreach (ElementEventArgs args in this.events)
+				{
+					store.RaiseEvent(args);
+				}
+				store.RaiseTransactionCommitted(this);
+			}
+		}
+
+		private void FireQueued(List<PendingRule> queue)
+		{
+			while (queue.Count > 0)
+			{
+				List<PendingRule> batch = new List<PendingRule>(queue);
+				queue.Clear();
+				// stable sort by priority, lower values first
+				List<KeyValuePair<int, PendingRule>> ordered = new List<KeyValuePair<int, PendingRule>>();
+				for (int i = 0; i < batch.Count; i++)
+				{
+					ordered.Add(new KeyValuePair<int, PendingRule>(i, batch[i]));
+				}
+				ordered.Sort(delegate(KeyValuePair<int, PendingRule> a, KeyValuePair<int, PendingRule> b)
+				{
+					int c = a.Value.Entry.Priority.CompareTo(b.Value.Entry.Priority);
+					return c != 0 ? c : a.Key.CompareTo(b.Key);
+				});
+				foreach (KeyValuePair<int, PendingRule> item in ordered)
+				{
+					this.Store.RuleManager.Invoke(item.Value);
+				}
+			}
+		}
+
+		/// <summary>Undoes every change made in the transaction, newest first.</summary>
+		public void Rollback()
+		{
+			if (!this.active)
+			{
+				throw new InvalidOperationException("The transaction '" + this.name + "' is no longer active.");
+			}
+			Store store = this.Store;
+			// a nested transaction still open is rolled back first
+			while (this.manager.CurrentTransaction != null && this.manager.CurrentTransaction != this)
+			{
+				this.manager.CurrentTransaction.Rollback();
+			}
+			this.active = false;
+			bool wasInRollback = store.InUndoRedoOrRollback;
+			store.SetInUndoRedoOrRollback(true);
+			try
+			{
+				for (int i = this.undo.Count - 1; i >= 0; i--)
+				{
+					this.undo[i]();
+				}
+			}
+			finally
+			{
+				store.SetInUndoRedoOrRollback(wasInRollback);
+				this.undo.Clear();
+				this.localCommitRules.Clear();
+				this.topLevelCommitRules.Clear();
+				this.events.Clear();
+				this.manager.Pop(this);
+			}
+			if (this.parent == null)
+			{
+				store.RaiseTransactionRolledBack(this);
+			}
+		}
+
+		/// <summary>Rolls the transaction back unless it has been committed or rolled back.</summary>
+		public void Dispose()
+		{
+			if (this.active)
+			{
+				this.Rollback();
+			}
+		}
+	}
+}

@@ -1,0 +1,97 @@
+// Stand-in for the Visual Studio Modeling SDK (DSL Tools runtime), Microsoft.VisualStudio.Modeling.Diagrams:
+// presentation elements and the relationship between a model element and the shapes that present it.
+using System;
+using System.Collections.ObjectModel;
+
+namespace Microsoft.VisualStudio.Modeling.Diagrams
+{
+	/// <summary>An element that presents another one (its subject) on a diagram.</summary>
+	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a11")]
+	public abstract partial class PresentationElement : ModelElement
+	{
+		public static readonly Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a11");
+
+		protected PresentationElement(Partition partition, PropertyAssignment[] propertyAssignments)
+			: base(partition, propertyAssignments)
+		{
+		}
+
+		/// <summary>The model element this presents (through PresentationViewsSubject).</summary>
+		public ModelElement Subject
+		{
+			get { return DomainRoleInfo.GetLinkedElement(this, PresentationViewsSubject.PresentationDomainRoleId); }
+			set { DomainRoleInfo.SetLinkedElement(this, PresentationViewsSubject.PresentationDomainRoleId, value); }
+		}
+
+		/// <summary>The model element this presents (same as Subject).</summary>
+		public ModelElement ModelElement
+		{
+			get { return this.Subject; }
+			set { this.Subject = value; }
+		}
+	}
+
+	/// <summary>Links a model element (Subject) with each element that presents it (Presentation).</summary>
+	[DomainRelationship]
+	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a12")]
+	public sealed class PresentationViewsSubject : ElementLink
+	{
+		public static readonly Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a12");
+
+		/// <summary>Role of the model element presented; deleting it deletes its presentations.</summary>
+		public static readonly Guid SubjectDomainRoleId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a13");
+
+		/// <summary>Role of the presentation element.</summary>
+		public static readonly Guid PresentationDomainRoleId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a14");
+
+		public PresentationViewsSubject(Partition partition, params RoleAssignment[] roleAssignments)
+			: this(partition, roleAssignments, null)
+		{
+		}
+
+		public PresentationViewsSubject(Partition partition, RoleAssignment[] roleAssignments, PropertyAssignment[] propertyAssignments)
+			: base(partition, roleAssignments, propertyAssignments)
+		{
+		}
+
+		public PresentationViewsSubject(ModelElement subject, PresentationElement presentation)
+			: this(presentation != null ? presentation.Partition : null,
+				new RoleAssignment(SubjectDomainRoleId, subject), new RoleAssignment(PresentationDomainRoleId, presentation))
+		{
+		}
+
+		[DomainRole(DomainRoleOrder.Source, PropertyName = "Presentation", Multiplicity = Multiplicity.ZeroMany, PropagatesDelete = true)]
+		[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a13")]
+		public ModelElement Subject
+		{
+			get { return DomainRoleInfo.GetRolePlayer(this, SubjectDomainRoleId); }
+			set { DomainRoleInfo.SetRolePlayer(this, SubjectDomainRoleId, value); }
+		}
+
+		[DomainRole(DomainRoleOrder.Target, PropertyName = "Subject", Multiplicity = Multiplicity.ZeroOne)]
+		[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a14")]
+		public PresentationElement Presentation
+		{
+			get { return (PresentationElement)DomainRoleInfo.GetRolePlayer(this, PresentationDomainRoleId); }
+			set { DomainRoleInfo.SetRolePlayer(this, PresentationDomainRoleId, value); }
+		}
+
+		/// <summary>The elements presenting the given model element.</summary>
+		public static ReadOnlyLinkedElementCollection<PresentationElement> GetPresentation(ModelElement element)
+		{
+			return new ReadOnlyLinkedElementCollection<PresentationElement>(element, SubjectDomainRoleId);
+		}
+
+		/// <summary>The model element the given element presents.</summary>
+		public static ModelElement GetSubject(PresentationElement element)
+		{
+			return DomainRoleInfo.GetLinkedElement(element, PresentationDomainRoleId);
+		}
+
+		/// <summary>The links from the given model element to its presentations.</summary>
+		public static ReadOnlyCollection<PresentationViewsSubject> GetLinksToPresentation(ModelElement subject)
+		{
+			return DomainRoleInfo.GetElementLinks<PresentationViewsSubject>(subject, SubjectDomainRoleId);
+		}
+	}
+}

@@ -1,0 +1,206 @@
+// Stand-in for the Visual Studio Modeling SDK (DSL Tools runtime), Microsoft.VisualStudio.Modeling.Shell:
+// CommandSet (a designer's menu commands, added to the package's menu command service), CommonModelingCommands,
+// DynamicStatusMenuCommand and CommandContextBoundMenuCommand (over the served OleMenuCommand).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace Microsoft.VisualStudio.Modeling.Shell
+{
+	/// <summary>
+	/// A designer's set of menu commands: Initialize adds the commands of GetMenuCommands to the menu command service.
+	/// </summary>
+	public abstract class CommandSet : IDisposable
+	{
+		private readonly IServiceProvider serviceProvider;
+		private MonitorSelectionService monitorSelection;
+		private IList<MenuCommand> commands;
+
+		protected CommandSet(IServiceProvider serviceProvider)
+		{
+			if (serviceProvider == null)
+			{
+				throw new ArgumentNullException("serviceProvider");
+			}
+			this.serviceProvider = serviceProvider;
+		}
+
+		protected IServiceProvider ServiceProvider
+		{
+			get { return serviceProvider; }
+		}
+
+		/// <summary>Follows the shell's current window and document.</summary>
+		protected MonitorSelectionService MonitorSelection
+		{
+			get
+			{
+				if (monitorSelection == null)
+				{
+					monitorSelection = new MonitorSelectionService(serviceProvider);
+				}
+				return monitorSelection;
+			}
+		}
+
+		/// <summary>The components selected in the shell's current window (empty when it has none).</summary>
+		protected ICollection CurrentSelection
+		{
+			get
+			{
+				ModelingWindowPane pane = MonitorSelection.CurrentWindow as ModelingWindowPane;
+				return pane != null ? pane.GetSelectedComponents() : new object[0];
+			}
+		}
+
+		/// <summary>The commands of this command set.</summary>
+		protected virtual IList<MenuCommand> GetMenuCommands()
+		{
+			return new List<MenuCommand>();
+		}
+
+		/// <summary>Adds the commands to the menu command service.</summary>
+		public virtual void Initialize()
+		{
+			IMenuCommandService menuCommandService = serviceProvider.GetService(typeof(IMenuCommandService)) as IMenuCommandService;
+			if (menuCommandService == null)
+			{
+				throw new InvalidOperationException("No menu command service.");
+			}
+			commands = GetMenuCommands();
+			foreach (MenuCommand command in commands)
+			{
+				menuCommandService.AddCommand(command);
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		protected virtual void Dispose(bool disposing)
+		{
+			if (disposing && commands != null)
+			{
+				IMenuCommandService menuCommandService = serviceProvider.GetService(typeof(IMenuCommandService)) as IMenuCommandService;
+				if (menuCommandService != null)
+				{
+					foreach (MenuCommand command in commands)
+					{
+						menuCommandService.RemoveCommand(command);
+					}
+				}
+				commands = null;
+			}
+		}
+	}
+
+	/// <summary>The command ids of the modeling commands shared by every designer.</summary>
+	public static class CommonModelingCommands
+	{
+		/// <summary>Command group of the shared modeling commands.</summary>
+		private static readonly Guid ModelingCommandSet = new Guid("4ef4aaa6-43a9-48ed-a4ff-a39a0bf9b7ad");
+
+		/// <summary>Validate the selected elements.</summary>
+		public static readonly CommandID Validate = new CommandID(ModelingCommandSet, 0x2003);
+
+		/// <summary>Validate the whole model.</summary>
+		public static readonly CommandID ValidateModel = new CommandID(ModelingCommandSet, 0x2004);
+	}
+
+	/// <summary>A menu command whose status handler runs each time the shell asks for its status.</summary>
+	public class DynamicStatusMenuCommand : OleMenuCommand
+	{
+		public DynamicStatusMenuCommand(EventHandler statusHandler, EventHandler invokeHandler, CommandID id)
+			: base(invokeHandler, null, statusHandler, id)
+		{
+		}
+	}
+
+	/// <summary>
+	/// A menu command available only while its command UI context (here an editor's) is active in the shell.
+	/// </summary>
+	public class CommandContextBoundMenuCommand : OleMenuCommand
+	{
+		private readonly IServiceProvider serviceProvider;
+		private readonly Guid commandContext;
+
+		public CommandContextBoundMenuCommand(IServiceProvider serviceProvider, EventHandler invokeHandler, CommandID id, Guid commandContext)
+			: base(invokeHandler, id)
+		{
+			this.serviceProvider = serviceProvider;
+			this.commandContext = commandContext;
+			this.BeforeQueryStatus += OnBeforeQueryStatus;
+		}
+
+		private void OnBeforeQueryStatus(object sender, EventArgs e)
+		{
+			bool active = false;
+			IVsMonitorSelection monitor = serviceProvider.GetService(typeof(SVsShellMonitorSelection)) as IVsMonitorSelection;
+			if (monitor != null)
+			{
+				Guid context = commandContext;
+				uint cookie;
+				int isActive;
+				active = ErrorHandler.Succeeded(monitor.GetCmdUIContextCookie(ref context, out cookie))
+					&& ErrorHandler.Succeeded(monitor.IsCmdUIContextActive(cookie, out isActive)) && isActive != 0;
+			}
+			this.Visible = this.Enabled = active;
+		}
+	}
+
+	/// <summary>Follows the shell's selection (SVsShellMonitorSelection): the current window and document.</summary>
+	public class MonitorSelectionService
+	{
+		private readonly IServiceProvider serviceProvider;
+
+		public MonitorSelectionService(IServiceProvider serviceProvider)
+		{
+			this.serviceProvider = serviceProvider;
+		}
+
+		/// <summary>The doc data of the active document.</summary>
+		public object CurrentDocument
+		{
+			get { return GetFrameProperty(VSConstants.VSSELELEMID.SEID_DocumentFrame, __VSFPROPID.VSFPROPID_DocData); }
+		}
+
+		/// <summary>The view of the active document.</summary>
+		public object CurrentDocumentView
+		{
+			get { return GetFrameProperty(VSConstants.VSSELELEMID.SEID_DocumentFrame, __VSFPROPID.VSFPROPID_DocView); }
+		}
+
+		/// <summary>The pane of the active window (document or tool window).</summary>
+		public object CurrentWindow
+		{
+			get { return GetFrameProperty(VSConstants.VSSELELEMID.SEID_WindowFrame, __VSFPROPID.VSFPROPID_DocView); }
+		}
+
+		private object GetFrameProperty(VSConstants.VSSELELEMID element, __VSFPROPID property)
+		{
+			IVsMonitorSelection monitor = serviceProvider.GetService(typeof(SVsShellMonitorSelection)) as IVsMonitorSelection;
+			if (monitor == null)
+			{
+				return null;
+			}
+			object value;
+			if (ErrorHandler.Failed(monitor.GetCurrentElementValue((uint)element, out value)))
+			{
+				return null;
+			}
+			IVsWindowFrame frame = value as IVsWindowFrame;
+			object result;
+			if (frame == null || ErrorHandler.Failed(frame.GetProperty((int)property, out result)))
+			{
+				return null;
+			}
+			return result;
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using GrammarControls;
+using Xunit;
+using static GrammarControls.GrammarConfiguration;
+
+namespace GrammarControls.Tests
+{
+    public class GrammarConfigurationTests
+    {
+        static string Data(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
+
+        [Theory]
+        [InlineData("config.xml")]
+        [InlineData("config-oneline.xml")]
+        public void LoadKeepsEverySetting(string file)
+        {
+            var config = new GrammarConfiguration();
+            config.Load(Data(file));
+            Assert.Equal(BACKBONEMODEL.TEMPLATE_HMM, config.Backbone);
+            Assert.Equal(new[] { MODEL.NONE, MODEL.POOLNGRAM, MODEL.POOLNGRAM, MODEL.NONE },
+                new[] { config.PreambleModel, config.PostambleModel, config.PreCommandModel, config.PostCommandModel });
+            Assert.Equal(SLOTTRANSITIONMODEL.UNIGRAM, config.SlotModel);
+            Assert.True(config.PoolAcrossTasks);
+        }
+
+        [Fact]
+        public void NGramBackboneRejectsOtherPreCommand()
+        {
+            Assert.Throws<DorsarixGrammarException>(() => new GrammarConfiguration().Load(Data("config-bad.xml")));
+        }
+    }
+}
