@@ -8,7 +8,6 @@ using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Drawing.Design;
-using Caldetix.Studio.Tml.Diagram;
 
 namespace Caldetix.Studio.Tml
 {

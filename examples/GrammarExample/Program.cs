@@ -9,6 +9,7 @@ using GrammarControls;
 //   -lexicon <words.txt>       load a lexicon (one word a line)
 //   -translate "<sentence>"    translate a sentence through the lexicon (unknown words become <unk>)
 //   -regex "<expression>"      parse an XML Schema regular expression, print its normalized character groups
+//   -project <file.grxml>      build a grammar from two concepts (a regular expression, a number range), save it, load it
 static class Program
 {
     static PCFGrammar grammar;
@@ -38,6 +39,14 @@ static class Program
                     var parser = new RegExpressionParser();
                     parser.ParseExpression(value);
                     Console.WriteLine(value + " => " + Show(parser.GetParsedExpression()));
+                    break;
+                case "-project":
+                    var project = new Project("example", System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(value)) + System.IO.Path.DirectorySeparatorChar);
+                    project.Name = System.IO.Path.GetFileNameWithoutExtension(value);
+                    project.AddConcept("flight", Concept.DefinitionType.ALPHANUMERIC_REGEXP, "[A-Z]{2}[0-9]{3,4}", true);
+                    project.AddConcept("seats", Concept.DefinitionType.NUMBER_RANGE, "1-250", true);
+                    Console.WriteLine("project saved as " + project.Save(false, "") + ", loaded:");
+                    LoadGrammar(project.Path + project.Name + ".grxml");
                     break;
                 default:
                     Console.Error.WriteLine("unknown option " + args[i]);

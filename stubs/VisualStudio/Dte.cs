@@ -31,51 +31,51 @@ namespace VisualStudio.StandIn
 		}
 
 		#region DTE (members nothing calls)
-		string DTE.Name { get { throw new NotSupportedException(); } }
-		string DTE.FileName { get { throw new NotSupportedException(); } }
-		string DTE.Version { get { throw new NotSupportedException(); } }
-		object DTE.CommandBars { get { throw new NotSupportedException(); } }
-		Windows DTE.Windows { get { throw new NotSupportedException(); } }
-		Events DTE.Events { get { throw new NotSupportedException(); } }
-		AddIns DTE.AddIns { get { throw new NotSupportedException(); } }
-		Window DTE.MainWindow { get { throw new NotSupportedException(); } }
-		Window DTE.ActiveWindow { get { throw new NotSupportedException(); } }
-		vsDisplay DTE.DisplayMode { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-		Solution DTE.Solution { get { throw new NotSupportedException(); } }
-		Commands DTE.Commands { get { throw new NotSupportedException(); } }
-		Properties DTE.this[string Category, string Page] { get { throw new NotSupportedException(); } }
-		SelectedItems DTE.SelectedItems { get { throw new NotSupportedException(); } }
-		string DTE.CommandLineArguments { get { throw new NotSupportedException(); } }
-		bool DTE.this[string ViewKind, string FileName] { get { throw new NotSupportedException(); } }
-		DTE DTE.DTE { get { throw new NotSupportedException(); } }
-		int DTE.LocaleID { get { throw new NotSupportedException(); } }
-		WindowConfigurations DTE.WindowConfigurations { get { throw new NotSupportedException(); } }
-		Documents DTE.Documents { get { throw new NotSupportedException(); } }
-		Globals DTE.Globals { get { throw new NotSupportedException(); } }
-		StatusBar DTE.StatusBar { get { throw new NotSupportedException(); } }
-		string DTE.FullName { get { throw new NotSupportedException(); } }
-		bool DTE.UserControl { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-		ObjectExtenders DTE.ObjectExtenders { get { throw new NotSupportedException(); } }
-		Find DTE.Find { get { throw new NotSupportedException(); } }
-		vsIDEMode DTE.Mode { get { throw new NotSupportedException(); } }
-		ItemOperations DTE.ItemOperations { get { throw new NotSupportedException(); } }
-		UndoContext DTE.UndoContext { get { throw new NotSupportedException(); } }
-		Macros DTE.Macros { get { throw new NotSupportedException(); } }
-		object DTE.ActiveSolutionProjects { get { throw new NotSupportedException(); } }
-		DTE DTE.MacrosIDE { get { throw new NotSupportedException(); } }
-		string DTE.RegistryRoot { get { throw new NotSupportedException(); } }
-		DTE DTE.Application { get { throw new NotSupportedException(); } }
-		ContextAttributes DTE.ContextAttributes { get { throw new NotSupportedException(); } }
-		SourceControl DTE.SourceControl { get { throw new NotSupportedException(); } }
-		bool DTE.SuppressUI { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-		Debugger DTE.Debugger { get { throw new NotSupportedException(); } }
-		string DTE.Edition { get { throw new NotSupportedException(); } }
-		void DTE.Quit() { throw new NotSupportedException(); }
-		object DTE.GetObject(string Name) { throw new NotSupportedException(); }
-		Window DTE.OpenFile(string ViewKind, string FileName) { throw new NotSupportedException(); }
-		void DTE.ExecuteCommand(string CommandName, string CommandArgs) { throw new NotSupportedException(); }
-		wizardResult DTE.LaunchWizard(string VSZFile, ref object[] ContextParams) { throw new NotSupportedException(); }
-		string DTE.SatelliteDllPath(string Path, string Name) { throw new NotSupportedException(); }
+		string EnvDTE.DTE.Name { get { throw new NotSupportedException(); } }
+		string EnvDTE.DTE.FileName { get { throw new NotSupportedException(); } }
+		string EnvDTE.DTE.Version { get { throw new NotSupportedException(); } }
+		object EnvDTE.DTE.CommandBars { get { throw new NotSupportedException(); } }
+		EnvDTE.Windows EnvDTE.DTE.Windows { get { throw new NotSupportedException(); } }
+		EnvDTE.Events EnvDTE.DTE.Events { get { throw new NotSupportedException(); } }
+		EnvDTE.AddIns EnvDTE.DTE.AddIns { get { throw new NotSupportedException(); } }
+		EnvDTE.Window EnvDTE.DTE.MainWindow { get { throw new NotSupportedException(); } }
+		EnvDTE.Window EnvDTE.DTE.ActiveWindow { get { throw new NotSupportedException(); } }
+		EnvDTE.vsDisplay EnvDTE.DTE.DisplayMode { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+		EnvDTE.Solution EnvDTE.DTE.Solution { get { throw new NotSupportedException(); } }
+		EnvDTE.Commands EnvDTE.DTE.Commands { get { throw new NotSupportedException(); } }
+		EnvDTE.Properties EnvDTE.DTE.get_Properties(string Category, string Page) { throw new NotSupportedException(); }
+		EnvDTE.SelectedItems EnvDTE.DTE.SelectedItems { get { throw new NotSupportedException(); } }
+		string EnvDTE.DTE.CommandLineArguments { get { throw new NotSupportedException(); } }
+		bool EnvDTE.DTE.get_IsOpenFile(string ViewKind, string FileName) { throw new NotSupportedException(); }
+		EnvDTE.DTE EnvDTE.DTE.DTE { get { throw new NotSupportedException(); } }
+		int EnvDTE.DTE.LocaleID { get { throw new NotSupportedException(); } }
+		EnvDTE.WindowConfigurations EnvDTE.DTE.WindowConfigurations { get { throw new NotSupportedException(); } }
+		EnvDTE.Documents EnvDTE.DTE.Documents { get { throw new NotSupportedException(); } }
+		EnvDTE.Globals EnvDTE.DTE.Globals { get { throw new NotSupportedException(); } }
+		EnvDTE.StatusBar EnvDTE.DTE.StatusBar { get { throw new NotSupportedException(); } }
+		string EnvDTE.DTE.FullName { get { throw new NotSupportedException(); } }
+		bool EnvDTE.DTE.UserControl { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+		EnvDTE.ObjectExtenders EnvDTE.DTE.ObjectExtenders { get { throw new NotSupportedException(); } }
+		EnvDTE.Find EnvDTE.DTE.Find { get { throw new NotSupportedException(); } }
+		EnvDTE.vsIDEMode EnvDTE.DTE.Mode { get { throw new NotSupportedException(); } }
+		EnvDTE.ItemOperations EnvDTE.DTE.ItemOperations { get { throw new NotSupportedException(); } }
+		EnvDTE.UndoContext EnvDTE.DTE.UndoContext { get { throw new NotSupportedException(); } }
+		EnvDTE.Macros EnvDTE.DTE.Macros { get { throw new NotSupportedException(); } }
+		object EnvDTE.DTE.ActiveSolutionProjects { get { throw new NotSupportedException(); } }
+		EnvDTE.DTE EnvDTE.DTE.MacrosIDE { get { throw new NotSupportedException(); } }
+		string EnvDTE.DTE.RegistryRoot { get { throw new NotSupportedException(); } }
+		EnvDTE.DTE EnvDTE.DTE.Application { get { throw new NotSupportedException(); } }
+		EnvDTE.ContextAttributes EnvDTE.DTE.ContextAttributes { get { throw new NotSupportedException(); } }
+		EnvDTE.SourceControl EnvDTE.DTE.SourceControl { get { throw new NotSupportedException(); } }
+		bool EnvDTE.DTE.SuppressUI { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+		EnvDTE.Debugger EnvDTE.DTE.Debugger { get { throw new NotSupportedException(); } }
+		string EnvDTE.DTE.Edition { get { throw new NotSupportedException(); } }
+		void EnvDTE.DTE.Quit() { throw new NotSupportedException(); }
+		object EnvDTE.DTE.GetObject(string Name) { throw new NotSupportedException(); }
+		EnvDTE.Window EnvDTE.DTE.OpenFile(string ViewKind, string FileName) { throw new NotSupportedException(); }
+		void EnvDTE.DTE.ExecuteCommand(string CommandName, string CommandArgs) { throw new NotSupportedException(); }
+		EnvDTE.wizardResult EnvDTE.DTE.LaunchWizard(string VSZFile, ref object[] ContextParams) { throw new NotSupportedException(); }
+		string EnvDTE.DTE.SatelliteDllPath(string Path, string Name) { throw new NotSupportedException(); }
 		#endregion
 	}
 
@@ -107,34 +107,34 @@ namespace VisualStudio.StandIn
 		}
 
 		#region Document (members nothing calls)
-		DTE Document.DTE { get { throw new NotSupportedException(); } }
-		string Document.Kind { get { throw new NotSupportedException(); } }
-		Documents Document.Collection { get { throw new NotSupportedException(); } }
-		Window Document.ActiveWindow { get { throw new NotSupportedException(); } }
-		string Document.Name { get { throw new NotSupportedException(); } }
-		string Document.Path { get { throw new NotSupportedException(); } }
-		bool Document.ReadOnly { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-		bool Document.Saved { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-		Windows Document.Windows { get { throw new NotSupportedException(); } }
-		object Document.Selection { get { throw new NotSupportedException(); } }
-		object Document.this[string ExtenderName] { get { throw new NotSupportedException(); } }
-		object Document.ExtenderNames { get { throw new NotSupportedException(); } }
-		string Document.ExtenderCATID { get { throw new NotSupportedException(); } }
-		int Document.IndentSize { get { throw new NotSupportedException(); } }
-		string Document.Language { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-		int Document.TabSize { get { throw new NotSupportedException(); } }
-		string Document.Type { get { throw new NotSupportedException(); } }
-		void Document.Activate() { throw new NotSupportedException(); }
-		void Document.Close(vsSaveChanges Save) { throw new NotSupportedException(); }
-		Window Document.NewWindow() { throw new NotSupportedException(); }
-		bool Document.Redo() { throw new NotSupportedException(); }
-		bool Document.Undo() { throw new NotSupportedException(); }
-		vsSaveStatus Document.Save(string FileName) { throw new NotSupportedException(); }
-		object Document.Object(string ModelKind) { throw new NotSupportedException(); }
-		void Document.PrintOut() { throw new NotSupportedException(); }
-		void Document.ClearBookmarks() { throw new NotSupportedException(); }
-		bool Document.MarkText(string Pattern, int Flags) { throw new NotSupportedException(); }
-		bool Document.ReplaceText(string FindText, string ReplaceText, int Flags) { throw new NotSupportedException(); }
+		EnvDTE.DTE EnvDTE.Document.DTE { get { throw new NotSupportedException(); } }
+		string EnvDTE.Document.Kind { get { throw new NotSupportedException(); } }
+		EnvDTE.Documents EnvDTE.Document.Collection { get { throw new NotSupportedException(); } }
+		EnvDTE.Window EnvDTE.Document.ActiveWindow { get { throw new NotSupportedException(); } }
+		string EnvDTE.Document.Name { get { throw new NotSupportedException(); } }
+		string EnvDTE.Document.Path { get { throw new NotSupportedException(); } }
+		bool EnvDTE.Document.ReadOnly { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+		bool EnvDTE.Document.Saved { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+		EnvDTE.Windows EnvDTE.Document.Windows { get { throw new NotSupportedException(); } }
+		object EnvDTE.Document.Selection { get { throw new NotSupportedException(); } }
+		object EnvDTE.Document.get_Extender(string ExtenderName) { throw new NotSupportedException(); }
+		object EnvDTE.Document.ExtenderNames { get { throw new NotSupportedException(); } }
+		string EnvDTE.Document.ExtenderCATID { get { throw new NotSupportedException(); } }
+		int EnvDTE.Document.IndentSize { get { throw new NotSupportedException(); } }
+		string EnvDTE.Document.Language { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+		int EnvDTE.Document.TabSize { get { throw new NotSupportedException(); } }
+		string EnvDTE.Document.Type { get { throw new NotSupportedException(); } }
+		void EnvDTE.Document.Activate() { throw new NotSupportedException(); }
+		void EnvDTE.Document.Close(EnvDTE.vsSaveChanges Save) { throw new NotSupportedException(); }
+		EnvDTE.Window EnvDTE.Document.NewWindow() { throw new NotSupportedException(); }
+		bool EnvDTE.Document.Redo() { throw new NotSupportedException(); }
+		bool EnvDTE.Document.Undo() { throw new NotSupportedException(); }
+		EnvDTE.vsSaveStatus EnvDTE.Document.Save(string FileName) { throw new NotSupportedException(); }
+		object EnvDTE.Document.Object(string ModelKind) { throw new NotSupportedException(); }
+		void EnvDTE.Document.PrintOut() { throw new NotSupportedException(); }
+		void EnvDTE.Document.ClearBookmarks() { throw new NotSupportedException(); }
+		bool EnvDTE.Document.MarkText(string Pattern, int Flags) { throw new NotSupportedException(); }
+		bool EnvDTE.Document.ReplaceText(string FindText, string ReplaceText, int Flags) { throw new NotSupportedException(); }
 		#endregion
 	}
 
@@ -173,6 +173,7 @@ namespace VisualStudio.StandIn
 		public string Name
 		{
 			get { return Path.GetFileNameWithoutExtension(fullName); }
+			set { throw new NotSupportedException(); }
 		}
 
 		public ProjectItems ProjectItems
@@ -181,25 +182,25 @@ namespace VisualStudio.StandIn
 		}
 
 		#region Project (members nothing calls)
-		string Project.FileName { get { throw new NotSupportedException(); } }
-		bool Project.IsDirty { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-		Projects Project.Collection { get { throw new NotSupportedException(); } }
-		DTE Project.DTE { get { throw new NotSupportedException(); } }
-		string Project.Kind { get { throw new NotSupportedException(); } }
-		Properties Project.Properties { get { throw new NotSupportedException(); } }
-		string Project.UniqueName { get { throw new NotSupportedException(); } }
-		object Project.Object { get { throw new NotSupportedException(); } }
-		object Project.this[string ExtenderName] { get { throw new NotSupportedException(); } }
-		object Project.ExtenderNames { get { throw new NotSupportedException(); } }
-		string Project.ExtenderCATID { get { throw new NotSupportedException(); } }
-		bool Project.Saved { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-		ConfigurationManager Project.ConfigurationManager { get { throw new NotSupportedException(); } }
-		Globals Project.Globals { get { throw new NotSupportedException(); } }
-		ProjectItem Project.ParentProjectItem { get { throw new NotSupportedException(); } }
-		CodeModel Project.CodeModel { get { throw new NotSupportedException(); } }
-		void Project.SaveAs(string NewFileName) { throw new NotSupportedException(); }
-		void Project.Save(string FileName) { throw new NotSupportedException(); }
-		void Project.Delete() { throw new NotSupportedException(); }
+		string EnvDTE.Project.FileName { get { throw new NotSupportedException(); } }
+		bool EnvDTE.Project.IsDirty { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+		EnvDTE.Projects EnvDTE.Project.Collection { get { throw new NotSupportedException(); } }
+		EnvDTE.DTE EnvDTE.Project.DTE { get { throw new NotSupportedException(); } }
+		string EnvDTE.Project.Kind { get { throw new NotSupportedException(); } }
+		EnvDTE.Properties EnvDTE.Project.Properties { get { throw new NotSupportedException(); } }
+		string EnvDTE.Project.UniqueName { get { throw new NotSupportedException(); } }
+		object EnvDTE.Project.Object { get { throw new NotSupportedException(); } }
+		object EnvDTE.Project.get_Extender(string ExtenderName) { throw new NotSupportedException(); }
+		object EnvDTE.Project.ExtenderNames { get { throw new NotSupportedException(); } }
+		string EnvDTE.Project.ExtenderCATID { get { throw new NotSupportedException(); } }
+		bool EnvDTE.Project.Saved { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+		EnvDTE.ConfigurationManager EnvDTE.Project.ConfigurationManager { get { throw new NotSupportedException(); } }
+		EnvDTE.Globals EnvDTE.Project.Globals { get { throw new NotSupportedException(); } }
+		EnvDTE.ProjectItem EnvDTE.Project.ParentProjectItem { get { throw new NotSupportedException(); } }
+		EnvDTE.CodeModel EnvDTE.Project.CodeModel { get { throw new NotSupportedException(); } }
+		void EnvDTE.Project.SaveAs(string NewFileName) { throw new NotSupportedException(); }
+		void EnvDTE.Project.Save(string FileName) { throw new NotSupportedException(); }
+		void EnvDTE.Project.Delete() { throw new NotSupportedException(); }
 		#endregion
 	}
 
@@ -278,14 +279,14 @@ namespace VisualStudio.StandIn
 		}
 
 		#region ProjectItems (members nothing calls)
-		object ProjectItems.Parent { get { throw new NotSupportedException(); } }
-		DTE ProjectItems.DTE { get { throw new NotSupportedException(); } }
-		string ProjectItems.Kind { get { throw new NotSupportedException(); } }
-		Project ProjectItems.ContainingProject { get { throw new NotSupportedException(); } }
-		ProjectItem ProjectItems.Item(object index) { throw new NotSupportedException(); }
-		ProjectItem ProjectItems.AddFromTemplate(string FileName, string Name) { throw new NotSupportedException(); }
-		ProjectItem ProjectItems.AddFolder(string Name, string Kind) { throw new NotSupportedException(); }
-		ProjectItem ProjectItems.AddFromFileCopy(string FilePath) { throw new NotSupportedException(); }
+		object EnvDTE.ProjectItems.Parent { get { throw new NotSupportedException(); } }
+		EnvDTE.DTE EnvDTE.ProjectItems.DTE { get { throw new NotSupportedException(); } }
+		string EnvDTE.ProjectItems.Kind { get { throw new NotSupportedException(); } }
+		EnvDTE.Project EnvDTE.ProjectItems.ContainingProject { get { throw new NotSupportedException(); } }
+		EnvDTE.ProjectItem EnvDTE.ProjectItems.Item(object index) { throw new NotSupportedException(); }
+		EnvDTE.ProjectItem EnvDTE.ProjectItems.AddFromTemplate(string FileName, string Name) { throw new NotSupportedException(); }
+		EnvDTE.ProjectItem EnvDTE.ProjectItems.AddFolder(string Name, string Kind) { throw new NotSupportedException(); }
+		EnvDTE.ProjectItem EnvDTE.ProjectItems.AddFromFileCopy(string FilePath) { throw new NotSupportedException(); }
 		#endregion
 	}
 
@@ -341,27 +342,27 @@ namespace VisualStudio.StandIn
 		}
 
 		#region ProjectItem (members nothing calls)
-		string ProjectItem.this[short index] { get { throw new NotSupportedException(); } }
-		short ProjectItem.FileCount { get { throw new NotSupportedException(); } }
-		ProjectItems ProjectItem.Collection { get { throw new NotSupportedException(); } }
-		Properties ProjectItem.Properties { get { throw new NotSupportedException(); } }
-		DTE ProjectItem.DTE { get { throw new NotSupportedException(); } }
-		string ProjectItem.Kind { get { throw new NotSupportedException(); } }
-		bool ProjectItem.this[string ViewKind] { get { throw new NotSupportedException(); } }
-		object ProjectItem.Object { get { throw new NotSupportedException(); } }
-		object ProjectItem.this[string ExtenderName] { get { throw new NotSupportedException(); } }
-		object ProjectItem.ExtenderNames { get { throw new NotSupportedException(); } }
-		string ProjectItem.ExtenderCATID { get { throw new NotSupportedException(); } }
-		bool ProjectItem.Saved { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-		ConfigurationManager ProjectItem.ConfigurationManager { get { throw new NotSupportedException(); } }
-		FileCodeModel ProjectItem.FileCodeModel { get { throw new NotSupportedException(); } }
-		Document ProjectItem.Document { get { throw new NotSupportedException(); } }
-		Project ProjectItem.SubProject { get { throw new NotSupportedException(); } }
-		bool ProjectItem.SaveAs(string NewFileName) { throw new NotSupportedException(); }
-		Window ProjectItem.Open(string ViewKind) { throw new NotSupportedException(); }
-		void ProjectItem.Remove() { throw new NotSupportedException(); }
-		void ProjectItem.ExpandView() { throw new NotSupportedException(); }
-		void ProjectItem.Save(string FileName) { throw new NotSupportedException(); }
+		string EnvDTE.ProjectItem.get_FileNames(short index) { throw new NotSupportedException(); }
+		short EnvDTE.ProjectItem.FileCount { get { throw new NotSupportedException(); } }
+		EnvDTE.ProjectItems EnvDTE.ProjectItem.Collection { get { throw new NotSupportedException(); } }
+		EnvDTE.Properties EnvDTE.ProjectItem.Properties { get { throw new NotSupportedException(); } }
+		EnvDTE.DTE EnvDTE.ProjectItem.DTE { get { throw new NotSupportedException(); } }
+		string EnvDTE.ProjectItem.Kind { get { throw new NotSupportedException(); } }
+		bool EnvDTE.ProjectItem.get_IsOpen(string ViewKind) { throw new NotSupportedException(); }
+		object EnvDTE.ProjectItem.Object { get { throw new NotSupportedException(); } }
+		object EnvDTE.ProjectItem.get_Extender(string ExtenderName) { throw new NotSupportedException(); }
+		object EnvDTE.ProjectItem.ExtenderNames { get { throw new NotSupportedException(); } }
+		string EnvDTE.ProjectItem.ExtenderCATID { get { throw new NotSupportedException(); } }
+		bool EnvDTE.ProjectItem.Saved { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+		EnvDTE.ConfigurationManager EnvDTE.ProjectItem.ConfigurationManager { get { throw new NotSupportedException(); } }
+		EnvDTE.FileCodeModel EnvDTE.ProjectItem.FileCodeModel { get { throw new NotSupportedException(); } }
+		EnvDTE.Document EnvDTE.ProjectItem.Document { get { throw new NotSupportedException(); } }
+		EnvDTE.Project EnvDTE.ProjectItem.SubProject { get { throw new NotSupportedException(); } }
+		bool EnvDTE.ProjectItem.SaveAs(string NewFileName) { throw new NotSupportedException(); }
+		EnvDTE.Window EnvDTE.ProjectItem.Open(string ViewKind) { throw new NotSupportedException(); }
+		void EnvDTE.ProjectItem.Remove() { throw new NotSupportedException(); }
+		void EnvDTE.ProjectItem.ExpandView() { throw new NotSupportedException(); }
+		void EnvDTE.ProjectItem.Save(string FileName) { throw new NotSupportedException(); }
 		#endregion
 	}
 }

@@ -251,5 +251,12 @@ namespace VisualStudio.StandIn
 		uint IVsRunningDocumentTable4.GetDocumentFlags(uint cookie) { throw new NotSupportedException(); }
 		Guid IVsRunningDocumentTable4.GetDocumentProjectGuid(uint cookie) { throw new NotSupportedException(); }
 		#endregion
+		#region IVsRunningDocumentTable3 (members nothing calls)
+		uint IVsRunningDocumentTable3.GetRelatedSaveTreeItems(uint cookie, uint grfSave, uint celt, VSSAVETREEITEM[] rgSaveTreeItems) { throw new NotSupportedException(); }
+		void IVsRunningDocumentTable3.NotifyDocumentChangedEx(uint cookie, uint attributes) { throw new NotSupportedException(); }
+		bool IVsRunningDocumentTable3.IsDocumentReadOnly(uint cookie) { throw new NotSupportedException(); }
+		void IVsRunningDocumentTable3.UpdateDirtyState(uint cookie) { throw new NotSupportedException(); }
+		void IVsRunningDocumentTable3.UpdateReadOnlyState(uint cookie) { throw new NotSupportedException(); }
+		#endregion
 	}
 }

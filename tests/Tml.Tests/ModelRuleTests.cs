@@ -8,6 +8,7 @@ using Caldetix.Studio.Tml;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Validation;
 using Xunit;
+using Record = Caldetix.Studio.Tml.Record;
 using static Tml.Tests.TmlFiles;
 
 namespace Tml.Tests

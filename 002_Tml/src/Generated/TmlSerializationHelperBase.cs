@@ -194,6 +194,8 @@ namespace Caldetix.Studio.Tml
 				{
 					diagram = this.CreateDiagram(store.DefaultPartition, modelRoot);
 				}
+				// Binds the connectors to their transitions, drops shapes of missing elements, adds the missing shapes.
+				diagram.PostDeserialization(true);
 				transaction.Commit();
 			}
 			this.ValidateAfterLoad(store, validationController);
@@ -244,37 +246,13 @@ namespace Caldetix.Studio.Tml
 		}
 
 		/// <summary>
-		/// Creates a new diagram presenting the model, with a shape for each state (error handlers and confirmations as
-		/// ports of their owner's shape) and a connector for each transition.
+		/// Creates a new, empty diagram presenting the model; PostDeserialization then gives it a shape for each state
+		/// (error handlers and confirmations as ports of their owner's shape) and a connector for each transition.
 		/// </summary>
 		protected virtual TmlDiagram CreateDiagram(Partition partition, VoiceApplicationModel modelRoot)
 		{
 			TmlDiagram diagram = new TmlDiagram(partition);
 			diagram.Subject = modelRoot;
-
-			List<ModelElement> owners = new List<ModelElement>();
-			List<ModelElement> ports = new List<ModelElement>();
-			List<ModelElement> transitions = new List<ModelElement>();
-			foreach (ModelElement element in partition.Store.ElementDirectory.AllElements)
-			{
-				if (element.IsDeleted)
-					continue;
-				if (element is ErrorHandler || element is Confirmation)
-					ports.Add(element);
-				else if (element is State)
-					owners.Add(element);
-				else if (element is TransitionBase)
-					transitions.Add(element);
-			}
-
-			// Shapes of the owners first: ports and connectors are placed on them.
-			FixUpDiagram fixUp = new FixUpDiagram();
-			foreach (ModelElement element in owners)
-				fixUp.ElementAdded(new ElementAddedEventArgs(element));
-			foreach (ModelElement element in ports)
-				fixUp.ElementAdded(new ElementAddedEventArgs(element));
-			foreach (ModelElement element in transitions)
-				fixUp.ElementAdded(new ElementAddedEventArgs(element));
 			return diagram;
 		}
 

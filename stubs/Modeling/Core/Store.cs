@@ -124,7 +124,7 @@ namespace Microsoft.VisualStudio.Modeling
 			{
 				return service;
 			}
-			if (serviceType.IsInstanceOfType(this))
+			if (serviceType == typeof(Store))
 			{
 				return this;
 			}

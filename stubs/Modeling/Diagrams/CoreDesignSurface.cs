@@ -33,6 +33,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				typeof(BinaryLinkShape),
 				typeof(Diagram),
 				typeof(PresentationViewsSubject),
+				typeof(PresentationDeletingRule),
 			};
 		}
 

@@ -38,10 +38,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public static readonly Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a12");
 
-		/// <summary>Role of the model element presented; deleting it deletes its presentations.</summary>
+		/// <summary>Role of the model element presented.</summary>
 		public static readonly Guid SubjectDomainRoleId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a13");
 
-		/// <summary>Role of the presentation element.</summary>
+		/// <summary>Role of the presentation element (PresentationDeletingRule deletes it with its subject).</summary>
 		public static readonly Guid PresentationDomainRoleId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a14");
 
 		public PresentationViewsSubject(Partition partition, params RoleAssignment[] roleAssignments)
@@ -60,7 +60,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 		}
 
-		[DomainRole(DomainRoleOrder.Source, PropertyName = "Presentation", Multiplicity = Multiplicity.ZeroMany, PropagatesDelete = true)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName = "Presentation", Multiplicity = Multiplicity.ZeroMany)]
 		[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a13")]
 		public ModelElement Subject
 		{

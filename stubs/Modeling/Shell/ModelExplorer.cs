@@ -173,9 +173,23 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			get { return docData; }
 			set
 			{
+				if (docData != null)
+				{
+					docData.Store.TransactionCommitted -= OnTransactionCommitted;
+				}
 				docData = value;
+				if (docData != null)
+				{
+					docData.Store.TransactionCommitted += OnTransactionCommitted;
+				}
 				RefreshBrowserView();
 			}
+		}
+
+		/// <summary>Committed changes to the model show in the tree.</summary>
+		private void OnTransactionCommitted(object sender, TransactionEventArgs e)
+		{
+			RefreshBrowserView();
 		}
 
 		/// <summary>Rebuilds the tree from the document's store.</summary>

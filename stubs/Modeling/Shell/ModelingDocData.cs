@@ -31,9 +31,19 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				if (store == null)
 				{
 					store = new Store(this.ServiceProvider, GetDomainModels().ToArray());
-					OnStoreCreated(store);
+					store.TransactionCommitted += OnTransactionCommitted;
 				}
 				return store;
+			}
+		}
+
+		/// <summary>A change committed to the model makes the document dirty.</summary>
+		private void OnTransactionCommitted(object sender, TransactionEventArgs e)
+		{
+			if (!IsDirty)
+			{
+				IsDirty = true;
+				MarkDocumentChangedForBackup();
 			}
 		}
 
@@ -151,6 +161,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 					}
 					if (store != null)
 					{
+						store.TransactionCommitted -= OnTransactionCommitted;
 						store.Dispose();
 						store = null;
 					}

@@ -174,24 +174,29 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 		}
 
 		/// <summary>Called when a validation run starts.</summary>
-		protected internal virtual void OnValidationBegin()
+		protected virtual void OnValidationBegin()
 		{
 		}
 
 		/// <summary>Called for each message logged.</summary>
-		protected internal virtual void OnValidationMessage(ValidationMessage message)
+		protected virtual void OnValidationMessageAdded(ValidationMessage addedMessage)
 		{
 		}
 
 		/// <summary>Called when a validation run ends.</summary>
-		protected internal virtual void OnValidationEnd()
+		protected virtual void OnValidationEnd()
 		{
 		}
 
 		/// <summary>Called when the controller's messages are cleared.</summary>
-		protected internal virtual void OnValidationMessagesCleared()
+		protected virtual void OnValidationMessagesCleared()
 		{
 		}
+
+		internal void NotifyBegin() { this.OnValidationBegin(); }
+		internal void NotifyMessageAdded(ValidationMessage message) { this.OnValidationMessageAdded(message); }
+		internal void NotifyEnd() { this.OnValidationEnd(); }
+		internal void NotifyCleared() { this.OnValidationMessagesCleared(); }
 	}
 
 	/// <summary>Runs the [ValidationMethod]s of elements for given categories and keeps the messages.</summary>
@@ -250,7 +255,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 			this.messages.Clear();
 			foreach (ValidationMessageObserver observer in this.observers.ToArray())
 			{
-				observer.OnValidationMessagesCleared();
+				observer.NotifyCleared();
 			}
 		}
 
@@ -270,7 +275,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 			ValidationContext context = new ValidationContext(this, categories, list);
 			foreach (ValidationMessageObserver observer in this.observers.ToArray())
 			{
-				observer.OnValidationBegin();
+				observer.NotifyBegin();
 			}
 			try
 			{
@@ -301,7 +306,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 			{
 				foreach (ValidationMessageObserver observer in this.observers.ToArray())
 				{
-					observer.OnValidationEnd();
+					observer.NotifyEnd();
 				}
 			}
 			return this.ErrorMessages.Count == 0;
@@ -312,7 +317,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 			this.messages.Add(message);
 			foreach (ValidationMessageObserver observer in this.observers.ToArray())
 			{
-				observer.OnValidationMessage(message);
+				observer.NotifyMessageAdded(message);
 			}
 		}
 

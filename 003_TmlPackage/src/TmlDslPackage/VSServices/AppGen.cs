@@ -104,7 +104,7 @@ namespace Caldetix.Studio.Tml
 			string[] types = Directory.GetDirectories(fTemplatePath);
 			string application = "";
 
-			Match m = Regex.Match(modelFile, @"\\([^\\]+)\.tml$");
+			Match m = Regex.Match(modelFile, @"[\\/]([^\\/]+)\.tml$");
 			if(m.Success)
 			{
 				application = m.Groups[1].ToString();
@@ -120,7 +120,7 @@ namespace Caldetix.Studio.Tml
 
 			try
 			{
-				fProject.ProjectItems.AddFromFile(string.Format("{0}\\{1}.jpg", fGenImagePath, modelFile));
+				fProject.ProjectItems.AddFromFile(Path.Combine(fGenImagePath, application + ".jpg"));
 			}
 			catch
 			{
@@ -136,7 +136,7 @@ namespace Caldetix.Studio.Tml
 				string templateContent = "";
 				string templateFile = "";
 
-				m = Regex.Match(type, @"\\([^\\]+)$");
+				m = Regex.Match(type, @"[\\/]([^\\/]+)$");
 				if(m.Success)
 				{
 					typeName = m.Groups[1].ToString();
@@ -186,7 +186,7 @@ namespace Caldetix.Studio.Tml
 
 					if(lang.Length > 0)
 					{
-						outDir = string.Format(@"{0}\{1}\{2}", fGenPath, lang, typeName);
+						outDir = Path.Combine(fGenPath, lang, typeName);
 					}
 					else
 					{

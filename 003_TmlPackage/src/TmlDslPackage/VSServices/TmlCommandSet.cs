@@ -178,7 +178,7 @@ namespace Caldetix.Studio.Tml
 
 			if(paForm.ShowDialog() == DialogResult.OK)
 			{
-				string dir = "https://publish.voicehost.example/" + paForm.User;
+				string dir = (System.Configuration.ConfigurationManager.AppSettings["PublishServer"] ?? "https://publish.voicehost.example/") + paForm.User;
 				string d = dir + "/VoiceStudio/";
 				WebDav wd = new WebDav(dir, paForm.User, paForm.Password);
 
@@ -190,7 +190,7 @@ namespace Caldetix.Studio.Tml
 				CopyDirectoryToDav(wd, appGen.GenPath, d);
 
 				StringBuilder sb = new StringBuilder();
-				sb.AppendFormat("Application successfully published to:\r\n{0}", d);
+				sb.AppendFormat("Application successfully published to:\r\n{0}\r\n", d);
 				sb.Append("Studio TFN 555-010-0100\r\n");
 				MessageBox.Show(sb.ToString(), "Publish", MessageBoxButtons.OK);
 			}

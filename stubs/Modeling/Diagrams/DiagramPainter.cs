@@ -1,0 +1,281 @@
+// Stand-in for the Visual Studio Modeling SDK (DSL Tools runtime), Microsoft.VisualStudio.Modeling.Diagrams:
+// the plain drawing of a diagram, shared by the views and the bitmap of a diagram: each shape as its outline with
+// its text decorators, a port as the small square it is, a connector as a line with its end decorator and label.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Text;
+
+namespace Microsoft.VisualStudio.Modeling.Diagrams
+{
+	internal static class DiagramPainter
+	{
+		/// <summary>Font size of decorator text, in inches (8 points).</summary>
+		private const float FontSize = 8f / 72f;
+
+		/// <summary>
+		/// Draws the given top-level shapes of the diagram (nodes with their children, then connectors), world
+		/// coordinates scaled by <paramref name="dpi"/> with <paramref name="origin"/> at the top-left corner.
+		/// </summary>
+		internal static void Paint(Graphics graphics, Diagram diagram, IList<ShapeElement> shapes, float dpi, PointD origin, MouseAction feedback)
+		{
+			GraphicsState state = graphics.Save();
+			try
+			{
+				graphics.SmoothingMode = SmoothingMode.AntiAlias;
+				graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
+				graphics.ScaleTransform(dpi, dpi);
+				graphics.TranslateTransform((float)-origin.X, (float)-origin.Y);
+				using (Font font = new Font(FontFamily.GenericSansSerif, FontSize, GraphicsUnit.World))
+				{
+					foreach (ShapeElement shape in shapes)
+					{
+						if (!(shape is LinkShape) && !shape.IsDeleted)
+						{
+							PaintNode(graphics, shape, font);
+						}
+					}
+					foreach (ShapeElement shape in shapes)
+					{
+						LinkShape link = shape as LinkShape;
+						if (link != null && !link.IsDeleted)
+						{
+							PaintLink(graphics, link, font);
+						}
+					}
+				}
+				if (feedback != null)
+				{
+					feedback.PaintFeedback(graphics);
+				}
+			}
+			finally
+			{
+				graphics.Restore(state);
+			}
+		}
+
+		/// <summary>The box covering the given shapes, their child shapes and connector routes.</summary>
+		internal static RectangleD GetExtent(IList<ShapeElement> shapes)
+		{
+			bool any = false;
+			RectangleD extent = RectangleD.Empty;
+			foreach (ShapeElement top in shapes)
+			{
+				foreach (ShapeElement shape in top.SelfAndDescendants())
+				{
+					LinkShape link = shape as LinkShape;
+					if (link != null)
+					{
+						foreach (PointD point in link.EdgePoints)
+						{
+							RectangleD box = new RectangleD(point.X - 0.1, point.Y - 0.2, 0.2, 0.4);
+							extent = any ? RectangleD.Union(extent, box) : box;
+							any = true;
+						}
+					}
+					else if (!(shape is Diagram))
+					{
+						extent = any ? RectangleD.Union(extent, shape.AbsoluteBounds) : shape.AbsoluteBounds;
+						any = true;
+					}
+				}
+			}
+			return extent;
+		}
+
+		private static void PaintNode(Graphics graphics, ShapeElement shape, Font font)
+		{
+			RectangleD bounds = shape.AbsoluteBounds;
+			if (bounds.Width > 0 && bounds.Height > 0)
+			{
+				StyleSet style = shape.StyleSet;
+				using (GraphicsPath path = shape.ShapeGeometry.GetPath(shape))
+				{
+					Color background = style.GetBrushSettings(DiagramBrushes.ShapeBackground).Color;
+					RectangleF box = RectangleD.ToRectangleF(bounds);
+					using (Brush brush = shape.HasBackgroundGradient
+						? (Brush)new LinearGradientBrush(box, Color.White, background, shape.BackgroundGradientMode)
+						: new SolidBrush(background))
+					{
+						graphics.FillPath(brush, path);
+					}
+					PenSettings outline = style.GetPenSettings(DiagramPens.ShapeOutline);
+					using (Pen pen = new Pen(outline.Color, Math.Max(outline.Width, 0.005f)))
+					{
+						graphics.DrawPath(pen, path);
+					}
+				}
+				using (Brush textBrush = new SolidBrush(style.GetBrushSettings(DiagramBrushes.ShapeText).Color))
+				{
+					foreach (Decorator decorator in shape.Decorators)
+					{
+						ShapeDecorator shapeDecorator = decorator as ShapeDecorator;
+						TextField field = decorator.Field as TextField;
+						if (shapeDecorator == null || field == null || !field.DefaultVisibility)
+						{
+							continue;
+						}
+						string text = field.GetDisplayText(shape);
+						if (!string.IsNullOrEmpty(text))
+						{
+							DrawShapeText(graphics, text, font, textBrush, bounds, shapeDecorator);
+						}
+					}
+				}
+			}
+			foreach (ShapeElement child in shape.NestedChildShapes)
+			{
+				if (!(child is LinkShape))
+				{
+					PaintNode(graphics, child, font);
+				}
+			}
+			foreach (ShapeElement child in shape.RelativeChildShapes)
+			{
+				PaintNode(graphics, child, font);
+			}
+		}
+
+		private static void DrawShapeText(Graphics graphics, string text, Font font, Brush brush, RectangleD bounds, ShapeDecorator decorator)
+		{
+			RectangleF box = RectangleD.ToRectangleF(bounds);
+			box.Offset((float)decorator.Offset.X, (float)decorator.Offset.Y);
+			using (StringFormat format = new StringFormat())
+			{
+				format.Alignment = StringAlignment.Center;
+				format.LineAlignment = StringAlignment.Center;
+				switch (decorator.Position)
+				{
+					case ShapeDecoratorPosition.InnerTopLeft:
+						format.Alignment = StringAlignment.Near;
+						format.LineAlignment = StringAlignment.Near;
+						break;
+					case ShapeDecoratorPosition.InnerTopCenter:
+						format.LineAlignment = StringAlignment.Near;
+						break;
+					case ShapeDecoratorPosition.InnerTopRight:
+						format.Alignment = StringAlignment.Far;
+						format.LineAlignment = StringAlignment.Near;
+						break;
+					case ShapeDecoratorPosition.InnerBottomLeft:
+						format.Alignment = StringAlignment.Near;
+						format.LineAlignment = StringAlignment.Far;
+						break;
+					case ShapeDecoratorPosition.InnerBottomCenter:
+						format.LineAlignment = StringAlignment.Far;
+						break;
+					case ShapeDecoratorPosition.InnerBottomRight:
+						format.Alignment = StringAlignment.Far;
+						format.LineAlignment = StringAlignment.Far;
+						break;
+					case ShapeDecoratorPosition.OuterTopCenter:
+						box = new RectangleF(box.Left - 1, box.Top - 0.25f, box.Width + 2, 0.25f);
+						format.LineAlignment = StringAlignment.Far;
+						break;
+					case ShapeDecoratorPosition.OuterBottomCenter:
+						box = new RectangleF(box.Left - 1, box.Bottom, box.Width + 2, 0.25f);
+						format.LineAlignment = StringAlignment.Near;
+						break;
+				}
+				graphics.DrawString(text, font, brush, box, format);
+			}
+		}
+
+		private static void PaintLink(Graphics graphics, LinkShape link, Font font)
+		{
+			IList<PointD> points = link.EdgePoints;
+			if (points.Count < 2)
+			{
+				return;
+			}
+			StyleSet style = link.StyleSet;
+			PointF[] line = new PointF[points.Count];
+			for (int i = 0; i < points.Count; i++)
+			{
+				line[i] = new PointF((float)points[i].X, (float)points[i].Y);
+			}
+			PenSettings lineSettings = style.GetPenSettings(DiagramPens.ConnectionLine);
+			using (Pen pen = new Pen(lineSettings.Color, Math.Max(lineSettings.Width, 0.005f)))
+			{
+				graphics.DrawLines(pen, line);
+			}
+			PenSettings decoratorPen = style.GetPenSettings(DiagramPens.ConnectionLineDecorator);
+			BrushSettings decoratorBrush = style.GetBrushSettings(DiagramBrushes.ConnectionLineDecorator);
+			using (Pen pen = new Pen(decoratorPen.Color, Math.Max(decoratorPen.Width, 0.005f)))
+			using (Brush brush = new SolidBrush(decoratorBrush.Color))
+			{
+				if (link.DecoratorTo != null)
+				{
+					link.DecoratorTo.Draw(graphics, line[line.Length - 1], line[line.Length - 2], pen, brush);
+				}
+				if (link.DecoratorFrom != null)
+				{
+					link.DecoratorFrom.Draw(graphics, line[0], line[1], pen, brush);
+				}
+			}
+			using (Brush textBrush = new SolidBrush(style.GetBrushSettings(DiagramBrushes.ShapeText).Color))
+			{
+				foreach (Decorator decorator in link.Decorators)
+				{
+					ConnectorDecorator connectorDecorator = decorator as ConnectorDecorator;
+					TextField field = decorator.Field as TextField;
+					if (connectorDecorator == null || field == null || !field.DefaultVisibility)
+					{
+						continue;
+					}
+					string text = field.GetDisplayText(link);
+					if (!string.IsNullOrEmpty(text))
+					{
+						DrawLinkText(graphics, text, font, textBrush, line, connectorDecorator);
+					}
+				}
+			}
+		}
+
+		/// <summary>Writes a connector label beside the source end, the target end or the middle, above or below the line.</summary>
+		private static void DrawLinkText(Graphics graphics, string text, Font font, Brush brush, PointF[] line, ConnectorDecorator decorator)
+		{
+			PointF anchor, toward;
+			bool top;
+			switch (decorator.Position)
+			{
+				case ConnectorDecoratorPosition.SourceTop:
+				case ConnectorDecoratorPosition.SourceBottom:
+					anchor = line[0];
+					toward = line[1];
+					top = decorator.Position == ConnectorDecoratorPosition.SourceTop;
+					break;
+				case ConnectorDecoratorPosition.TargetTop:
+				case ConnectorDecoratorPosition.TargetBottom:
+					anchor = line[line.Length - 1];
+					toward = line[line.Length - 2];
+					top = decorator.Position == ConnectorDecoratorPosition.TargetTop;
+					break;
+				default:
+					int middle = (line.Length - 1) / 2;
+					anchor = new PointF((line[middle].X + line[middle + 1].X) / 2, (line[middle].Y + line[middle + 1].Y) / 2);
+					toward = line[middle + 1];
+					top = decorator.Position == ConnectorDecoratorPosition.CenterTop;
+					break;
+			}
+			SizeF size = graphics.MeasureString(text, font);
+			double dx = toward.X - anchor.X, dy = toward.Y - anchor.Y;
+			double length = Math.Sqrt(dx * dx + dy * dy);
+			float step = 0.12f;
+			float x = anchor.X, y = anchor.Y;
+			if (length > 1e-6 && decorator.Position != ConnectorDecoratorPosition.CenterTop && decorator.Position != ConnectorDecoratorPosition.CenterBottom)
+			{
+				x += (float)(dx / length * step);
+				y += (float)(dy / length * step);
+			}
+			// beside the line: to the right of a vertical line, above or below a horizontal one
+			float left = Math.Abs(dx) < Math.Abs(dy) ? x + 0.03f : (dx >= 0 ? x : x - size.Width);
+			float upper = top ? y - size.Height - 0.01f : y + 0.01f;
+			left += (float)decorator.Offset.X;
+			upper += (float)decorator.Offset.Y;
+			graphics.DrawString(text, font, brush, left, upper);
+		}
+	}
+}

@@ -1,0 +1,135 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Caldetix.Studio.Tml;
+using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
+using Microsoft.VisualStudio.Modeling.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+using VisualStudio.StandIn;
+using Xunit;
+
+namespace TmlPackage.Tests
+{
+	/// <summary>The designer jobs of the package (003_TmlPackage) as the shell stand-in runs them.</summary>
+	public class PackageTests
+	{
+		private static void Rename(ModelingDocData docData, string from, string to)
+		{
+			VoiceApplicationModel model = (VoiceApplicationModel)docData.RootElement;
+			using (Transaction t = docData.Store.TransactionManager.BeginTransaction("Rename"))
+			{
+				model.States.Single(s => s.Name == from).Name = to;
+				t.Commit();
+			}
+		}
+
+		[Fact]
+		public void PackageLoadRegistersEditorFactoryCommandsToolboxAndExplorer()
+		{
+			using (PackageHost host = new PackageHost())
+			{
+				Assert.Contains(new Guid("bc6bf4f8-5775-496b-8b60-6dbdc96fe716"), host.Shell.Editors.EditorGuids);
+				string[] commands = host.Shell.Commands.Select(c => c.Key).ToArray();
+				Assert.Subset(new[] { "File.Save", "ViewTmlExplorerCommand", "GenerateApplicationCommand", "GenerateModuleCommand", "PublishApplicationCommand", "Validate", "ValidateModel" }.ToHashSet(), commands.ToHashSet());
+				Assert.Equal(11, host.Shell.Toolbox.GetToolboxItems().Count);
+
+				// The explorer command is bound to the editor's context: available once a .tml document is active.
+				Assert.False(host.Shell.QueryStatus("ViewTmlExplorerCommand"));
+				host.Open("Main.tml");
+				Assert.True(host.Shell.ExecuteCommand("ViewTmlExplorerCommand"));
+				WindowFrame explorer = host.Shell.Frames.Single(f => !f.IsDocument);
+				Assert.True(explorer.IsShown);
+				TreeView tree = ((ModelExplorerToolWindow)explorer.Pane).TreeContainer.ObjectModelBrowser;
+				Assert.Equal(new[] { "Start", "Welcome", "Done" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text.Split(' ')[0]).ToArray());
+			}
+		}
+
+		[Fact]
+		public void OpeningTmlGivesModelAndViewOfItsDiagram()
+		{
+			using (PackageHost host = new PackageHost())
+			{
+				WindowFrame frame = host.Shell.OpenDocument(host.Module("Main.tml"));
+				VoiceApplicationModel model = (VoiceApplicationModel)((ModelingDocData)frame.DocData).RootElement;
+				Assert.Equal(new[] { "Start", "Welcome", "Done" }, model.States.Select(s => s.Name).ToArray());
+
+				TmlDiagram diagram = Assert.IsType<TmlDiagram>(((DiagramDocView)frame.Pane).Diagram);
+				Assert.Same(model, diagram.Subject);
+				Assert.Equal(3, diagram.NestedChildShapes.OfType<NodeShape>().Count());
+				Assert.Equal(2, diagram.NestedChildShapes.OfType<LinkShape>().Count());
+				Assert.IsType<DiagramView>(frame.Pane.Window);
+			}
+		}
+
+		[Fact]
+		public void OpeningUnreadableFileFailsAndListsTheSerializationError()
+		{
+			using (PackageHost host = new PackageHost())
+			{
+				File.WriteAllText(host.Module("Bad.tml"), "<voiceApplicationModel");
+				Assert.ThrowsAny<Exception>(() => host.Open("Bad.tml"));
+				Assert.Null(host.Shell.ActiveDocumentFrame);
+				Assert.Contains(host.Shell.ErrorList.Entries, e => e.Category == __VSERRORCATEGORY.EC_ERROR && e.Document.EndsWith("Bad.tml"));
+			}
+		}
+
+		[Fact]
+		public void ValidatePutsTheErrorsOfABrokenModelInTheErrorList()
+		{
+			using (PackageHost host = new PackageHost())
+			{
+				host.Open("Broken.tml");
+				Assert.Empty(host.Shell.ErrorList.Entries);
+
+				Assert.True(host.Shell.ExecuteCommand("ValidateModel"));
+				ErrorListEntry error = Assert.Single(host.Shell.ErrorList.Entries, e => e.Category == __VSERRORCATEGORY.EC_ERROR);
+				Assert.Contains("Silent", error.Text);
+
+				// Validate works on the selection: the diagram, whose subject is the whole model.
+				Assert.True(host.Shell.ExecuteCommand("Validate"));
+				Assert.Single(host.Shell.ErrorList.Entries, e => e.Category == __VSERRORCATEGORY.EC_ERROR && e.Text == error.Text);
+			}
+		}
+
+		[Fact]
+		public void SaveWritesTheModelAndItsDiagram()
+		{
+			using (PackageHost host = new PackageHost())
+			{
+				ModelingDocData docData = host.Open("Main.tml");
+				Rename(docData, "Welcome", "Hello");
+				Assert.True(host.Shell.IsDocumentDirty(host.Module("Main.tml")));
+				File.Delete(host.Module("Main.tml.diagram"));
+
+				Assert.True(host.Shell.ExecuteCommand("File.Save"));
+
+				Assert.False(host.Shell.IsDocumentDirty(host.Module("Main.tml")));
+				Assert.Contains("name=\"Hello\"", File.ReadAllText(host.Module("Main.tml")));
+				Assert.Contains("presentationShape", File.ReadAllText(host.Module("Main.tml.diagram")));
+			}
+		}
+
+		[Fact]
+		public void CanSaveRefusesAModelFailingSaveValidationUnlessTheUserAgrees()
+		{
+			using (PackageHost host = new PackageHost())
+			{
+				ModelingDocData docData = host.Open("Broken.tml");
+				Rename(docData, "Silent", "Quiet");
+				string before = File.ReadAllText(host.Module("Broken.tml"));
+
+				host.Answer = DialogResult.No;
+				Assert.False(host.Shell.ExecuteCommand("File.Save"));
+				Assert.Single(host.Prompts);
+				Assert.Equal(before, File.ReadAllText(host.Module("Broken.tml")));
+				Assert.Contains(host.Shell.ErrorList.Entries, e => e.Text.Contains("Quiet"));
+
+				host.Answer = DialogResult.Yes;
+				Assert.True(host.Shell.ExecuteCommand("File.Save"));
+				Assert.Contains("name=\"Quiet\"", File.ReadAllText(host.Module("Broken.tml")));
+			}
+		}
+	}
+}
