@@ -74,7 +74,14 @@ namespace TmlHost
 				{
 					try
 					{
-						Console.WriteLine(shell.ExecuteCommand(command) ? command + ": done" : command + ": not available");
+						if (!shell.QueryStatus(command))
+						{
+							Console.WriteLine(command + ": not available");
+						}
+						else
+						{
+							Console.WriteLine(shell.ExecuteCommand(command) ? command + ": done" : command + ": cancelled");
+						}
 					}
 					catch (Exception x)
 					{

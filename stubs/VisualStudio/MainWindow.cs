@@ -78,7 +78,10 @@ namespace VisualStudio.StandIn
 			shell.FramesChanged += (s, e) => UpdateFrames();
 			shell.Toolbox.Changed += (s, e) => UpdateToolbox();
 			shell.ErrorList.Changed += (s, e) => UpdateErrorList();
-			Load += (s, e) =>
+			right.FixedPanel = FixedPanel.Panel2;
+			left.FixedPanel = FixedPanel.Panel1;
+			main.FixedPanel = FixedPanel.Panel2;
+			Shown += (s, e) =>
 			{
 				right.SplitterDistance = Math.Max(100, right.Width - 280);
 				left.SplitterDistance = 170;

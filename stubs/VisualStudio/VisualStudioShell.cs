@@ -32,6 +32,7 @@ namespace VisualStudio.StandIn
 		private readonly Dictionary<string, Guid> editorExtensions = new Dictionary<string, Guid>(StringComparer.OrdinalIgnoreCase);
 		private readonly List<KeyValuePair<string, CommandID>> commands = new List<KeyValuePair<string, CommandID>>();
 		private readonly List<WindowFrame> frames = new List<WindowFrame>();
+		private readonly List<ToolWindowVisibility> toolWindowVisibilities = new List<ToolWindowVisibility>();
 		private WindowFrame activeDocumentFrame;
 		private MainWindow mainWindow;
 
@@ -119,11 +120,58 @@ namespace VisualStudio.StandIn
 			{
 				TextTemplating.AddDirectiveProcessor(processor.Name, processor.Type);
 			}
+			for (Type type = packageType; type != null; type = type.BaseType)
+			{
+				foreach (CustomAttributeData attribute in CustomAttributeData.GetCustomAttributes(type))
+				{
+					if (attribute.AttributeType == typeof(ProvideToolWindowVisibilityAttribute))
+					{
+						object toolWindow = attribute.ConstructorArguments[0].Value;
+						toolWindowVisibilities.Add(new ToolWindowVisibility
+						{
+							Package = package,
+							ToolWindow = toolWindow is Type ? ((Type)toolWindow).GUID : new Guid((string)toolWindow),
+							Context = new Guid((string)attribute.ConstructorArguments[1].Value),
+						});
+					}
+				}
+			}
 			packages.Add(package);
 			ErrorHandler.ThrowOnFailure(package.SetSite(this));
 			AddCommandNames(packageType.Assembly.GetTypes());
 			AddCommandNames(new Type[] { typeof(CommonModelingCommands) });
 			return package;
+		}
+
+		/// <summary>A tool window shown while a command UI context (an editor's) is active ([ProvideToolWindowVisibility]).</summary>
+		private sealed class ToolWindowVisibility
+		{
+			public IVsPackage Package;
+			public Guid ToolWindow;
+			public Guid Context;
+		}
+
+		/// <summary>Shows (creating them through their package) the tool windows that go with a command UI context.</summary>
+		private void ShowToolWindowsOf(Guid context)
+		{
+			foreach (ToolWindowVisibility visibility in toolWindowVisibilities)
+			{
+				if (visibility.Context != context)
+				{
+					continue;
+				}
+				WindowFrame frame = frames.FirstOrDefault(f => !f.IsDocument && f.Pane.GetType().GUID == visibility.ToolWindow);
+				if (frame == null)
+				{
+					Guid slot = visibility.ToolWindow;
+					ErrorHandler.ThrowOnFailure(visibility.Package.CreateTool(ref slot));
+					frame = frames.FirstOrDefault(f => !f.IsDocument && f.Pane.GetType().GUID == visibility.ToolWindow);
+				}
+				if (frame != null && !frame.IsShown)
+				{
+					frame.ShowNoActivate();
+				}
+			}
 		}
 
 		/// <summary>Names the commands that the packages' menu command services hold, after their CommandID fields.</summary>
@@ -342,6 +390,8 @@ namespace VisualStudio.StandIn
 				activeDocumentFrame = frame;
 				MonitorSelection.SetCmdUIContext(frame.CommandUIContext, true);
 				MonitorSelection.SetElementValue(VSConstants.VSSELELEMID.SEID_DocumentFrame, frame);
+				MonitorSelection.SetElementValue(VSConstants.VSSELELEMID.SEID_WindowFrame, frame);
+				ShowToolWindowsOf(frame.CommandUIContext);
 			}
 			MonitorSelection.SetElementValue(VSConstants.VSSELELEMID.SEID_WindowFrame, frame);
 			OnFramesChanged();

@@ -45,7 +45,7 @@ namespace Tml.Tests
 			Assert.Equal(new[] { "AudioPresentation", "WebPresentation", "MobilePresentation" }, welcome.PresentationBases.Select(p => p.GetType().Name));
 			Assert.Equal("Welcome.", ((AudioPresentation)welcome.PresentationBases[0]).Audio.Single().Content);
 			AudioPresentation menuAudio = (AudioPresentation)menu.PresentationBases.Single();
-			Assert.Equal(new[] { GrammarModeEnum.Voice, GrammarModeEnum.Dtmf }, menuAudio.Grammars.Select(g => g.Mode));
+			Assert.Equal(new[] { GrammarModeEnum.Voice, GrammarModeEnum.Dtmf }, menuAudio.Grammars.Select(g => g.Mode).ToArray());
 			Assert.Equal(((short)2, true), (menuAudio.Audio.Single().Count, menuAudio.Audio.Single().Mark));
 
 			// links

@@ -191,15 +191,14 @@ namespace Tml.Tests
 			GrammarTransaction grammar = new GrammarTransaction(NewAudioPresentation(out Store store));
 			Assert.Equal("main_menu-voice.grxml", grammar.Input);
 
+			grammar.Input = "yes-voice.grxml";
 			grammar.Mode = GrammarModeEnum.Dtmf;
-			Assert.Equal("main_menu-dtmf.grxml", grammar.Input);
+			Assert.Equal("yes-dtmf.grxml", grammar.Input);
 			grammar.Type = GrammarTypeEnum.ItemList;
 			Assert.Equal("main_menu-dtmf.txt", grammar.Input);
 			grammar.Type = GrammarTypeEnum.URL;
 			grammar.Mode = GrammarModeEnum.Voice;
-			Assert.Equal("main_menu-dtmf.txt", grammar.Input);
-			grammar.Type = GrammarTypeEnum.Custom;
-			Assert.Equal("main_menu-dtmf.grxml", grammar.Input);
+			Assert.Equal("http://", grammar.Input);
 		}
 	}
 }

@@ -13,7 +13,8 @@ namespace Tml.Tests
 	{
 		public static string DataFile(string name)
 		{
-			return Path.Combine(Path.GetDirectoryName(typeof(TmlFiles).Assembly.Location), "Data", name);
+			// CodeBase: the test runner may run a shadow copy of the assembly
+			return Path.Combine(Path.GetDirectoryName(new Uri(typeof(TmlFiles).Assembly.CodeBase).LocalPath), "Data", name);
 		}
 
 		public static string TempCopy(string text, string name = "Model.tml")
@@ -74,7 +75,7 @@ namespace Tml.Tests
 					}
 				}
 			}
-			foreach (ShapeElement shape in DiagramOf(model).NestedChildShapes.OrderBy(s => s.GetType().Name + s.AbsoluteBounds))
+			foreach (ShapeElement shape in DiagramOf(model).NestedChildShapes.OrderBy(s => s.GetType().Name + s.AbsoluteBounds + Describe(s.ModelElement)))
 			{
 				sb.AppendLine(shape.GetType().Name + " " + shape.AbsoluteBounds + " " + Describe(shape.ModelElement) + " " +
 					string.Join(",", shape.RelativeChildShapes.Select(c => c.GetType().Name + ":" + Describe(c.ModelElement)).OrderBy(c => c)));

@@ -30,19 +30,19 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// Target namespace of the model file schema (written on the model root only).
 		/// </summary>
-		public const string SchemaTargetNamespace = "http://schemas.microsoft.com/dsltools/Tml";
+		private const string SchemaTargetNamespace = "http://schemas.microsoft.com/dsltools/Tml";
 
 		/// <summary>
 		/// Version of the model and diagram files written by this designer.
 		/// </summary>
-		public static readonly Version CurrentVersion = new Version(1, 0, 0, 0);
+		private static readonly Version CurrentVersion = new Version(1, 0, 0, 0);
 		#endregion
 
 		#region Serializer directory and moniker resolvers
 		/// <summary>
 		/// Creates the serializer directory used for one load or save: the design surface serializers and the Tml ones.
 		/// </summary>
-		protected virtual DomainXmlSerializerDirectory CreateSerializerDirectory()
+		private DomainXmlSerializerDirectory CreateSerializerDirectory()
 		{
 			DomainXmlSerializerDirectory directory = new DomainXmlSerializerDirectory();
 			directory.AddBehavior(CoreDesignSurfaceSerializationBehavior.Instance);
@@ -121,7 +121,7 @@ namespace Caldetix.Studio.Tml
 		/// </summary>
 		/// <param name="serializationResult">Receives the messages; Failed is set when the file could not be read.</param>
 		/// <returns>The loaded model, or null when the load failed (no element of the file stays in the store then).</returns>
-		public virtual VoiceApplicationModel LoadModel(SerializationResult serializationResult, Store store, string fileName, ISchemaResolver schemaResolver, ValidationController validationController)
+		private VoiceApplicationModel LoadModel(SerializationResult serializationResult, Store store, string fileName, ISchemaResolver schemaResolver, ValidationController validationController)
 		{
 			#region Check Parameters
 			if (serializationResult == null)
@@ -249,7 +249,7 @@ namespace Caldetix.Studio.Tml
 		/// Creates a new, empty diagram presenting the model; PostDeserialization then gives it a shape for each state
 		/// (error handlers and confirmations as ports of their owner's shape) and a connector for each transition.
 		/// </summary>
-		protected virtual TmlDiagram CreateDiagram(Partition partition, VoiceApplicationModel modelRoot)
+		private TmlDiagram CreateDiagram(Partition partition, VoiceApplicationModel modelRoot)
 		{
 			TmlDiagram diagram = new TmlDiagram(partition);
 			diagram.Subject = modelRoot;

@@ -41,12 +41,37 @@ namespace Caldetix.Studio.Tml
 
 		protected override void InitializeRequiresDictionary(string directiveName, IDictionary<string, string> requiresDictionary)
 		{
-			requiresDictionary[FileNameRequirement] = null;
+			if (!requiresDictionary.ContainsKey(FileNameRequirement))
+			{
+				requiresDictionary[FileNameRequirement] = null;
+			}
 		}
 
 		protected override void InitializeProvidesDictionary(string directiveName, IDictionary<string, string> providesDictionary)
 		{
-			providesDictionary[ModelProvision] = ModelProvision;
+			if (!providesDictionary.ContainsKey(ModelProvision))
+			{
+				providesDictionary[ModelProvision] = ModelProvision;
+			}
+		}
+
+		/// <summary>
+		/// Mono.TextTemplating's argument parser leaves the '=' and the quotes on a value (fileName='x' gives ='x'):
+		/// they are taken off here.
+		/// </summary>
+		protected override void PostProcessArguments(string directiveName, IDictionary<string, string> requiresArguments, IDictionary<string, string> providesArguments)
+		{
+			foreach (IDictionary<string, string> arguments in new IDictionary<string, string>[] { requiresArguments, providesArguments })
+			{
+				foreach (string key in new List<string>(arguments.Keys))
+				{
+					string value = arguments[key];
+					if (value != null && value.StartsWith("=", StringComparison.Ordinal))
+					{
+						arguments[key] = value.Substring(1).Trim().Trim('\'', '"');
+					}
+				}
+			}
 		}
 
 		/// <summary>
@@ -89,7 +114,7 @@ namespace Caldetix.Studio.Tml
 		/// </summary>
 		public override string[] GetReferencesForProcessingRun()
 		{
-			List<string> references = new List<string>(base.GetReferencesForProcessingRun());
+			List<string> references = new List<string>(base.GetReferencesForProcessingRun() ?? new string[0]);
 			references.Add(typeof(ModelElement).Assembly.Location);
 			references.Add(typeof(VoiceApplicationModel).Assembly.Location);
 			references.Add(typeof(System.Drawing.Color).Assembly.Location);
@@ -99,7 +124,7 @@ namespace Caldetix.Studio.Tml
 
 		public override string[] GetImportsForProcessingRun()
 		{
-			List<string> imports = new List<string>(base.GetImportsForProcessingRun());
+			List<string> imports = new List<string>(base.GetImportsForProcessingRun() ?? new string[0]);
 			imports.Add("Microsoft.VisualStudio.Modeling");
 			imports.Add("Caldetix.Studio.Tml");
 			return imports.ToArray();

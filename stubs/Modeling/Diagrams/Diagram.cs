@@ -19,6 +19,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		private static readonly SizeD PageSize = new SizeD(11, 8.5);
 		private const double Margin = 0.5;
 		private const double Gap = 0.4;
+		/// <summary>Width of the band of the page that new shapes are placed in (inches).</summary>
+		private const double PlacementWidth = 6;
 
 		private readonly List<DiagramClientView> clientViews = new List<DiagramClientView>();
 		private string name = string.Empty;
@@ -346,7 +348,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		/// <summary>Where the next shape dropped from the toolbox goes (set by the view for a drop).</summary>
 		internal PointD? PendingPlacement { get; set; }
 
-		/// <summary>Places a new shape: at the drop point, else in the first free place of the page, row by row.</summary>
+		/// <summary>Places a new shape: at the drop point, else in the first free place, row by row.</summary>
 		internal void PlaceNewShape(NodeShape shape, ShapeElement parent)
 		{
 			SizeD size = shape.Size;
@@ -357,10 +359,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				shape.AbsoluteBounds = new RectangleD(point.X, point.Y, size.Width, size.Height);
 				return;
 			}
-			double width = Math.Max(PageSize.Width, this.AbsoluteBounds.Width);
+			// across a band of the page, row after row, so that new states sit near each other
 			for (double y = Margin; ; y += 0.25)
 			{
-				for (double x = Margin; x + size.Width <= width - Margin || x == Margin; x += 0.25)
+				for (double x = Margin; x + size.Width <= PlacementWidth - Margin || x == Margin; x += 0.25)
 				{
 					RectangleD candidate = new RectangleD(x, y, size.Width, size.Height);
 					if (this.IsFree(candidate, shape))

@@ -11,6 +11,60 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 {
 	internal static class DiagramPainter
 	{
+		/// <summary>Draws text given in world coordinates with a pixel-sized font on the untransformed device.</summary>
+		private sealed class TextContext : IDisposable
+		{
+			private readonly Matrix deviceTransform;
+			private readonly float dpi;
+			private readonly PointD origin;
+			private readonly Font font;
+
+			internal TextContext(Matrix deviceTransform, float dpi, PointD origin)
+			{
+				this.deviceTransform = deviceTransform;
+				this.dpi = dpi;
+				this.origin = origin;
+				this.font = new Font(FontFamily.GenericSansSerif, FontSize * dpi, GraphicsUnit.Pixel);
+			}
+
+			private RectangleF ToDevice(RectangleF world)
+			{
+				return new RectangleF((float)((world.X - this.origin.X) * this.dpi), (float)((world.Y - this.origin.Y) * this.dpi), world.Width * this.dpi, world.Height * this.dpi);
+			}
+
+			/// <summary>Size of the text in world units.</summary>
+			internal SizeF MeasureString(Graphics graphics, string text)
+			{
+				Matrix world = graphics.Transform;
+				graphics.Transform = this.deviceTransform;
+				SizeF size = graphics.MeasureString(text, this.font);
+				graphics.Transform = world;
+				return new SizeF(size.Width / this.dpi, size.Height / this.dpi);
+			}
+
+			internal void DrawString(Graphics graphics, string text, Brush brush, RectangleF worldBox, StringFormat format)
+			{
+				Matrix world = graphics.Transform;
+				graphics.Transform = this.deviceTransform;
+				RectangleF box = this.ToDevice(worldBox);
+				if (format != null)
+				{
+					format.FormatFlags |= StringFormatFlags.NoClip;
+					graphics.DrawString(text, this.font, brush, box, format);
+				}
+				else
+				{
+					graphics.DrawString(text, this.font, brush, box.Location);
+				}
+				graphics.Transform = world;
+			}
+
+			public void Dispose()
+			{
+				this.font.Dispose();
+			}
+		}
+
 		/// <summary>Font size of decorator text, in inches (8 points).</summary>
 		private const float FontSize = 8f / 72f;
 
@@ -25,9 +79,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				graphics.SmoothingMode = SmoothingMode.AntiAlias;
 				graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
+				// text is drawn in device units (pixel font, untransformed), where GDI+ implementations agree
+				TextContext font = new TextContext(graphics.Transform, dpi, origin);
 				graphics.ScaleTransform(dpi, dpi);
 				graphics.TranslateTransform((float)-origin.X, (float)-origin.Y);
-				using (Font font = new Font(FontFamily.GenericSansSerif, FontSize, GraphicsUnit.World))
+				using (font)
 				{
 					foreach (ShapeElement shape in shapes)
 					{
@@ -85,7 +141,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			return extent;
 		}
 
-		private static void PaintNode(Graphics graphics, ShapeElement shape, Font font)
+		private static void PaintNode(Graphics graphics, ShapeElement shape, TextContext font)
 		{
 			RectangleD bounds = shape.AbsoluteBounds;
 			if (bounds.Width > 0 && bounds.Height > 0)
@@ -138,7 +194,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			}
 		}
 
-		private static void DrawShapeText(Graphics graphics, string text, Font font, Brush brush, RectangleD bounds, ShapeDecorator decorator)
+		private static void DrawShapeText(Graphics graphics, string text, TextContext font, Brush brush, RectangleD bounds, ShapeDecorator decorator)
 		{
 			RectangleF box = RectangleD.ToRectangleF(bounds);
 			box.Offset((float)decorator.Offset.X, (float)decorator.Offset.Y);
@@ -179,11 +235,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 						format.LineAlignment = StringAlignment.Near;
 						break;
 				}
-				graphics.DrawString(text, font, brush, box, format);
+				font.DrawString(graphics, text, brush, box, format);
 			}
 		}
 
-		private static void PaintLink(Graphics graphics, LinkShape link, Font font)
+		private static void PaintLink(Graphics graphics, LinkShape link, TextContext font)
 		{
 			IList<PointD> points = link.EdgePoints;
 			if (points.Count < 2)
@@ -235,7 +291,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		/// <summary>Writes a connector label beside the source end, the target end or the middle, above or below the line.</summary>
-		private static void DrawLinkText(Graphics graphics, string text, Font font, Brush brush, PointF[] line, ConnectorDecorator decorator)
+		private static void DrawLinkText(Graphics graphics, string text, TextContext font, Brush brush, PointF[] line, ConnectorDecorator decorator)
 		{
 			PointF anchor, toward;
 			bool top;
@@ -260,7 +316,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 					top = decorator.Position == ConnectorDecoratorPosition.CenterTop;
 					break;
 			}
-			SizeF size = graphics.MeasureString(text, font);
+			SizeF size = font.MeasureString(graphics, text);
 			double dx = toward.X - anchor.X, dy = toward.Y - anchor.Y;
 			double length = Math.Sqrt(dx * dx + dy * dy);
 			float step = 0.12f;
@@ -275,7 +331,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			float upper = top ? y - size.Height - 0.01f : y + 0.01f;
 			left += (float)decorator.Offset.X;
 			upper += (float)decorator.Offset.Y;
-			graphics.DrawString(text, font, brush, left, upper);
+			font.DrawString(graphics, text, brush, new RectangleF(left, upper, size.Width, size.Height), null);
 		}
 	}
 }

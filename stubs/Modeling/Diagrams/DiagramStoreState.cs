@@ -17,7 +17,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		private DiagramStoreState(Store store)
 		{
 			this.store = store;
-			this.AssociatedProperties = new HashSet<Guid>();
 			store.ElementPropertyChanged += this.OnElementPropertyChanged;
 			store.TransactionCommitted += this.OnTransactionEnded;
 			store.TransactionRolledBack += this.OnTransactionEnded;
@@ -32,14 +31,25 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			}
 		}
 
-		/// <summary>Domain properties whose changes reach the shapes (ShapeElement.AssociateValueWith).</summary>
-		internal HashSet<Guid> AssociatedProperties { get; private set; }
+		/// <summary>
+		/// Domain properties whose changes reach the shapes (ShapeElement.AssociateValueWith). Shape classes associate
+		/// them when their class style set is made, once per process, so the set serves every store.
+		/// </summary>
+		internal static readonly HashSet<Guid> AssociatedProperties = new HashSet<Guid>();
+
+		private static bool IsAssociated(Guid domainPropertyId)
+		{
+			lock (AssociatedProperties)
+			{
+				return AssociatedProperties.Contains(domainPropertyId);
+			}
+		}
 
 		private void OnElementPropertyChanged(object sender, ElementPropertyChangedEventArgs e)
 		{
 			ModelElement element = e.ModelElement;
 			DomainPropertyInfo property = e.DomainProperty;
-			if (element == null || element.IsDeleted || property == null || !this.AssociatedProperties.Contains(property.Id))
+			if (element == null || element.IsDeleted || property == null || !IsAssociated(property.Id))
 			{
 				return;
 			}

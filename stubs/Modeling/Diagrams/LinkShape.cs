@@ -117,7 +117,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		/// <summary>
 		/// Routes the connector: a straight line between the two end shapes, from the edge of one to the edge of the other
-		/// along the line between their centres.
+		/// along the line between their centres; connectors joining the same two shapes are set apart side by side.
 		/// </summary>
 		internal void Route()
 		{
@@ -126,22 +126,95 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				return;
 			}
 			RectangleD from = this.fromShape.AbsoluteBounds, to = this.toShape.AbsoluteBounds;
-			PointD start = ClipToBox(from, to.Center), end = ClipToBox(to, from.Center);
+			PointD fromCenter = from.Center, toCenter = to.Center;
+			double shift = this.ParallelShift();
+			if (shift != 0)
+			{
+				// perpendicular to the line between the shapes, taken in one direction for both ways of linking them
+				bool forward = this.fromShape.Id.CompareTo(this.toShape.Id) < 0;
+				PointD a = forward ? fromCenter : toCenter, b = forward ? toCenter : fromCenter;
+				double dx = b.X - a.X, dy = b.Y - a.Y, length = Math.Sqrt(dx * dx + dy * dy);
+				if (length > 1e-9)
+				{
+					double nx = -dy / length * shift, ny = dx / length * shift;
+					fromCenter = new PointD(fromCenter.X + nx, fromCenter.Y + ny);
+					toCenter = new PointD(toCenter.X + nx, toCenter.Y + ny);
+				}
+			}
+			PointD start = ClipToOutline(this.fromShape, fromCenter, toCenter), end = ClipToOutline(this.toShape, toCenter, fromCenter);
 			this.SetEdgePoints(new PointD[] { start, end });
 		}
 
-		/// <summary>Where the line from the centre of <paramref name="box"/> towards <paramref name="toward"/> leaves the box.</summary>
-		private static PointD ClipToBox(RectangleD box, PointD toward)
+		/// <summary>Offset of this connector among the connectors of its diagram that join the same two shapes.</summary>
+		private double ParallelShift()
 		{
-			PointD center = box.Center;
+			Diagram diagram = this.Diagram;
+			if (diagram == null)
+			{
+				return 0;
+			}
+			int index = -1, count = 0;
+			foreach (ShapeElement shape in diagram.NestedChildShapes)
+			{
+				BinaryLinkShapeBase other = shape as BinaryLinkShapeBase;
+				if (other == null || other.IsDeleted)
+				{
+					continue;
+				}
+				if ((other.fromShape == this.fromShape && other.toShape == this.toShape) || (other.fromShape == this.toShape && other.toShape == this.fromShape))
+				{
+					if (other == this)
+					{
+						index = count;
+					}
+					count++;
+				}
+			}
+			if (index < 0 || count < 2)
+			{
+				return 0;
+			}
+			const double spacing = 0.15;
+			return (index - (count - 1) / 2.0) * spacing;
+		}
+
+		/// <summary>Where the line from <paramref name="center"/> towards <paramref name="toward"/> leaves the shape's outline.</summary>
+		private static PointD ClipToOutline(NodeShape shape, PointD center, PointD toward)
+		{
+			PointD onBox = ClipToBox(shape.AbsoluteBounds, center, toward);
+			ShapeGeometry geometry = shape.ShapeGeometry;
+			if (geometry is RectangleShapeGeometry && !(geometry.GetType().IsSubclassOf(typeof(RectangleShapeGeometry))) || !geometry.HitTest(shape, center))
+			{
+				return onBox;
+			}
+			// the outline lies between the centre (inside) and the box edge: halve the interval until it is found
+			double inside = 0, outside = 1;
+			for (int i = 0; i < 20; i++)
+			{
+				double t = (inside + outside) / 2;
+				PointD p = new PointD(center.X + (onBox.X - center.X) * t, center.Y + (onBox.Y - center.Y) * t);
+				if (geometry.HitTest(shape, p))
+				{
+					inside = t;
+				}
+				else
+				{
+					outside = t;
+				}
+			}
+			return new PointD(Math.Round(center.X + (onBox.X - center.X) * inside, 6), Math.Round(center.Y + (onBox.Y - center.Y) * inside, 6));
+		}
+
+		/// <summary>Where the line from <paramref name="center"/> (inside the box) towards <paramref name="toward"/> leaves the box.</summary>
+		private static PointD ClipToBox(RectangleD box, PointD center, PointD toward)
+		{
 			double dx = toward.X - center.X, dy = toward.Y - center.Y;
 			if (Math.Abs(dx) < 1e-9 && Math.Abs(dy) < 1e-9)
 			{
 				return center;
 			}
-			double halfW = box.Width / 2, halfH = box.Height / 2;
-			double sx = Math.Abs(dx) < 1e-9 ? double.MaxValue : halfW / Math.Abs(dx);
-			double sy = Math.Abs(dy) < 1e-9 ? double.MaxValue : halfH / Math.Abs(dy);
+			double sx = Math.Abs(dx) < 1e-9 ? double.MaxValue : (dx > 0 ? box.Right - center.X : center.X - box.Left) / Math.Abs(dx);
+			double sy = Math.Abs(dy) < 1e-9 ? double.MaxValue : (dy > 0 ? box.Bottom - center.Y : center.Y - box.Top) / Math.Abs(dy);
 			double s = Math.Min(Math.Min(sx, sy), 1);
 			return new PointD(Math.Round(center.X + dx * s, 6), Math.Round(center.Y + dy * s, 6));
 		}

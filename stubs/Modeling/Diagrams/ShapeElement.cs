@@ -414,7 +414,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public static void AssociateValueWith(Store store, Guid domainPropertyId)
 		{
 			if (store == null) throw new ArgumentNullException("store");
-			DiagramStoreState.Get(store).AssociatedProperties.Add(domainPropertyId);
+			DiagramStoreState.Get(store);
+			lock (DiagramStoreState.AssociatedProperties)
+			{
+				DiagramStoreState.AssociatedProperties.Add(domainPropertyId);
+			}
 		}
 
 		/// <summary>Called when a property associated through AssociateValueWith changes.</summary>
@@ -502,7 +506,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			if (!this.initialized)
 			{
 				this.initialized = true;
-				this.EnsureInstanceResources();
+				// the class style set is made now: shape classes associate their properties there
+				StyleSet style = this.StyleSet;
 				this.OnInitialize();
 			}
 		}

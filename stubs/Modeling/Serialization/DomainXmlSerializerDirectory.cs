@@ -19,12 +19,12 @@ namespace Microsoft.VisualStudio.Modeling
 			this.serializerType = serializerType;
 		}
 
-		public Guid DomainClassId
+		internal Guid DomainClassId
 		{
 			get { return this.domainClassId; }
 		}
 
-		public Type SerializerType
+		internal Type SerializerType
 		{
 			get { return this.serializerType; }
 		}
@@ -64,7 +64,7 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		/// <summary>Registers one serializer type for one domain class.</summary>
-		public void Add(DomainXmlSerializerDirectoryEntry entry)
+		private void Add(DomainXmlSerializerDirectoryEntry entry)
 		{
 			DomainClassXmlSerializer serializer;
 			if (!this.instancesByType.TryGetValue(entry.SerializerType, out serializer) || serializer.DomainClassId != entry.DomainClassId)

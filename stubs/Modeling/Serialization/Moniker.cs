@@ -1,51 +1,25 @@
 // Stand-in for the Visual Studio Modeling SDK (DSL Tools runtime), Microsoft.VisualStudio.Modeling:
 // monikers (references read from a file before their target is known) and their keys.
 using System;
-using System.Globalization;
 
 namespace Microsoft.VisualStudio.Modeling
 {
 	/// <summary>What a moniker names: the qualified name written in the file, the relationship it was read for and the class of its target.</summary>
-	public sealed class MonikerKey : IEquatable<MonikerKey>
+	public sealed class MonikerKey
 	{
 		public MonikerKey(string moniker, Guid domainRelationshipId, Guid elementDomainClassId, Store store)
 		{
 			if (moniker == null) throw new ArgumentNullException("moniker");
 			if (store == null) throw new ArgumentNullException("store");
 			this.MonikerString = moniker;
-			this.DomainRelationshipId = domainRelationshipId;
 			this.ElementDomainClassId = elementDomainClassId;
-			this.Store = store;
 		}
 
-		public string MonikerString { get; private set; }
+		/// <summary>The qualified name the moniker was read with.</summary>
+		internal string MonikerString { get; private set; }
 
-		public Guid DomainRelationshipId { get; private set; }
-
-		public Guid ElementDomainClassId { get; private set; }
-
-		public Store Store { get; private set; }
-
-		public bool Equals(MonikerKey other)
-		{
-			return other != null && this.ElementDomainClassId == other.ElementDomainClassId
-				&& string.Equals(this.MonikerString, other.MonikerString, StringComparison.Ordinal);
-		}
-
-		public override bool Equals(object obj)
-		{
-			return this.Equals(obj as MonikerKey);
-		}
-
-		public override int GetHashCode()
-		{
-			return this.MonikerString.GetHashCode() ^ this.ElementDomainClassId.GetHashCode();
-		}
-
-		public override string ToString()
-		{
-			return this.MonikerString;
-		}
+		/// <summary>The domain class (or base class) of the element the moniker names.</summary>
+		internal Guid ElementDomainClassId { get; private set; }
 	}
 
 	/// <summary>
@@ -60,13 +34,10 @@ namespace Microsoft.VisualStudio.Modeling
 			if (key == null) throw new ArgumentNullException("key");
 			if (store == null) throw new ArgumentNullException("store");
 			this.Key = key;
-			this.Store = store;
 			this.Location = string.Empty;
 		}
 
-		public MonikerKey Key { get; private set; }
-
-		public Store Store { get; private set; }
+		internal MonikerKey Key { get; private set; }
 
 		/// <summary>File the moniker was read from.</summary>
 		public string Location { get; set; }
@@ -75,12 +46,5 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public int Column { get; set; }
 
-		/// <summary>The element the moniker resolved to (null until resolved).</summary>
-		public ModelElement ModelElement { get; internal set; }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.CurrentCulture, "{0} ({1}:{2},{3})", this.Key.MonikerString, this.Location, this.Line, this.Column);
-		}
 	}
 }

@@ -13,7 +13,6 @@ namespace Microsoft.VisualStudio.Modeling
 	}
 
 	/// <summary>Two elements answer to the same moniker.</summary>
-	[Serializable]
 	public class AmbiguousMonikerException : Exception
 	{
 		public AmbiguousMonikerException(string moniker, ModelElement element)
@@ -48,16 +47,6 @@ namespace Microsoft.VisualStudio.Modeling
 			this.store = store;
 			this.domainModelId = domainModelId;
 			this.directory = directory;
-		}
-
-		public Store Store
-		{
-			get { return this.store; }
-		}
-
-		public Guid DomainModelId
-		{
-			get { return this.domainModelId; }
 		}
 
 		/// <summary>A fully qualified moniker starts at the root ("/...").</summary>
@@ -170,7 +159,6 @@ namespace Microsoft.VisualStudio.Modeling
 				this.store.PendingRolePlayerMonikers.Remove(pending);
 				Moniker moniker = pending.Moniker;
 				ModelElement target = this.ResolveMoniker(moniker);
-				moniker.ModelElement = target;
 				if (target != null)
 				{
 					if (!pending.Link.IsDeleted)

@@ -182,8 +182,21 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return VSConstants.S_OK;
 		}
 
+		/// <summary>Creates the tool window whose type has the GUID rguidPersistenceSlot (one added with AddToolWindow).</summary>
+		public int CreateTool(ref Guid rguidPersistenceSlot)
+		{
+			foreach (Type toolWindowType in toolWindowTypes)
+			{
+				if (toolWindowType.GUID == rguidPersistenceSlot)
+				{
+					GetToolWindow(toolWindowType, true);
+					return VSConstants.S_OK;
+				}
+			}
+			return VSConstants.E_FAIL;
+		}
+
 		int IVsPackage.GetAutomationObject(string pszPropName, out object ppDisp) { throw new NotSupportedException(); }
-		int IVsPackage.CreateTool(ref Guid rguidPersistenceSlot) { throw new NotSupportedException(); }
 		int IVsPackage.ResetDefaults(uint grfFlags) { throw new NotSupportedException(); }
 		int IVsPackage.GetPropertyPage(ref Guid rguidPage, VSPROPSHEETPAGE[] ppage) { throw new NotSupportedException(); }
 		#endregion

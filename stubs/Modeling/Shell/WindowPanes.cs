@@ -193,7 +193,11 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public virtual Diagram Diagram
 		{
 			get { return diagramView != null ? diagramView.Diagram : null; }
-			set { CurrentDesigner.Diagram = value; }
+			set
+			{
+				CurrentDesigner.Diagram = value;
+				SetSelectedComponents(value != null ? new object[] { value } : new object[0]);
+			}
 		}
 
 		public override IWin32Window Window
@@ -203,7 +207,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		private void OnDiagramSelectionChanged(object sender, EventArgs e)
 		{
-			ShapeElement shape = diagramView.DiagramClientView.SelectedShape;
+			// With no shape selected, the diagram itself is.
+			ShapeElement shape = diagramView.DiagramClientView.SelectedShape ?? diagramView.Diagram;
 			SetSelectedComponents(shape != null ? new object[] { shape } : new object[0]);
 		}
 
