@@ -79,6 +79,7 @@ namespace VisualStudio.StandIn
 			shell.Toolbox.Changed += (s, e) => UpdateToolbox();
 			shell.ErrorList.Changed += (s, e) => UpdateErrorList();
 			right.FixedPanel = FixedPanel.Panel2;
+			right.Panel2MinSize = 260;
 			left.FixedPanel = FixedPanel.Panel1;
 			main.FixedPanel = FixedPanel.Panel2;
 			Shown += (s, e) =>

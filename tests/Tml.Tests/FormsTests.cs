@@ -8,7 +8,9 @@ using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using Caldetix.Studio.Tml;
 using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
 using Xunit;
+using Record = Caldetix.Studio.Tml.Record;
 
 namespace Tml.Tests
 {
@@ -46,6 +48,7 @@ namespace Tml.Tests
 			Exception failure = null;
 			Timer timer = new Timer { Interval = 100 };
 			timer.Tick += delegate { this.AnswerDialogs(); };
+			this.opened.Add(form);
 			form.Shown += delegate
 			{
 				timer.Start();
@@ -78,6 +81,13 @@ namespace Tml.Tests
 					this.opened.Add(dialog);
 					this.answers[dialog.GetType()](dialog);
 				}
+				else
+				{
+					// a dialog nobody expected: close it rather than wait for a user
+					this.opened.Add(dialog);
+					this.messages.Add("unexpected " + dialog.GetType().Name);
+					dialog.Close();
+				}
 			}
 		}
 
@@ -92,7 +102,7 @@ namespace Tml.Tests
 		}
 
 		/// <summary>Types text into a box and leaves it (the forms commit on LostFocus).</summary>
-		private static void Type(Form form, string box, string text)
+		private static void TypeInto(Form form, string box, string text)
 		{
 			TextBox textBox = Find<TextBox>(form, box);
 			textBox.Focus();
@@ -120,6 +130,35 @@ namespace Tml.Tests
 			return model.Store.ElementDirectory.FindElements<TLink>().Single(l => (string)l.GetType().GetProperty("Name").GetValue(l, null) == name);
 		}
 
+		[Theory]
+		[InlineData("Menu", typeof(UIForm))]
+		[InlineData("Message", typeof(RecordForm))]
+		[InlineData("Agent", typeof(TransferForm))]
+		[InlineData("Check", typeof(DecisionForm))]
+		[InlineData("Lookup", typeof(FetchForm))]
+		[InlineData("Survey", typeof(FetchForm))]
+		[InlineData("Welcome", typeof(AudioForm))]
+		[InlineData("Menu>Agent", typeof(RecoTransitionForm))]
+		[InlineData("Check>Survey", typeof(DataTransitionForm))]
+		[InlineData("Welcome>Menu", typeof(TransitionForm))]
+		public void DoubleClick_OnTheShape_OpensItsEditor(string element, Type editor)
+		{
+			VoiceApplicationModel model = LoadAll();
+			string[] ends = element.Split('>');
+			ModelElement clicked = ends.Length == 1
+				? (ModelElement)TmlFiles.State<State>(model, ends[0])
+				: model.Store.ElementDirectory.FindElements<TransitionBase>().Single(l => l.SourceState.Name == ends[0] && l.TargetState.Name == ends[1]);
+			List<Form> shown = new List<Form>();
+			this.answers[editor] = delegate(Form f) { shown.Add(f); f.Close(); };
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += delegate { this.AnswerDialogs(); };
+			timer.Start();
+			TmlFiles.ShapeOf(clicked).OnDoubleClick(new DiagramPointEventArgs(null, new PointD(0, 0)));
+			timer.Dispose();
+			Assert.Single(shown);
+			Assert.Empty(this.messages);
+		}
+
 		[Fact]
 		public void UIForm_GobackCombo_SetsUserInput()
 		{
@@ -128,7 +167,7 @@ namespace Tml.Tests
 			this.Run(form, delegate
 			{
 				Find<ComboBox>(form, "gobackStopsHere").SelectedItem = GobackStopsHereEnum.True;
-				Type(form, "properties", "barge=false");
+				TypeInto(form, "properties", "barge=false");
 			});
 			Assert.Equal(GobackStopsHereEnum.True, menu.GobackStopsHere);
 			Assert.Equal("barge=false", menu.Properties);
@@ -170,7 +209,7 @@ namespace Tml.Tests
 			{
 				language.SelectedIndex = language.Items.Count - 1;
 				Assert.Equal("fr-FR", language.SelectedItem);
-				Type(form, "maxDuration", "120");
+				TypeInto(form, "maxDuration", "120");
 			});
 			AudioPresentation french = Assert.IsType<AudioPresentation>(record.PresentationBases.Last());
 			Assert.Equal(new[] { "en-US", "fr-FR" }, record.PresentationBases.Select(p => p.Language));
@@ -187,7 +226,7 @@ namespace Tml.Tests
 			{
 				Find<ComboBox>(form, "transferType").SelectedItem = TransferTypeEnum.Blind;
 				Assert.False(Find<TextBox>(form, "dtmfTermination").Visible);
-				Type(form, "destination", "tel:5550199");
+				TypeInto(form, "destination", "tel:5550199");
 			});
 			Assert.Equal(TransferTypeEnum.Blind, agent.Type);
 			Assert.Equal("tel:5550199", agent.Destination);
@@ -198,7 +237,7 @@ namespace Tml.Tests
 		{
 			Decision check = TmlFiles.State<Decision>(LoadAll(), "Check");
 			DecisionForm form = new DecisionForm(check);
-			this.Run(form, delegate { Type(form, "count", "5"); });
+			this.Run(form, delegate { TypeInto(form, "count", "5"); });
 			Assert.Equal(5, check.Count);
 		}
 
@@ -224,9 +263,9 @@ namespace Tml.Tests
 			this.Run(form, delegate
 			{
 				Assert.Equal("Menu -> Agent", form.Text);
-				Type(form, "transitionName", "Operator");
-				Type(form, "grammarResult", "operator");
-				Type(form, "dtmf", "*0");
+				TypeInto(form, "transitionName", "Operator");
+				TypeInto(form, "grammarResult", "operator");
+				TypeInto(form, "dtmf", "*0");
 			});
 			Assert.Equal("Operator", agent.Name);
 			Assert.Equal("operator", agent.GrammarResult);
@@ -250,7 +289,7 @@ namespace Tml.Tests
 			FetchForm form = new FetchForm(survey);
 			this.Run(form, delegate
 			{
-				Type(form, "nameList", "caller score");
+				TypeInto(form, "nameList", "caller score");
 				Find<CheckBox>(form, "gobackPassThru").Checked = false;
 			});
 			Assert.Equal("caller score", survey.NameList);
@@ -275,7 +314,7 @@ namespace Tml.Tests
 			AudioBuilderForm form = new AudioBuilderForm(audio);
 			this.Run(form, delegate
 			{
-				Type(form, "content", "Your balance is [$12.50].");
+				TypeInto(form, "content", "Your balance is [$12.50].");
 				Assert.Equal(2, Find<ListView>(form, "segments").Items.Count);
 				Click(form, "ok");
 			});
@@ -290,7 +329,7 @@ namespace Tml.Tests
 			FileViewer form = new FileViewer(file, "One grammar item per line");
 			this.Run(form, delegate
 			{
-				Type(form, "content", "one\tuno\r\ntwo\tdos");
+				TypeInto(form, "content", "one\tuno\r\ntwo\tdos");
 				Click(form, "save");
 			});
 			Assert.Equal("one\tuno\r\ntwo\tdos", File.ReadAllText(file));
@@ -324,7 +363,7 @@ namespace Tml.Tests
 			object before = read();
 			this.Run(form, delegate
 			{
-				Type(form, box, value);
+				TypeInto(form, box, value);
 				Assert.Equal(before.ToString(), Find<TextBox>(form, box).Text);
 			});
 			Assert.Equal(new[] { message }, this.messages);

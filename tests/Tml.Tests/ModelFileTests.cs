@@ -112,15 +112,15 @@ namespace Tml.Tests
 		}
 
 		[Theory]
-		[InlineData("<voiceApplicationModel dslVersion=\"1.0.0.0\" Id=\"00000000-0000-4000-8000-000000000001\"><states><start Id=\"00000000-0000-4000-8000-000000000010\" name=\"Start\"></states></voiceApplicationModel>")]
-		[InlineData("<voiceApplicationModel dslVersion=\"1.0.0.0\" Id=\"00000000-0000-4000-8000-000000000001\"><states><start Id=\"00000000-0000-4000-8000-000000000010\" name=\"Start\"><target><transition><exitMoniker Id=\"00000000-0000-4000-8000-0000000000ff\" /></transition></target></start></states></voiceApplicationModel>")]
-		public void ABrokenFileGivesMessagesAndNoModel(string text)
+		[InlineData("<voiceApplicationModel dslVersion=\"1.0.0.0\" Id=\"00000000-0000-4000-8000-000000000001\"><states><start Id=\"00000000-0000-4000-8000-000000000010\" name=\"Start\"></states></voiceApplicationModel>", "'states'")]
+		[InlineData("<voiceApplicationModel dslVersion=\"1.0.0.0\" Id=\"00000000-0000-4000-8000-000000000001\"><states><start Id=\"00000000-0000-4000-8000-000000000010\" name=\"Start\"><target><transition><exitMoniker Id=\"00000000-0000-4000-8000-0000000000ff\" /></transition></target></start></states></voiceApplicationModel>", "0000000000ff")]
+		public void ABrokenFileGivesMessagesAndNoModel(string text, string named)
 		{
 			VoiceApplicationModel model = Load(TempCopy(text), out SerializationResult result, out Store store);
 
 			Assert.Null(model);
 			Assert.True(result.Failed);
-			Assert.NotEmpty(result);
+			Assert.Contains(result, m => m.ToString().Contains(named));
 		}
 	}
 }

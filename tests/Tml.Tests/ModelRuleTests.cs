@@ -1,11 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml.Serialization;
 using Caldetix.Studio.Tml;
 using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Design;
 using Microsoft.VisualStudio.Modeling.Validation;
 using Xunit;
 using Record = Caldetix.Studio.Tml.Record;
@@ -127,21 +129,27 @@ namespace Tml.Tests
 			}
 		}
 
+		/// <summary>Drops a toolbox item on a model as the designer's diagram view does (the stand-in's merge is internal).</summary>
+		private static bool Drop(ModelingToolboxItem item, ModelElement target, bool merge)
+		{
+			const BindingFlags Internal = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+			object prototype = typeof(ModelingToolboxItem).GetProperty("Prototype", Internal).GetValue(item, null);
+			if (prototype == null || !(bool)prototype.GetType().GetMethod("CanMergeInto", Internal).Invoke(prototype, new object[] { target })) return false;
+			if (merge) prototype.GetType().GetMethod("MergeInto", Internal).Invoke(prototype, new object[] { target });
+			return true;
+		}
+
 		[Fact]
 		public void AToolboxPrototypeOfEachStateMergesIntoAModelWithItsErrorHandlerAndAudio()
 		{
-			var items = new TmlToolboxHelper(null).CreateToolboxItems();
+			var items = new TmlToolboxHelper(new System.ComponentModel.Design.ServiceContainer()).CreateToolboxItems();
 			Store store = NewStore();
 			VoiceApplicationModel model;
 			using (Transaction t = store.TransactionManager.BeginTransaction("drop"))
 			{
 				model = new VoiceApplicationModel(store);
-				foreach (var item in items.Where(i => i.Prototype != null))
-				{
-					Assert.True(store.ElementOperations.CanMerge(model, item.Prototype), item.DisplayName);
-					store.ElementOperations.Merge(model, item.Prototype);
-				}
-				Assert.False(store.ElementOperations.CanMerge(model, items.First(i => i.DisplayName == "Start").Prototype));
+				Assert.Equal(10, items.Count(i => Drop(i, model, true)));
+				Assert.False(Drop(items.First(i => i.DisplayName == "Start"), model, false));   // one Start only
 				t.Commit();
 			}
 
@@ -151,6 +159,30 @@ namespace Tml.Tests
 				model.States.Where(s => Children(s).OfType<ErrorHandler>().Any(e => e.Name == "Default Error Handler")).Select(s => s.GetType().Name).OrderBy(n => n));
 			Assert.Equal(new[] { "Presentation", "Record", "UserInput" },
 				model.States.OfType<Presentation>().Where(p => p.PresentationBases.OfType<AudioPresentation>().Single().Modality == "Audio").Select(s => s.GetType().Name).OrderBy(n => n));
+		}
+
+		[Fact]
+		public void DeletingAStateDeletesWhatItEmbedsAndItsLinksButNotTheModel()
+		{
+			VoiceApplicationModel model = Load(DataFile("All.tml"), out SerializationResult result, out Store store);
+			UserInput menu = State<UserInput>(model, "Menu");
+			ModelElement[] embedded = { menu.ErrorHandler, menu.Confirmation, menu.PresentationBases[0], ((AudioPresentation)menu.PresentationBases[0]).Grammars[0] };
+			Transfer agent = State<Transfer>(model, "Agent");
+			ErrorHandler agentError = agent.ErrorHandler;
+
+			using (Transaction t = store.TransactionManager.BeginTransaction("delete"))
+			{
+				menu.Delete();
+				agentError.Delete();   // an error handler takes its owner along (TmlDeleteClosure)
+				t.Commit();
+			}
+
+			Assert.False(model.IsDeleted);
+			Assert.All(embedded, e => Assert.True(e.IsDeleted));
+			Assert.True(agent.IsDeleted);
+			Assert.Equal(new[] { "Billing", "Bye", "Check", "Lookup", "Message", "Start", "Survey", "Welcome" }, model.States.Select(s => s.Name).OrderBy(n => n));
+			Assert.Null(State<Presentation>(model, "Welcome").Target);
+			Assert.Empty(State<Record>(model, "Message").RecoSources);
 		}
 
 		private static AudioPresentation NewAudioPresentation(out Store store)

@@ -6,6 +6,10 @@ using Caldetix.Studio.Tml;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 
+// The designer runs on one thread: its generated code keeps lazily built static tables (TmlDomainModel's
+// element maps, the serializer lookups), so the test classes do not run in parallel.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tml.Tests
 {
 	/// <summary>Loads and saves .tml files the way the designer's doc data does.</summary>

@@ -20,7 +20,7 @@ namespace TmlPackage.Tests
 
 		public PackageHost()
 		{
-			string data = Path.Combine(Path.GetDirectoryName(typeof(PackageHost).Assembly.Location), "Data", "Project");
+			string data = Path.Combine(Path.GetDirectoryName(new Uri(typeof(PackageHost).Assembly.CodeBase).LocalPath), "Data", "Project");
 			foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
 			{
 				string copy = Path.Combine(ProjectFolder, file.Substring(data.Length + 1));

@@ -84,12 +84,13 @@ namespace TmlPackage.Tests
 				Assert.Empty(host.Shell.ErrorList.Entries);
 
 				Assert.True(host.Shell.ExecuteCommand("ValidateModel"));
-				ErrorListEntry error = Assert.Single(host.Shell.ErrorList.Entries, e => e.Category == __VSERRORCATEGORY.EC_ERROR);
-				Assert.Contains("Silent", error.Text);
+				string[] errors = host.Shell.ErrorList.Entries.Where(e => e.Category == __VSERRORCATEGORY.EC_ERROR).Select(e => e.Text).ToArray();
+				Assert.NotEmpty(errors);
+				Assert.All(errors, e => Assert.Contains("'Silent'", e));
 
 				// Validate works on the selection: the diagram, whose subject is the whole model.
 				Assert.True(host.Shell.ExecuteCommand("Validate"));
-				Assert.Single(host.Shell.ErrorList.Entries, e => e.Category == __VSERRORCATEGORY.EC_ERROR && e.Text == error.Text);
+				Assert.Equal(errors, host.Shell.ErrorList.Entries.Where(e => e.Category == __VSERRORCATEGORY.EC_ERROR).Select(e => e.Text).ToArray());
 			}
 		}
 

@@ -460,10 +460,10 @@ namespace Microsoft.VisualStudio.Modeling
 			get { return this.attribute.PropertyDisplayNameKey; }
 		}
 
-		/// <summary>Whether deleting a link deletes the player of this role (embedded ends always do).</summary>
+		/// <summary>Whether deleting a link of the relationship deletes the player of this role ([DomainRole(PropagatesDelete = true)]).</summary>
 		internal bool PropagatesDelete
 		{
-			get { return this.attribute.PropagatesDelete || this.IsEmbedded; }
+			get { return this.attribute.PropagatesDelete; }
 		}
 
 		/// <summary>This role's player embeds the opposite role player.</summary>

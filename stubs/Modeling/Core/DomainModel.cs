@@ -91,7 +91,8 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 			catch (TargetInvocationException ex)
 			{
-				throw ex.InnerException;
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+				throw;
 			}
 		}
 
@@ -105,7 +106,8 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 			catch (TargetInvocationException ex)
 			{
-				throw ex.InnerException;
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+				throw;
 			}
 		}
 

@@ -66,7 +66,8 @@ namespace Microsoft.VisualStudio.Modeling
 				}
 				catch (TargetInvocationException ex)
 				{
-					throw ex.InnerException;
+					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+				throw;
 				}
 				this.domainModels.Add(model);
 				this.domainDataDirectory.AddDomainModel(model);

@@ -11,42 +11,72 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 {
 	internal static class DiagramPainter
 	{
-		/// <summary>Draws text given in world coordinates with a pixel-sized font on the untransformed device.</summary>
-		private sealed class TextContext : IDisposable
+		/// <summary>
+		/// Maps world coordinates (inches) to the device (pixels), and draws there: GDI+ implementations differ on
+		/// gradients and text under a scaling world transform, so everything is drawn in device units.
+		/// </summary>
+		internal sealed class DeviceMapping : IDisposable
 		{
-			private readonly Matrix deviceTransform;
 			private readonly float dpi;
 			private readonly PointD origin;
 			private readonly Font font;
 
-			internal TextContext(Matrix deviceTransform, float dpi, PointD origin)
+			internal DeviceMapping(float dpi, PointD origin)
 			{
-				this.deviceTransform = deviceTransform;
 				this.dpi = dpi;
 				this.origin = origin;
 				this.font = new Font(FontFamily.GenericSansSerif, FontSize * dpi, GraphicsUnit.Pixel);
 			}
 
-			private RectangleF ToDevice(RectangleF world)
+			internal float Dpi
 			{
-				return new RectangleF((float)((world.X - this.origin.X) * this.dpi), (float)((world.Y - this.origin.Y) * this.dpi), world.Width * this.dpi, world.Height * this.dpi);
+				get { return this.dpi; }
+			}
+
+			internal PointF ToDevice(PointD point)
+			{
+				return new PointF((float)((point.X - this.origin.X) * this.dpi), (float)((point.Y - this.origin.Y) * this.dpi));
+			}
+
+			internal PointF ToDevice(PointF point)
+			{
+				return this.ToDevice(new PointD(point.X, point.Y));
+			}
+
+			internal RectangleF ToDevice(RectangleD box)
+			{
+				PointF corner = this.ToDevice(box.Location);
+				return new RectangleF(corner.X, corner.Y, (float)(box.Width * this.dpi), (float)(box.Height * this.dpi));
+			}
+
+			/// <summary>The world path moved to device coordinates.</summary>
+			internal void ToDevice(GraphicsPath path)
+			{
+				using (Matrix matrix = new Matrix())
+				{
+					matrix.Translate((float)(-this.origin.X * this.dpi), (float)(-this.origin.Y * this.dpi));
+					matrix.Scale(this.dpi, this.dpi);
+					path.Transform(matrix);
+				}
+			}
+
+			/// <summary>A pen of the given world width (at least a pixel).</summary>
+			internal Pen CreatePen(Color color, float worldWidth)
+			{
+				return new Pen(color, Math.Max(1f, worldWidth * this.dpi));
 			}
 
 			/// <summary>Size of the text in world units.</summary>
 			internal SizeF MeasureString(Graphics graphics, string text)
 			{
-				Matrix world = graphics.Transform;
-				graphics.Transform = this.deviceTransform;
 				SizeF size = graphics.MeasureString(text, this.font);
-				graphics.Transform = world;
 				return new SizeF(size.Width / this.dpi, size.Height / this.dpi);
 			}
 
+			/// <summary>Draws text laid out in a world box (format null: from the box's top-left corner).</summary>
 			internal void DrawString(Graphics graphics, string text, Brush brush, RectangleF worldBox, StringFormat format)
 			{
-				Matrix world = graphics.Transform;
-				graphics.Transform = this.deviceTransform;
-				RectangleF box = this.ToDevice(worldBox);
+				RectangleF box = this.ToDevice(new RectangleD(worldBox.X, worldBox.Y, worldBox.Width, worldBox.Height));
 				if (format != null)
 				{
 					format.FormatFlags |= StringFormatFlags.NoClip;
@@ -56,7 +86,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				{
 					graphics.DrawString(text, this.font, brush, box.Location);
 				}
-				graphics.Transform = world;
 			}
 
 			public void Dispose()
@@ -74,22 +103,19 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		/// </summary>
 		internal static void Paint(Graphics graphics, Diagram diagram, IList<ShapeElement> shapes, float dpi, PointD origin, MouseAction feedback)
 		{
-			GraphicsState state = graphics.Save();
+			SmoothingMode smoothing = graphics.SmoothingMode;
+			TextRenderingHint textHint = graphics.TextRenderingHint;
+			graphics.SmoothingMode = SmoothingMode.AntiAlias;
+			graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
 			try
 			{
-				graphics.SmoothingMode = SmoothingMode.AntiAlias;
-				graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
-				// text is drawn in device units (pixel font, untransformed), where GDI+ implementations agree
-				TextContext font = new TextContext(graphics.Transform, dpi, origin);
-				graphics.ScaleTransform(dpi, dpi);
-				graphics.TranslateTransform((float)-origin.X, (float)-origin.Y);
-				using (font)
+				using (DeviceMapping device = new DeviceMapping(dpi, origin))
 				{
 					foreach (ShapeElement shape in shapes)
 					{
 						if (!(shape is LinkShape) && !shape.IsDeleted)
 						{
-							PaintNode(graphics, shape, font);
+							PaintNode(graphics, shape, device);
 						}
 					}
 					foreach (ShapeElement shape in shapes)
@@ -97,18 +123,19 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 						LinkShape link = shape as LinkShape;
 						if (link != null && !link.IsDeleted)
 						{
-							PaintLink(graphics, link, font);
+							PaintLink(graphics, link, device);
 						}
 					}
-				}
-				if (feedback != null)
-				{
-					feedback.PaintFeedback(graphics);
+					if (feedback != null)
+					{
+						feedback.PaintFeedback(graphics, device);
+					}
 				}
 			}
 			finally
 			{
-				graphics.Restore(state);
+				graphics.SmoothingMode = smoothing;
+				graphics.TextRenderingHint = textHint;
 			}
 		}
 
@@ -141,7 +168,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			return extent;
 		}
 
-		private static void PaintNode(Graphics graphics, ShapeElement shape, TextContext font)
+		private static void PaintNode(Graphics graphics, ShapeElement shape, DeviceMapping device)
 		{
 			RectangleD bounds = shape.AbsoluteBounds;
 			if (bounds.Width > 0 && bounds.Height > 0)
@@ -149,8 +176,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				StyleSet style = shape.StyleSet;
 				using (GraphicsPath path = shape.ShapeGeometry.GetPath(shape))
 				{
+					device.ToDevice(path);
 					Color background = style.GetBrushSettings(DiagramBrushes.ShapeBackground).Color;
-					RectangleF box = RectangleD.ToRectangleF(bounds);
+					RectangleF box = device.ToDevice(bounds);
+					box.Inflate(1, 1);
 					using (Brush brush = shape.HasBackgroundGradient
 						? (Brush)new LinearGradientBrush(box, Color.White, background, shape.BackgroundGradientMode)
 						: new SolidBrush(background))
@@ -158,7 +187,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 						graphics.FillPath(brush, path);
 					}
 					PenSettings outline = style.GetPenSettings(DiagramPens.ShapeOutline);
-					using (Pen pen = new Pen(outline.Color, Math.Max(outline.Width, 0.005f)))
+					using (Pen pen = device.CreatePen(outline.Color, outline.Width))
 					{
 						graphics.DrawPath(pen, path);
 					}
@@ -176,7 +205,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 						string text = field.GetDisplayText(shape);
 						if (!string.IsNullOrEmpty(text))
 						{
-							DrawShapeText(graphics, text, font, textBrush, bounds, shapeDecorator);
+							DrawShapeText(graphics, text, device, textBrush, bounds, shapeDecorator);
 						}
 					}
 				}
@@ -185,16 +214,16 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				if (!(child is LinkShape))
 				{
-					PaintNode(graphics, child, font);
+					PaintNode(graphics, child, device);
 				}
 			}
 			foreach (ShapeElement child in shape.RelativeChildShapes)
 			{
-				PaintNode(graphics, child, font);
+				PaintNode(graphics, child, device);
 			}
 		}
 
-		private static void DrawShapeText(Graphics graphics, string text, TextContext font, Brush brush, RectangleD bounds, ShapeDecorator decorator)
+		private static void DrawShapeText(Graphics graphics, string text, DeviceMapping font, Brush brush, RectangleD bounds, ShapeDecorator decorator)
 		{
 			RectangleF box = RectangleD.ToRectangleF(bounds);
 			box.Offset((float)decorator.Offset.X, (float)decorator.Offset.Y);
@@ -239,7 +268,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			}
 		}
 
-		private static void PaintLink(Graphics graphics, LinkShape link, TextContext font)
+		private static void PaintLink(Graphics graphics, LinkShape link, DeviceMapping device)
 		{
 			IList<PointD> points = link.EdgePoints;
 			if (points.Count < 2)
@@ -248,27 +277,29 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			}
 			StyleSet style = link.StyleSet;
 			PointF[] line = new PointF[points.Count];
+			PointF[] deviceLine = new PointF[points.Count];
 			for (int i = 0; i < points.Count; i++)
 			{
 				line[i] = new PointF((float)points[i].X, (float)points[i].Y);
+				deviceLine[i] = device.ToDevice(points[i]);
 			}
 			PenSettings lineSettings = style.GetPenSettings(DiagramPens.ConnectionLine);
-			using (Pen pen = new Pen(lineSettings.Color, Math.Max(lineSettings.Width, 0.005f)))
+			using (Pen pen = device.CreatePen(lineSettings.Color, lineSettings.Width))
 			{
-				graphics.DrawLines(pen, line);
+				graphics.DrawLines(pen, deviceLine);
 			}
 			PenSettings decoratorPen = style.GetPenSettings(DiagramPens.ConnectionLineDecorator);
 			BrushSettings decoratorBrush = style.GetBrushSettings(DiagramBrushes.ConnectionLineDecorator);
-			using (Pen pen = new Pen(decoratorPen.Color, Math.Max(decoratorPen.Width, 0.005f)))
+			using (Pen pen = device.CreatePen(decoratorPen.Color, decoratorPen.Width))
 			using (Brush brush = new SolidBrush(decoratorBrush.Color))
 			{
 				if (link.DecoratorTo != null)
 				{
-					link.DecoratorTo.Draw(graphics, line[line.Length - 1], line[line.Length - 2], pen, brush);
+					link.DecoratorTo.Draw(graphics, deviceLine[deviceLine.Length - 1], deviceLine[deviceLine.Length - 2], device.Dpi, pen, brush);
 				}
 				if (link.DecoratorFrom != null)
 				{
-					link.DecoratorFrom.Draw(graphics, line[0], line[1], pen, brush);
+					link.DecoratorFrom.Draw(graphics, deviceLine[0], deviceLine[1], device.Dpi, pen, brush);
 				}
 			}
 			using (Brush textBrush = new SolidBrush(style.GetBrushSettings(DiagramBrushes.ShapeText).Color))
@@ -284,14 +315,14 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 					string text = field.GetDisplayText(link);
 					if (!string.IsNullOrEmpty(text))
 					{
-						DrawLinkText(graphics, text, font, textBrush, line, connectorDecorator);
+						DrawLinkText(graphics, text, device, textBrush, line, connectorDecorator);
 					}
 				}
 			}
 		}
 
 		/// <summary>Writes a connector label beside the source end, the target end or the middle, above or below the line.</summary>
-		private static void DrawLinkText(Graphics graphics, string text, TextContext font, Brush brush, PointF[] line, ConnectorDecorator decorator)
+		private static void DrawLinkText(Graphics graphics, string text, DeviceMapping font, Brush brush, PointF[] line, ConnectorDecorator decorator)
 		{
 			PointF anchor, toward;
 			bool top;

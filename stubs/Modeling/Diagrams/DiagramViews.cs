@@ -111,8 +111,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 		}
 
-		/// <summary>Draws what the action shows while in progress (world coordinates).</summary>
-		internal virtual void PaintFeedback(Graphics graphics)
+		/// <summary>Draws what the action shows while in progress.</summary>
+		internal virtual void PaintFeedback(Graphics graphics, DiagramPainter.DeviceMapping device)
 		{
 		}
 
@@ -255,15 +255,14 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			view.ActiveMouseAction = null;
 		}
 
-		internal override void PaintFeedback(Graphics graphics)
+		internal override void PaintFeedback(Graphics graphics, DiagramPainter.DeviceMapping device)
 		{
 			if (this.MouseDownHitShape != null && this.currentPoint.HasValue)
 			{
-				PointD from = this.MouseDownHitShape.AbsoluteBounds.Center;
-				using (Pen pen = new Pen(Color.Gray, 0.01f))
+				using (Pen pen = new Pen(Color.Gray, 1))
 				{
 					pen.DashStyle = DashStyle.Dash;
-					graphics.DrawLine(pen, (float)from.X, (float)from.Y, (float)this.currentPoint.Value.X, (float)this.currentPoint.Value.Y);
+					graphics.DrawLine(pen, device.ToDevice(this.MouseDownHitShape.AbsoluteBounds.Center), device.ToDevice(this.currentPoint.Value));
 				}
 			}
 		}
@@ -570,13 +569,40 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			info.HitDiagramItem.Shape.OnDoubleClick(new DiagramPointEventArgs(this, point));
 		}
 
+		/// <summary>true if the item carries every filter the diagram requires (TargetToolboxItemFilterAttributes).</summary>
+		private static bool AcceptsFilters(Diagram diagram, ToolboxItem item)
+		{
+			foreach (object target in diagram.TargetToolboxItemFilterAttributes)
+			{
+				ToolboxItemFilterAttribute required = target as ToolboxItemFilterAttribute;
+				if (required == null || required.FilterType != ToolboxItemFilterType.Require)
+				{
+					continue;
+				}
+				bool found = false;
+				foreach (object filter in item.Filter)
+				{
+					ToolboxItemFilterAttribute offered = filter as ToolboxItemFilterAttribute;
+					if (offered != null && string.Equals(offered.FilterString, required.FilterString, StringComparison.Ordinal))
+					{
+						found = true;
+					}
+				}
+				if (!found)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
 		/// <summary>Merges the elements of the selected toolbox item into the diagram's model element, at the point.</summary>
 		internal bool DropSelectedToolboxItem(PointD point)
 		{
 			Diagram diagram = this.Diagram;
 			ModelingToolboxItem item = this.view != null ? this.view.SelectedToolboxItem as ModelingToolboxItem : null;
 			ModelElement target = diagram != null ? diagram.ModelElement : null;
-			if (item == null || item.Prototype == null || target == null || !item.Prototype.CanMergeInto(target))
+			if (item == null || item.Prototype == null || target == null || !AcceptsFilters(diagram, item) || !item.Prototype.CanMergeInto(target))
 			{
 				return false;
 			}

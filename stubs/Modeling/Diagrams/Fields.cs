@@ -273,19 +273,19 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			get { return filledArrow; }
 		}
 
-		/// <summary>Draws the decorator at <paramref name="tip"/>, the line arriving from <paramref name="from"/> (world units).</summary>
-		internal abstract void Draw(Graphics graphics, PointF tip, PointF from, Pen pen, Brush brush);
+		/// <summary>Draws the decorator at <paramref name="tip"/>, the line arriving from <paramref name="from"/> (device units, <paramref name="dpi"/> pixels an inch).</summary>
+		internal abstract void Draw(Graphics graphics, PointF tip, PointF from, float dpi, Pen pen, Brush brush);
 
 		private sealed class FilledArrowLinkDecorator : LinkDecorator
 		{
-			internal override void Draw(Graphics graphics, PointF tip, PointF from, Pen pen, Brush brush)
+			internal override void Draw(Graphics graphics, PointF tip, PointF from, float dpi, Pen pen, Brush brush)
 			{
 				double dx = tip.X - from.X, dy = tip.Y - from.Y;
 				double length = Math.Sqrt(dx * dx + dy * dy);
 				if (length < 1e-6) return;
 				dx /= length;
 				dy /= length;
-				const double size = 0.1, half = 0.04;
+				double size = 0.1 * dpi, half = 0.04 * dpi;
 				PointF back = new PointF((float)(tip.X - dx * size), (float)(tip.Y - dy * size));
 				PointF[] head = new PointF[]
 				{

@@ -598,7 +598,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				diagram.AddNestedChild(child);
 			}
-			else if (child is Port && !(this is Diagram))
+			else if (child is Port && diagram.SupportsPorts && !(this is Diagram))
 			{
 				this.AddRelativeChild(child);
 			}
@@ -615,7 +615,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				{
 					node.Size = node.DefaultSize;
 				}
-				if (child is Port && !(this is Diagram))
+				if (child.ParentShape == this && this.RelativeChildShapes.Contains(child))
 				{
 					diagram.PlacePort(node, this);
 				}

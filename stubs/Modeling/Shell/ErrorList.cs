@@ -179,23 +179,10 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			this.serviceProvider = serviceProvider;
 		}
 
-		public IList<ErrorListItem> Items
-		{
-			get { return items.AsReadOnly(); }
-		}
-
 		public void Add(ErrorListItem item)
 		{
 			items.Add(item);
 			Changed();
-		}
-
-		public void Remove(ErrorListItem item)
-		{
-			if (items.Remove(item))
-			{
-				Changed();
-			}
 		}
 
 		public void Clear()

@@ -7,7 +7,7 @@ using System.Linq;
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
 	/// <summary>
-	/// The data of an open model file: a Store made from the document's domain models (with the doc data's
+	/// The data of an open model file: a Store made from the document's domain models (with the package's
 	/// services), the root element, the views showing it and the file's entries in the error list.
 	/// </summary>
 	public abstract class ModelingDocData : DocData, IServiceProvider
@@ -70,12 +70,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			this.rootElement = rootElement;
 		}
 
-		/// <summary>The document's items in the error list.</summary>
-		public IList<ErrorListItem> ErrorListItems
-		{
-			get { return ErrorList.Items; }
-		}
-
 		private ErrorListTaskProvider ErrorList
 		{
 			get
@@ -103,12 +97,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			ErrorList.ResumeRefresh();
 		}
 
-		/// <summary>The views of this document.</summary>
-		public IList<ModelingDocView> DocViews
-		{
-			get { return views.AsReadOnly(); }
-		}
-
 		internal void AddView(ModelingDocView view)
 		{
 			views.Add(view);
@@ -123,7 +111,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			views.Remove(view);
 		}
 
-		/// <summary>After loading, the earlier entries of the file leave the error list and each view loads.</summary>
+		/// <summary>After loading, each view loads (LoadView).</summary>
 		protected override void OnDocumentLoaded(EventArgs e)
 		{
 			base.OnDocumentLoaded(e);
@@ -132,15 +120,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			{
 				view.InitializeView();
 			}
-		}
-
-		public override object GetService(Type serviceType)
-		{
-			if (serviceType == typeof(Store))
-			{
-				return Store;
-			}
-			return base.GetService(serviceType);
 		}
 
 		protected override void Dispose(bool disposing)

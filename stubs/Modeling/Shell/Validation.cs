@@ -37,12 +37,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			this.errorList = new ErrorListTaskProvider(serviceProvider);
 		}
 
-		/// <summary>The items of this observer in the error list.</summary>
-		public System.Collections.Generic.IList<ErrorListItem> Items
-		{
-			get { return errorList.Items; }
-		}
-
 		protected override void OnValidationMessageAdded(ValidationMessage addedMessage)
 		{
 			errorList.Add(new ValidationErrorListItem(serviceProvider, addedMessage));

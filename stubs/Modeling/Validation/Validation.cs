@@ -297,7 +297,8 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 						}
 						catch (TargetInvocationException ex)
 						{
-							throw ex.InnerException;
+							System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+				throw;
 						}
 					}
 				}

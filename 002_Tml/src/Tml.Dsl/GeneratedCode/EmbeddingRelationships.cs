@@ -69,7 +69,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// VoiceApplicationModel domain role 'VoiceApplicationModel'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"States", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.VoiceApplicationModelHasStates/VoiceApplicationModel.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"States", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.VoiceApplicationModelHasStates/VoiceApplicationModel.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("32F29411-893F-46E2-8B97-9F175A3F7FDC")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.VoiceApplicationModelHasStates/VoiceApplicationModel.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.VoiceApplicationModelHasStates/VoiceApplicationModel.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
@@ -94,7 +94,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// State domain role 'State'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"VoiceApplicationModel", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.VoiceApplicationModelHasStates/State.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"VoiceApplicationModel", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.VoiceApplicationModelHasStates/State.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("6174697C-D0A4-4354-A5D8-B753DB081444")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.VoiceApplicationModelHasStates/State.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.VoiceApplicationModelHasStates/State.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
@@ -1035,7 +1035,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// UserInput domain role 'UserInput'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"Confirmation", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.UserInputHasConfirmation/UserInput.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"Confirmation", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.UserInputHasConfirmation/UserInput.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroOne)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("87FC0611-4370-4FAA-B219-FC832D662AB4")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.UserInputHasConfirmation/UserInput.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.UserInputHasConfirmation/UserInput.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
@@ -1060,7 +1060,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// Confirmation domain role 'Confirmation'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"UserInput", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.UserInputHasConfirmation/Confirmation.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"UserInput", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.UserInputHasConfirmation/Confirmation.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("3F23BCC3-ACC3-44A4-A4FF-294B28E7574D")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.UserInputHasConfirmation/Confirmation.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.UserInputHasConfirmation/Confirmation.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
@@ -1230,7 +1230,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// Presentation domain role 'Presentation'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"PresentationBases", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.PresentationHasPresentationBases/Presentation.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.OneMany)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"PresentationBases", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.PresentationHasPresentationBases/Presentation.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.OneMany)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("A30FCFF2-4E7E-4D47-A800-7A478E8C4445")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.PresentationHasPresentationBases/Presentation.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.PresentationHasPresentationBases/Presentation.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
@@ -1255,7 +1255,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// PresentationBase domain role 'PresentationBase'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"Presentation", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.PresentationHasPresentationBases/PresentationBase.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"Presentation", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.PresentationHasPresentationBases/PresentationBase.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("5AE077E1-58A6-4332-84D2-74A53A111E20")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.PresentationHasPresentationBases/PresentationBase.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.PresentationHasPresentationBases/PresentationBase.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
@@ -1416,7 +1416,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// AudioPresentation domain role 'AudioPresentation'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"Audio", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.AudioPresentationHasAudio/AudioPresentation.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"Audio", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.AudioPresentationHasAudio/AudioPresentation.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("43A85FF8-7EE9-4C24-BA41-F00A020F75CD")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.AudioPresentationHasAudio/AudioPresentation.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.AudioPresentationHasAudio/AudioPresentation.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
@@ -1441,7 +1441,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// Audio domain role 'Audio'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"AudioPresentation", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.AudioPresentationHasAudio/Audio.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"AudioPresentation", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.AudioPresentationHasAudio/Audio.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("DBAAE422-B52B-48BC-AE92-20489AD39424")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.AudioPresentationHasAudio/Audio.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.AudioPresentationHasAudio/Audio.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
@@ -1602,7 +1602,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// AudioPresentation domain role 'AudioPresentation'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"Grammars", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.AudioPresentationHasGrammars/AudioPresentation.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName = @"Grammars", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.AudioPresentationHasGrammars/AudioPresentation.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("C8471859-64A7-4285-BCC1-82FB25B75582")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.AudioPresentationHasGrammars/AudioPresentation.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.AudioPresentationHasGrammars/AudioPresentation.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
@@ -1627,7 +1627,7 @@ namespace Caldetix.Studio.Tml
 		/// <summary>
 		/// Grammar domain role 'Grammar'.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"AudioPresentation", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.AudioPresentationHasGrammars/Grammar.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = @"AudioPresentation", PropertyDisplayNameKey = @"Caldetix.Studio.Tml.AudioPresentationHasGrammars/Grammar.PropertyDisplayName", PropagatesDelete = true, Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[Microsoft.VisualStudio.Modeling.DomainObjectId("9E1356F8-537B-4A0C-ADB4-58A0E1480AE5")]
 		[Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Caldetix.Studio.Tml.AudioPresentationHasGrammars/Grammar.Description", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
 		[Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Caldetix.Studio.Tml.AudioPresentationHasGrammars/Grammar.DisplayName", typeof(global::Caldetix.Studio.Tml.TmlDomainModel), @"Caldetix.Studio.Tml.GeneratedCode.DomainModelResx")]
