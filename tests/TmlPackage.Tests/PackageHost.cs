@@ -4,6 +4,11 @@ using System.IO;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Modeling.Shell;
 using VisualStudio.StandIn;
+using Xunit;
+
+// The package runs on the shell's one thread, as in Visual Studio (the generated TmlDomainModel.CreateElement fills a
+// static map on first use): the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace TmlPackage.Tests
 {

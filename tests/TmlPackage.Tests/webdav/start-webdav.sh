@@ -42,9 +42,13 @@ else
 fi
 
 "$APACHE2" -f "$HERE/httpd.conf" -k start
+# apache writes its pid file once it listens; it does not when the port is taken
 for i in $(seq 50); do
-  if (exec 3<>"/dev/tcp/127.0.0.1/$DAV_PORT") 2>/dev/null; then break; fi
+  if [ -f "$DAV_DIR/httpd.pid" ] && (exec 3<>"/dev/tcp/127.0.0.1/$DAV_PORT") 2>/dev/null; then break; fi
   sleep 0.1
 done
+if [ ! -f "$DAV_DIR/httpd.pid" ]; then
+  echo "apache2 did not start on 127.0.0.1:$DAV_PORT" >&2; cat "$DAV_DIR/logs/error.log" >&2; exit 1
+fi
 echo "$DAV_DIR"
 echo "http://127.0.0.1:$DAV_PORT/"
