@@ -211,6 +211,12 @@ namespace Microsoft.VisualStudio.Modeling
 			foreach (ProtoElement root in this.rootProtoElements)
 			{
 				target.CallMergeRelate(created[root], group);
+				// A merged element without a name gets one that its new siblings do not have.
+				ModelElement element = created[root];
+				if (DomainClassInfo.HasNameProperty(element) && string.IsNullOrEmpty(element.GetDomainClass().NameDomainProperty.GetValue(element) as string))
+				{
+					DomainClassInfo.SetUniqueName(element);
+				}
 			}
 			return group;
 		}
