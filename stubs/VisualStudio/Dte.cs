@@ -170,18 +170,13 @@ namespace VisualStudio.StandIn
 			get { return fullName; }
 		}
 
-		public string Name
-		{
-			get { return Path.GetFileNameWithoutExtension(fullName); }
-			set { throw new NotSupportedException(); }
-		}
-
 		public ProjectItems ProjectItems
 		{
 			get { return new DiskProjectItems(shell, this, Path.GetDirectoryName(fullName)); }
 		}
 
 		#region Project (members nothing calls)
+		string EnvDTE.Project.Name { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
 		string EnvDTE.Project.FileName { get { throw new NotSupportedException(); } }
 		bool EnvDTE.Project.IsDirty { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
 		EnvDTE.Projects EnvDTE.Project.Collection { get { throw new NotSupportedException(); } }
@@ -236,11 +231,6 @@ namespace VisualStudio.StandIn
 			}
 		}
 
-		public int Count
-		{
-			get { return Items.Count(); }
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return Items.GetEnumerator();
@@ -279,6 +269,7 @@ namespace VisualStudio.StandIn
 		}
 
 		#region ProjectItems (members nothing calls)
+		int EnvDTE.ProjectItems.Count { get { throw new NotSupportedException(); } }
 		object EnvDTE.ProjectItems.Parent { get { throw new NotSupportedException(); } }
 		EnvDTE.DTE EnvDTE.ProjectItems.DTE { get { throw new NotSupportedException(); } }
 		string EnvDTE.ProjectItems.Kind { get { throw new NotSupportedException(); } }
@@ -322,12 +313,6 @@ namespace VisualStudio.StandIn
 			set { throw new NotSupportedException(); }
 		}
 
-		/// <summary>The items of a folder.</summary>
-		public ProjectItems ProjectItems
-		{
-			get { return new DiskProjectItems(shell, project, path); }
-		}
-
 		/// <summary>Removes the item from the project and deletes it from disk.</summary>
 		public void Delete()
 		{
@@ -342,6 +327,7 @@ namespace VisualStudio.StandIn
 		}
 
 		#region ProjectItem (members nothing calls)
+		EnvDTE.ProjectItems EnvDTE.ProjectItem.ProjectItems { get { throw new NotSupportedException(); } }
 		string EnvDTE.ProjectItem.get_FileNames(short index) { throw new NotSupportedException(); }
 		short EnvDTE.ProjectItem.FileCount { get { throw new NotSupportedException(); } }
 		EnvDTE.ProjectItems EnvDTE.ProjectItem.Collection { get { throw new NotSupportedException(); } }

@@ -12,7 +12,6 @@ namespace VisualStudio.StandIn
 	public sealed class WindowFrame : IVsWindowFrame
 	{
 		private readonly VisualStudioShell shell;
-		private readonly Dictionary<int, object> properties = new Dictionary<int, object>();
 
 		internal WindowFrame(VisualStudioShell shell, ModelingWindowPane pane, object docData, string moniker, string caption, Guid cmdUIContext, bool isDocument)
 		{
@@ -47,24 +46,6 @@ namespace VisualStudio.StandIn
 			return VSConstants.S_OK;
 		}
 
-		public int Hide()
-		{
-			IsShown = false;
-			shell.HideFrame(this);
-			return VSConstants.S_OK;
-		}
-
-		public int IsVisible()
-		{
-			return IsShown ? VSConstants.S_OK : VSConstants.S_FALSE;
-		}
-
-		public int CloseFrame(uint grfSaveOptions)
-		{
-			shell.CloseFrame(this);
-			return VSConstants.S_OK;
-		}
-
 		public int GetProperty(int propid, out object pvar)
 		{
 			switch ((__VSFPROPID)propid)
@@ -75,23 +56,16 @@ namespace VisualStudio.StandIn
 				case __VSFPROPID.VSFPROPID_DocData:
 					pvar = DocData;
 					return DocData != null ? VSConstants.S_OK : VSConstants.E_FAIL;
-				case __VSFPROPID.VSFPROPID_pszMkDocument:
-					pvar = Moniker;
-					return Moniker != null ? VSConstants.S_OK : VSConstants.E_FAIL;
-				case __VSFPROPID.VSFPROPID_Caption:
-					pvar = Caption;
-					return VSConstants.S_OK;
 			}
-			return properties.TryGetValue(propid, out pvar) ? VSConstants.S_OK : VSConstants.E_NOTIMPL;
-		}
-
-		public int SetProperty(int propid, object var)
-		{
-			properties[propid] = var;
-			return VSConstants.S_OK;
+			pvar = null;
+			return VSConstants.E_NOTIMPL;
 		}
 
 		#region IVsWindowFrame (members nothing calls)
+		int IVsWindowFrame.Hide() { throw new NotSupportedException(); }
+		int IVsWindowFrame.IsVisible() { throw new NotSupportedException(); }
+		int IVsWindowFrame.CloseFrame(uint grfSaveOptions) { throw new NotSupportedException(); }
+		int IVsWindowFrame.SetProperty(int propid, object var) { throw new NotSupportedException(); }
 		int IVsWindowFrame.SetFramePos(VSSETFRAMEPOS dwSFP, ref Guid rguidRelativeTo, int x, int y, int cx, int cy) { throw new NotSupportedException(); }
 		int IVsWindowFrame.GetFramePos(VSSETFRAMEPOS[] pdwSFP, out Guid pguidRelativeTo, out int px, out int py, out int pcx, out int pcy) { throw new NotSupportedException(); }
 		int IVsWindowFrame.GetGuidProperty(int propid, out Guid pguid) { throw new NotSupportedException(); }

@@ -54,18 +54,6 @@ namespace VisualStudio.StandIn
 			}
 		}
 
-		/// <summary>The doc data objects of the open documents.</summary>
-		public IEnumerable<object> DocDatas
-		{
-			get
-			{
-				foreach (Entry entry in entries.Values)
-				{
-					yield return entry.DocData;
-				}
-			}
-		}
-
 		public int RegisterAndLockDocument(uint grfRDTLockType, string pszMkDocument, IVsHierarchy pHier, uint itemid, IntPtr punkDocData, out uint pdwCookie)
 		{
 			pdwCookie = nextCookie++;
@@ -77,17 +65,6 @@ namespace VisualStudio.StandIn
 			{
 				persist.OnRegisterDocData(pdwCookie, pHier, itemid);
 			}
-			return VSConstants.S_OK;
-		}
-
-		public int LockDocument(uint grfRDTLockType, uint dwCookie)
-		{
-			Entry entry;
-			if (!entries.TryGetValue(dwCookie, out entry))
-			{
-				return VSConstants.E_INVALIDARG;
-			}
-			Lock(entry, grfRDTLockType);
 			return VSConstants.S_OK;
 		}
 
@@ -132,28 +109,6 @@ namespace VisualStudio.StandIn
 			return VSConstants.S_OK;
 		}
 
-		public int GetDocumentInfo(uint docCookie, out uint pgrfRDTFlags, out uint pdwReadLocks, out uint pdwEditLocks, out string pbstrMkDocument, out IVsHierarchy ppHier, out uint pitemid, out IntPtr ppunkDocData)
-		{
-			Entry entry;
-			if (!entries.TryGetValue(docCookie, out entry))
-			{
-				pgrfRDTFlags = pdwReadLocks = pdwEditLocks = 0;
-				pbstrMkDocument = null;
-				ppHier = null;
-				pitemid = VSConstants.VSITEMID_NIL;
-				ppunkDocData = IntPtr.Zero;
-				return VSConstants.E_INVALIDARG;
-			}
-			pgrfRDTFlags = 0;
-			pdwReadLocks = entry.ReadLocks;
-			pdwEditLocks = entry.EditLocks;
-			pbstrMkDocument = entry.Moniker;
-			ppHier = entry.Hierarchy;
-			pitemid = entry.ItemId;
-			ppunkDocData = Marshal.GetIUnknownForObject(entry.DocData);
-			return VSConstants.S_OK;
-		}
-
 		public int NotifyOnAfterSave(uint dwCookie)
 		{
 			return entries.ContainsKey(dwCookie) ? VSConstants.S_OK : VSConstants.E_INVALIDARG;
@@ -187,19 +142,9 @@ namespace VisualStudio.StandIn
 			return Find(moniker) != 0;
 		}
 
-		public bool IsCookieValid(uint cookie)
-		{
-			return entries.ContainsKey(cookie);
-		}
-
 		public uint GetDocumentCookie(string moniker)
 		{
 			return Find(moniker);
-		}
-
-		public string GetDocumentMoniker(uint cookie)
-		{
-			return entries[cookie].Moniker;
 		}
 
 		public void GetDocumentHierarchyItem(uint cookie, out IVsHierarchy hierarchy, out uint itemID)
@@ -209,11 +154,6 @@ namespace VisualStudio.StandIn
 			itemID = entry.ItemId;
 		}
 
-		public object GetDocumentData(uint cookie)
-		{
-			return entries[cookie].DocData;
-		}
-
 		public bool IsDocumentDirty(uint cookie)
 		{
 			IVsPersistDocData persist = entries[cookie].DocData as IVsPersistDocData;
@@ -221,17 +161,9 @@ namespace VisualStudio.StandIn
 			return persist != null && ErrorHandler.Succeeded(persist.IsDocDataDirty(out dirty)) && dirty != 0;
 		}
 
-		public uint GetDocumentReadLockCount(uint cookie)
-		{
-			return entries[cookie].ReadLocks;
-		}
-
-		public uint GetDocumentEditLockCount(uint cookie)
-		{
-			return entries[cookie].EditLocks;
-		}
-
 		#region IVsRunningDocumentTable (members nothing calls)
+		int IVsRunningDocumentTable.LockDocument(uint grfRDTLockType, uint dwCookie) { throw new NotSupportedException(); }
+		int IVsRunningDocumentTable.GetDocumentInfo(uint docCookie, out uint pgrfRDTFlags, out uint pdwReadLocks, out uint pdwEditLocks, out string pbstrMkDocument, out IVsHierarchy ppHier, out uint pitemid, out IntPtr ppunkDocData) { throw new NotSupportedException(); }
 		int IVsRunningDocumentTable.RenameDocument(string pszMkDocumentOld, string pszMkDocumentNew, IntPtr pHier, uint itemidNew) { throw new NotSupportedException(); }
 		int IVsRunningDocumentTable.AdviseRunningDocTableEvents(IVsRunningDocTableEvents pSink, out uint pdwCookie) { throw new NotSupportedException(); }
 		int IVsRunningDocumentTable.UnadviseRunningDocTableEvents(uint dwCookie) { throw new NotSupportedException(); }
@@ -243,6 +175,11 @@ namespace VisualStudio.StandIn
 		int IVsRunningDocumentTable.ModifyDocumentFlags(uint docCookie, uint grfFlags, int fSet) { throw new NotSupportedException(); }
 		#endregion
 		#region IVsRunningDocumentTable4 (members nothing calls)
+		bool IVsRunningDocumentTable4.IsCookieValid(uint cookie) { throw new NotSupportedException(); }
+		string IVsRunningDocumentTable4.GetDocumentMoniker(uint cookie) { throw new NotSupportedException(); }
+		object IVsRunningDocumentTable4.GetDocumentData(uint cookie) { throw new NotSupportedException(); }
+		uint IVsRunningDocumentTable4.GetDocumentReadLockCount(uint cookie) { throw new NotSupportedException(); }
+		uint IVsRunningDocumentTable4.GetDocumentEditLockCount(uint cookie) { throw new NotSupportedException(); }
 		uint IVsRunningDocumentTable4.GetRelatedSaveTreeItems(uint cookie, uint grfSave, uint celt, VSSAVETREEITEM[] rgSaveTreeItems) { throw new NotSupportedException(); }
 		void IVsRunningDocumentTable4.NotifyDocumentChangedEx(uint cookie, uint attributes) { throw new NotSupportedException(); }
 		bool IVsRunningDocumentTable4.IsDocumentReadOnly(uint cookie) { throw new NotSupportedException(); }

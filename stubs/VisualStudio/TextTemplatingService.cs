@@ -4,7 +4,6 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextTemplating.VSHost;
@@ -17,7 +16,8 @@ namespace VisualStudio.StandIn
 	{
 		private readonly IServiceProvider serviceProvider;
 		private readonly Dictionary<string, Type> directiveProcessors = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
-		private TemplateErrors sessionErrors;
+		private ErrorListTaskProvider sessionErrors;
+		private bool sessionHadErrors;
 
 		internal TextTemplatingService(IServiceProvider serviceProvider)
 		{
@@ -32,12 +32,13 @@ namespace VisualStudio.StandIn
 
 		public void BeginErrorSession()
 		{
-			sessionErrors = new TemplateErrors(serviceProvider);
+			sessionErrors = new ErrorListTaskProvider(serviceProvider);
+			sessionHadErrors = false;
 		}
 
 		public bool EndErrorSession()
 		{
-			bool hadErrors = sessionErrors != null && sessionErrors.HasErrors;
+			bool hadErrors = sessionErrors != null && sessionHadErrors;
 			sessionErrors = null;
 			return hadErrors;
 		}
@@ -54,112 +55,14 @@ namespace VisualStudio.StandIn
 			string output;
 			generator.ProcessTemplate(inputFile, content, ref outputFile, out output);
 
-			TemplateErrors errors = sessionErrors ?? new TemplateErrors(serviceProvider);
+			// The errors of a session are listed together; outside a session, each template's errors on their own.
+			ErrorListTaskProvider errors = sessionErrors ?? new ErrorListTaskProvider(serviceProvider);
 			foreach (CompilerError error in generator.Errors)
 			{
-				if (callback != null)
-				{
-					callback.ErrorCallback(error.IsWarning, error.ErrorText, error.Line, error.Column);
-				}
-				errors.Add(error);
+				sessionHadErrors |= !error.IsWarning;
+				errors.Add(new TemplateErrorItem(error));
 			}
 			return output ?? string.Empty;
-		}
-
-		/// <summary>The template errors of one session, as error list items.</summary>
-		private sealed class TemplateErrors
-		{
-			private readonly IServiceProvider serviceProvider;
-			private IVsTaskList taskList;
-			private uint cookie;
-			private readonly List<ErrorListItem> items = new List<ErrorListItem>();
-
-			public TemplateErrors(IServiceProvider serviceProvider)
-			{
-				this.serviceProvider = serviceProvider;
-			}
-
-			public bool HasErrors { get; private set; }
-
-			public void Add(CompilerError error)
-			{
-				HasErrors |= !error.IsWarning;
-				items.Add(new TemplateErrorItem(serviceProvider, error));
-				if (taskList == null)
-				{
-					taskList = serviceProvider.GetService(typeof(SVsErrorList)) as IVsTaskList;
-					if (taskList == null)
-					{
-						return;
-					}
-					taskList.RegisterTaskProvider(new Provider(items), out cookie);
-				}
-				taskList.RefreshTasks(cookie);
-			}
-
-			private sealed class Provider : IVsTaskProvider
-			{
-				private readonly List<ErrorListItem> items;
-
-				public Provider(List<ErrorListItem> items)
-				{
-					this.items = items;
-				}
-
-				public int EnumTaskItems(out IVsEnumTaskItems ppenum)
-				{
-					ppenum = new Enumerator(items.ToArray());
-					return VSConstants.S_OK;
-				}
-
-				int IVsTaskProvider.ImageList(out IntPtr phImageList) { throw new NotSupportedException(); }
-				int IVsTaskProvider.SubcategoryList(uint cbstr, string[] rgbstr, out uint pcActual) { throw new NotSupportedException(); }
-				int IVsTaskProvider.ReRegistrationKey(out string pbstrKey) { throw new NotSupportedException(); }
-				int IVsTaskProvider.OnTaskListFinalRelease(IVsTaskList pTaskList) { throw new NotSupportedException(); }
-			}
-
-			private sealed class Enumerator : IVsEnumTaskItems
-			{
-				private readonly ErrorListItem[] items;
-				private int position;
-
-				public Enumerator(ErrorListItem[] items)
-				{
-					this.items = items;
-				}
-
-				public int Next(uint celt, IVsTaskItem[] rgelt, uint[] pceltFetched)
-				{
-					uint fetched = 0;
-					while (fetched < celt && position < items.Length)
-					{
-						rgelt[fetched++] = items[position++];
-					}
-					if (pceltFetched != null && pceltFetched.Length > 0)
-					{
-						pceltFetched[0] = fetched;
-					}
-					return fetched == celt ? VSConstants.S_OK : VSConstants.S_FALSE;
-				}
-
-				public int Skip(uint celt)
-				{
-					position = (int)Math.Min(items.Length, position + celt);
-					return VSConstants.S_OK;
-				}
-
-				public int Reset()
-				{
-					position = 0;
-					return VSConstants.S_OK;
-				}
-
-				public int Clone(out IVsEnumTaskItems ppenum)
-				{
-					ppenum = new Enumerator(items) { position = position };
-					return VSConstants.S_OK;
-				}
-			}
 		}
 
 		/// <summary>An error list entry for a template error.</summary>
@@ -167,8 +70,7 @@ namespace VisualStudio.StandIn
 		{
 			private readonly CompilerError error;
 
-			public TemplateErrorItem(IServiceProvider serviceProvider, CompilerError error)
-				: base(serviceProvider)
+			public TemplateErrorItem(CompilerError error)
 			{
 				this.error = error;
 			}
@@ -176,11 +78,6 @@ namespace VisualStudio.StandIn
 			public override string Text
 			{
 				get { return error.ErrorText; }
-			}
-
-			public override VSTASKCATEGORY Category
-			{
-				get { return VSTASKCATEGORY.CAT_BUILDCOMPILE; }
 			}
 
 			public override __VSERRORCATEGORY ErrorCategory

@@ -48,11 +48,6 @@ namespace VisualStudio.StandIn
 			OnChanged();
 		}
 
-		public void AddToolboxItem(ToolboxItem toolboxItem)
-		{
-			AddToolboxItem(toolboxItem, selectedCategory);
-		}
-
 		public ToolboxItemCollection GetToolboxItems(string category)
 		{
 			return new ToolboxItemCollection(items.Where(i => i.Key == category).Select(i => i.Value).ToArray());
@@ -64,11 +59,6 @@ namespace VisualStudio.StandIn
 		}
 
 		public ToolboxItem GetSelectedToolboxItem()
-		{
-			return selectedItem;
-		}
-
-		public ToolboxItem GetSelectedToolboxItem(IDesignerHost host)
 		{
 			return selectedItem;
 		}
@@ -85,13 +75,10 @@ namespace VisualStudio.StandIn
 			SetSelectedToolboxItem(null);
 		}
 
-		public void RemoveToolboxItem(ToolboxItem toolboxItem)
-		{
-			items.RemoveAll(i => i.Value == toolboxItem);
-			OnChanged();
-		}
-
 		#region IToolboxService (members nothing calls)
+		void IToolboxService.AddToolboxItem(ToolboxItem toolboxItem) { throw new NotSupportedException(); }
+		ToolboxItem IToolboxService.GetSelectedToolboxItem(IDesignerHost host) { throw new NotSupportedException(); }
+		void IToolboxService.RemoveToolboxItem(ToolboxItem toolboxItem) { throw new NotSupportedException(); }
 		void IToolboxService.AddCreator(ToolboxItemCreatorCallback creator, string format) { throw new NotSupportedException(); }
 		void IToolboxService.AddCreator(ToolboxItemCreatorCallback creator, string format, IDesignerHost host) { throw new NotSupportedException(); }
 		void IToolboxService.AddLinkedToolboxItem(ToolboxItem toolboxItem, IDesignerHost host) { throw new NotSupportedException(); }

@@ -39,41 +39,35 @@ namespace VisualStudio.StandIn
 		public VisualStudioShell()
 		{
 			Editors = new RegisterEditors();
-			UIShell = new UIShell(this);
-			OpenDocumentService = new UIShellOpenDocument(this);
 			RunningDocumentTable = new RunningDocumentTable();
 			MonitorSelection = new MonitorSelection();
 			ErrorList = new ErrorList();
 			Toolbox = new Toolbox();
-			Dte = new Dte(this);
 			TextTemplating = new TextTemplatingService(this);
 			MessageBoxHandler = UIShell.ShowOnScreen;
 
 			AddService(Editors, typeof(SVsRegisterEditors), typeof(IVsRegisterEditors));
-			AddService(UIShell, typeof(SVsUIShell), typeof(IVsUIShell));
-			AddService(OpenDocumentService, typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument));
+			AddService(new UIShell(this), typeof(SVsUIShell), typeof(IVsUIShell));
+			AddService(new UIShellOpenDocument(this), typeof(SVsUIShellOpenDocument), typeof(IVsUIShellOpenDocument));
 			AddService(RunningDocumentTable, typeof(SVsRunningDocumentTable), typeof(IVsRunningDocumentTable));
 			AddService(MonitorSelection, typeof(SVsShellMonitorSelection), typeof(IVsMonitorSelection));
 			AddService(ErrorList, typeof(SVsErrorList), typeof(SVsTaskList), typeof(IVsTaskList));
 			AddService(Toolbox, typeof(IToolboxService));
-			AddService(Dte, typeof(EnvDTE.DTE), typeof(SDTE));
+			AddService(new Dte(this), typeof(EnvDTE.DTE), typeof(SDTE));
 			AddService(TextTemplating, typeof(STextTemplating), typeof(ITextTemplating));
 		}
 
 		public RegisterEditors Editors { get; private set; }
-		public UIShell UIShell { get; private set; }
-		public UIShellOpenDocument OpenDocumentService { get; private set; }
 		public RunningDocumentTable RunningDocumentTable { get; private set; }
 		public MonitorSelection MonitorSelection { get; private set; }
 		public ErrorList ErrorList { get; private set; }
 		public Toolbox Toolbox { get; private set; }
-		public Dte Dte { get; private set; }
 		public TextTemplatingService TextTemplating { get; private set; }
 
 		/// <summary>Answers the message boxes of the shell (a real message box unless replaced).</summary>
 		public MessageBoxHandler MessageBoxHandler { get; set; }
 
-		/// <summary>Raised when a frame is added, activated, shown, hidden or closed.</summary>
+		/// <summary>Raised when a frame is added, activated, shown or closed.</summary>
 		public event EventHandler FramesChanged;
 
 		private void AddService(object service, params Type[] serviceTypes)
@@ -90,19 +84,7 @@ namespace VisualStudio.StandIn
 			return services.TryGetValue(serviceType, out service) ? service : null;
 		}
 
-		int Microsoft.VisualStudio.OLE.Interop.IServiceProvider.QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
-		{
-			ppvObject = IntPtr.Zero;
-			foreach (KeyValuePair<Type, object> service in services)
-			{
-				if (service.Key.GUID == guidService)
-				{
-					ppvObject = Marshal.GetIUnknownForObject(service.Value);
-					return VSConstants.S_OK;
-				}
-			}
-			return VSConstants.E_NOINTERFACE;
-		}
+		int Microsoft.VisualStudio.OLE.Interop.IServiceProvider.QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject) { throw new NotSupportedException(); }
 
 		#region Packages and commands
 		/// <summary>
@@ -398,11 +380,6 @@ namespace VisualStudio.StandIn
 		}
 
 		internal void ShowFrame(WindowFrame frame)
-		{
-			OnFramesChanged();
-		}
-
-		internal void HideFrame(WindowFrame frame)
 		{
 			OnFramesChanged();
 		}

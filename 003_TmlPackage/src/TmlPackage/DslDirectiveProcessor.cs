@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Text;
 
 using Microsoft.VisualStudio.Modeling;
-using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.TextTemplating;
 
 namespace Caldetix.Studio.Tml

@@ -80,7 +80,6 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		Normal,
 		Calculated,
-		CustomStorage,
 	}
 
 	/// <summary>Extra information about a domain property.</summary>
@@ -109,8 +108,6 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		/// <summary>At once, when the change is made.</summary>
 		Inline,
-		/// <summary>When the transaction in which the change was made commits.</summary>
-		LocalCommit,
 		/// <summary>When the outermost transaction commits.</summary>
 		TopLevelCommit,
 	}

@@ -40,20 +40,12 @@ namespace Microsoft.VisualStudio.Modeling
 	/// <summary>Metadata of a domain model.</summary>
 	public partial class DomainModelInfo : DomainObjectInfo
 	{
-		private readonly Type implementationType;
 		private readonly DomainModel instance;
 
-		internal DomainModelInfo(Guid id, string name, Type implementationType, DomainModel instance)
+		internal DomainModelInfo(Guid id, string name, DomainModel instance)
 			: base(id, name)
 		{
-			this.implementationType = implementationType;
 			this.instance = instance;
-		}
-
-		/// <summary>The DomainModel subclass (null for the built-in core model).</summary>
-		internal Type ImplementationType
-		{
-			get { return this.implementationType; }
 		}
 
 		/// <summary>The instance loaded in the store (null for the built-in core model).</summary>
@@ -71,7 +63,6 @@ namespace Microsoft.VisualStudio.Modeling
 		private DomainClassInfo baseDomainClass;
 		internal readonly List<DomainClassInfo> localDescendants = new List<DomainClassInfo>();
 		internal readonly List<DomainPropertyInfo> localDomainProperties = new List<DomainPropertyInfo>();
-		internal readonly List<DomainRoleInfo> localDomainRolesPlayed = new List<DomainRoleInfo>();
 		private ReadOnlyCollection<DomainClassInfo> allDescendants;
 
 		internal DomainClassInfo(Guid id, Type implementationClass, DomainModelInfo domainModel)
@@ -89,11 +80,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public Type ImplementationClass
 		{
 			get { return this.implementationClass; }
-		}
-
-		internal string FullName
-		{
-			get { return this.implementationClass.FullName; }
 		}
 
 		internal bool IsAbstract
@@ -137,17 +123,6 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 		}
 
-		internal ReadOnlyCollection<DomainClassInfo> LocalDescendants
-		{
-			get { return this.localDescendants.AsReadOnly(); }
-		}
-
-		/// <summary>The domain properties declared on this class.</summary>
-		internal ReadOnlyCollection<DomainPropertyInfo> LocalDomainProperties
-		{
-			get { return this.localDomainProperties.AsReadOnly(); }
-		}
-
 		/// <summary>The domain properties of this class and its bases (base ones first).</summary>
 		internal ReadOnlyCollection<DomainPropertyInfo> AllDomainProperties
 		{
@@ -165,26 +140,6 @@ namespace Microsoft.VisualStudio.Modeling
 				}
 				return all.AsReadOnly();
 			}
-		}
-
-		/// <summary>The roles that instances of this class (or of its bases) can play.</summary>
-		internal ReadOnlyCollection<DomainRoleInfo> AllDomainRolesPlayed
-		{
-			get
-			{
-				List<DomainRoleInfo> all = new List<DomainRoleInfo>();
-				for (DomainClassInfo c = this; c != null; c = c.baseDomainClass)
-				{
-					all.AddRange(c.localDomainRolesPlayed);
-				}
-				return all.AsReadOnly();
-			}
-		}
-
-		/// <summary>The roles declared with this class as role player.</summary>
-		internal ReadOnlyCollection<DomainRoleInfo> LocalDomainRolesPlayed
-		{
-			get { return this.localDomainRolesPlayed.AsReadOnly(); }
 		}
 
 		/// <summary>The property marked [ElementName] on this class or a base, or null.</summary>
@@ -216,11 +171,6 @@ namespace Microsoft.VisualStudio.Modeling
 				}
 			}
 			return false;
-		}
-
-		internal bool IsDerivedFrom(DomainClassInfo domainClass)
-		{
-			return domainClass != null && this.IsDerivedFrom(domainClass.Id);
 		}
 
 		public DomainPropertyInfo FindDomainProperty(string propertyName, bool findInBaseClasses)
@@ -386,16 +336,13 @@ namespace Microsoft.VisualStudio.Modeling
 	public partial class DomainRoleInfo : DomainObjectInfo
 	{
 		private readonly DomainRelationshipInfo domainRelationship;
-		private readonly PropertyInfo linkProperty;
 		private readonly DomainRoleAttribute attribute;
-		private DomainClassInfo rolePlayer;
 		private DomainRoleInfo baseDomainRole;
 
-		internal DomainRoleInfo(Guid id, string name, DomainRelationshipInfo domainRelationship, PropertyInfo linkProperty, DomainRoleAttribute attribute)
+		internal DomainRoleInfo(Guid id, string name, DomainRelationshipInfo domainRelationship, DomainRoleAttribute attribute)
 			: base(id, name)
 		{
 			this.domainRelationship = domainRelationship;
-			this.linkProperty = linkProperty;
 			this.attribute = attribute ?? new DomainRoleAttribute(DomainRoleOrder.Source);
 		}
 
@@ -404,23 +351,11 @@ namespace Microsoft.VisualStudio.Modeling
 			get { return this.domainRelationship; }
 		}
 
-		/// <summary>The domain class of the elements that play this role.</summary>
-		internal DomainClassInfo RolePlayer
-		{
-			get { return this.rolePlayer; }
-			set { this.rolePlayer = value; }
-		}
-
 		/// <summary>The same end of the base relationship, if the relationship derives from another.</summary>
 		internal DomainRoleInfo BaseDomainRole
 		{
 			get { return this.baseDomainRole; }
 			set { this.baseDomainRole = value; }
-		}
-
-		internal PropertyInfo LinkPropertyInfo
-		{
-			get { return this.linkProperty; }
 		}
 
 		internal bool IsSource
@@ -439,27 +374,6 @@ namespace Microsoft.VisualStudio.Modeling
 			get { return this.domainRelationship.DomainRoles[1 - this.Index]; }
 		}
 
-		internal Multiplicity Multiplicity
-		{
-			get { return this.attribute.Multiplicity; }
-		}
-
-		internal bool IsMany
-		{
-			get { return this.Multiplicity == Multiplicity.ZeroMany || this.Multiplicity == Multiplicity.OneMany; }
-		}
-
-		/// <summary>Name of the property on the role player that holds the opposite role players.</summary>
-		internal string PropertyName
-		{
-			get { return this.attribute.PropertyName; }
-		}
-
-		internal string PropertyDisplayNameKey
-		{
-			get { return this.attribute.PropertyDisplayNameKey; }
-		}
-
 		/// <summary>Whether deleting a link of the relationship deletes the player of this role ([DomainRole(PropagatesDelete = true)]).</summary>
 		internal bool PropagatesDelete
 		{
@@ -476,25 +390,6 @@ namespace Microsoft.VisualStudio.Modeling
 		internal bool IsEmbedded
 		{
 			get { return this.domainRelationship.IsEmbedding && !this.IsSource; }
-		}
-
-		/// <summary>Whether this role is the given one or derives from it.</summary>
-		internal bool IsDerivedFrom(Guid domainRoleId)
-		{
-			for (DomainRoleInfo r = this; r != null; r = r.baseDomainRole)
-			{
-				if (r.Id == domainRoleId)
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
-		/// <summary>The links in which the element plays the given role (or a role derived from it), in order.</summary>
-		internal ReadOnlyCollection<ElementLink> GetElementLinks(ModelElement element)
-		{
-			return element.GetLinks(this).AsReadOnly();
 		}
 
 		/// <summary>The player of the role opposite to this one, for an element that plays this role (the first one).</summary>
@@ -537,7 +432,8 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 		}
 
-		public static ModelElement GetRolePlayer(ElementLink link, Guid domainRoleId)
+		/// <summary>The role of the link's relationship that is, or derives from, the given role (an ArgumentException if none).</summary>
+		private static DomainRoleInfo FindRole(ElementLink link, Guid domainRoleId)
 		{
 			if (link == null) throw new ArgumentNullException("link");
 			DomainRoleInfo role = link.GetDomainRelationship().FindRole(domainRoleId);
@@ -545,29 +441,25 @@ namespace Microsoft.VisualStudio.Modeling
 			{
 				throw new ArgumentException("The link's relationship has no role " + domainRoleId.ToString("D"), "domainRoleId");
 			}
+			return role;
+		}
+
+		public static ModelElement GetRolePlayer(ElementLink link, Guid domainRoleId)
+		{
+			DomainRoleInfo role = FindRole(link, domainRoleId);
 			return link.GetRolePlayer(role.Index);
 		}
 
 		public static void SetRolePlayer(ElementLink link, Guid domainRoleId, ModelElement rolePlayer)
 		{
-			if (link == null) throw new ArgumentNullException("link");
-			DomainRoleInfo role = link.GetDomainRelationship().FindRole(domainRoleId);
-			if (role == null)
-			{
-				throw new ArgumentException("The link's relationship has no role " + domainRoleId.ToString("D"), "domainRoleId");
-			}
+			DomainRoleInfo role = FindRole(link, domainRoleId);
 			link.SetRolePlayer(role, rolePlayer);
 		}
 
 		/// <summary>Records a moniker for a role player that is resolved after loading (see Store.PendingRolePlayerMonikers).</summary>
 		public static void SetRolePlayerMoniker(ElementLink link, Guid domainRoleId, Moniker rolePlayerMoniker)
 		{
-			if (link == null) throw new ArgumentNullException("link");
-			DomainRoleInfo role = link.GetDomainRelationship().FindRole(domainRoleId);
-			if (role == null)
-			{
-				throw new ArgumentException("The link's relationship has no role " + domainRoleId.ToString("D"), "domainRoleId");
-			}
+			DomainRoleInfo role = FindRole(link, domainRoleId);
 			link.Store.AddPendingRolePlayerMoniker(link, role, rolePlayerMoniker);
 		}
 
@@ -636,17 +528,6 @@ namespace Microsoft.VisualStudio.Modeling
 			get { return this.isElementName; }
 		}
 
-		/// <summary>The CLR property that exposes the domain property (may be null).</summary>
-		internal PropertyInfo PropertyInfo
-		{
-			get { return this.clrProperty; }
-		}
-
-		internal Type PropertyType
-		{
-			get { return this.valueHandler != null ? this.valueHandler.ValueType : (this.clrProperty != null ? this.clrProperty.PropertyType : typeof(object)); }
-		}
-
 		public object GetValue(ModelElement element)
 		{
 			if (element == null) throw new ArgumentNullException("element");
@@ -684,31 +565,17 @@ namespace Microsoft.VisualStudio.Modeling
 		internal static readonly Guid ModelElementDomainClassId = new Guid("2b13f3e6-3f3c-4a8d-b2f1-6c8e4e1b0c02");
 		internal static readonly Guid ElementLinkDomainClassId = new Guid("2b13f3e6-3f3c-4a8d-b2f1-6c8e4e1b0c03");
 
-		private readonly Store store;
-		private readonly List<DomainModelInfo> domainModels = new List<DomainModelInfo>();
 		private readonly Dictionary<Guid, DomainObjectInfo> byId = new Dictionary<Guid, DomainObjectInfo>();
 		private readonly Dictionary<Type, DomainClassInfo> byType = new Dictionary<Type, DomainClassInfo>();
 		private readonly List<DomainClassInfo> classes = new List<DomainClassInfo>();
 		private readonly List<DomainRoleInfo> roles = new List<DomainRoleInfo>();
 
-		internal DomainDataDirectory(Store store)
+		internal DomainDataDirectory()
 		{
-			this.store = store;
-			DomainModelInfo core = new DomainModelInfo(CoreDomainModelId, "CoreDomainModel", null, null);
-			this.domainModels.Add(core);
+			DomainModelInfo core = new DomainModelInfo(CoreDomainModelId, "CoreDomainModel", null);
 			this.byId.Add(core.Id, core);
 			this.AddClass(new DomainClassInfo(ModelElementDomainClassId, typeof(ModelElement), core));
 			this.AddClass(new DomainRelationshipInfo(ElementLinkDomainClassId, typeof(ElementLink), core, false));
-		}
-
-		internal Store Store
-		{
-			get { return this.store; }
-		}
-
-		internal ReadOnlyCollection<DomainModelInfo> DomainModels
-		{
-			get { return this.domainModels.AsReadOnly(); }
 		}
 
 		internal ReadOnlyCollection<DomainClassInfo> DomainClasses
@@ -716,26 +583,31 @@ namespace Microsoft.VisualStudio.Modeling
 			get { return this.classes.AsReadOnly(); }
 		}
 
-		internal ReadOnlyCollection<DomainRoleInfo> DomainRoles
-		{
-			get { return this.roles.AsReadOnly(); }
-		}
-
 		public DomainClassInfo GetDomainClass(Guid domainClassId)
 		{
-			DomainClassInfo info = this.FindDomainClass(domainClassId);
-			if (info == null)
-			{
-				throw new ArgumentException("Domain class " + domainClassId.ToString("D") + " is not in the store's domain models.", "domainClassId");
-			}
-			return info;
+			return Found(this.FindDomainClass(domainClassId), "Domain class", domainClassId, "domainClassId");
 		}
 
 		internal DomainClassInfo FindDomainClass(Guid domainClassId)
 		{
+			return this.Find<DomainClassInfo>(domainClassId);
+		}
+
+		private T Find<T>(Guid id) where T : DomainObjectInfo
+		{
 			DomainObjectInfo info;
-			this.byId.TryGetValue(domainClassId, out info);
-			return info as DomainClassInfo;
+			this.byId.TryGetValue(id, out info);
+			return info as T;
+		}
+
+		/// <summary>The metadata found, or an ArgumentException naming what is not in the store's domain models.</summary>
+		private static T Found<T>(T info, string kind, Guid id, string paramName) where T : DomainObjectInfo
+		{
+			if (info == null)
+			{
+				throw new ArgumentException(kind + " " + id.ToString("D") + " is not in the store's domain models.", paramName);
+			}
+			return info;
 		}
 
 		/// <summary>The domain class of a CLR type: the type's own, else its nearest registered base.</summary>
@@ -767,53 +639,27 @@ namespace Microsoft.VisualStudio.Modeling
 
 		internal DomainRelationshipInfo GetDomainRelationship(Guid domainRelationshipId)
 		{
-			DomainRelationshipInfo info = this.FindDomainRelationship(domainRelationshipId);
-			if (info == null)
-			{
-				throw new ArgumentException("Domain relationship " + domainRelationshipId.ToString("D") + " is not in the store's domain models.", "domainRelationshipId");
-			}
-			return info;
+			return Found(this.FindDomainRelationship(domainRelationshipId), "Domain relationship", domainRelationshipId, "domainRelationshipId");
 		}
 
 		internal DomainRoleInfo FindDomainRole(Guid domainRoleId)
 		{
-			DomainObjectInfo info;
-			this.byId.TryGetValue(domainRoleId, out info);
-			return info as DomainRoleInfo;
+			return this.Find<DomainRoleInfo>(domainRoleId);
 		}
 
 		internal DomainRoleInfo GetDomainRole(Guid domainRoleId)
 		{
-			DomainRoleInfo info = this.FindDomainRole(domainRoleId);
-			if (info == null)
-			{
-				throw new ArgumentException("Domain role " + domainRoleId.ToString("D") + " is not in the store's domain models.", "domainRoleId");
-			}
-			return info;
+			return Found(this.FindDomainRole(domainRoleId), "Domain role", domainRoleId, "domainRoleId");
 		}
 
 		internal DomainPropertyInfo FindDomainProperty(Guid domainPropertyId)
 		{
-			DomainObjectInfo info;
-			this.byId.TryGetValue(domainPropertyId, out info);
-			return info as DomainPropertyInfo;
+			return this.Find<DomainPropertyInfo>(domainPropertyId);
 		}
 
 		internal DomainPropertyInfo GetDomainProperty(Guid domainPropertyId)
 		{
-			DomainPropertyInfo info = this.FindDomainProperty(domainPropertyId);
-			if (info == null)
-			{
-				throw new ArgumentException("Domain property " + domainPropertyId.ToString("D") + " is not in the store's domain models.", "domainPropertyId");
-			}
-			return info;
-		}
-
-		internal DomainModelInfo FindDomainModel(Guid domainModelId)
-		{
-			DomainObjectInfo info;
-			this.byId.TryGetValue(domainModelId, out info);
-			return info as DomainModelInfo;
+			return Found(this.FindDomainProperty(domainPropertyId), "Domain property", domainPropertyId, "domainPropertyId");
 		}
 
 		private void AddClass(DomainClassInfo info)
@@ -824,11 +670,10 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		/// <summary>Reads a loaded domain model's generated lists and the attributes on its classes.</summary>
-		internal DomainModelInfo AddDomainModel(DomainModel model)
+		internal void AddDomainModel(DomainModel model)
 		{
 			Type modelType = model.GetType();
-			DomainModelInfo modelInfo = new DomainModelInfo(model.DomainModelId, modelType.Name, modelType, model);
-			this.domainModels.Add(modelInfo);
+			DomainModelInfo modelInfo = new DomainModelInfo(model.DomainModelId, modelType.Name, model);
 			this.byId[modelInfo.Id] = modelInfo;
 
 			Type[] types = model.InternalGetGeneratedDomainModelTypes() ?? new Type[0];
@@ -882,7 +727,7 @@ namespace Microsoft.VisualStudio.Modeling
 				{
 					attribute = new DomainRoleAttribute(relationship.domainRoles.Count == 0 ? DomainRoleOrder.Source : DomainRoleOrder.Target);
 				}
-				DomainRoleInfo role = new DomainRoleInfo(member.DomainRoleId, member.PropertyName, relationship, linkProperty, attribute);
+				DomainRoleInfo role = new DomainRoleInfo(member.DomainRoleId, member.PropertyName, relationship, attribute);
 				if (role.IsSource)
 				{
 					relationship.domainRoles.Insert(0, role);
@@ -895,7 +740,6 @@ namespace Microsoft.VisualStudio.Modeling
 				this.roles.Add(role);
 			}
 			this.ResolveRoles();
-			return modelInfo;
 		}
 
 		private void ResolveClassHierarchy()
@@ -926,15 +770,8 @@ namespace Microsoft.VisualStudio.Modeling
 
 		private void ResolveRoles()
 		{
-			foreach (DomainClassInfo info in this.classes)
-			{
-				info.localDomainRolesPlayed.Clear();
-			}
 			foreach (DomainRoleInfo role in this.roles)
 			{
-				Type playerType = role.LinkPropertyInfo != null ? role.LinkPropertyInfo.PropertyType : typeof(ModelElement);
-				role.RolePlayer = this.GetDomainClass(playerType) ?? this.GetDomainClass(typeof(ModelElement));
-				role.RolePlayer.localDomainRolesPlayed.Add(role);
 				DomainRelationshipInfo baseRelationship = role.DomainRelationship.BaseDomainRelationship;
 				role.BaseDomainRole = null;
 				if (baseRelationship != null && baseRelationship.domainRoles.Count == 2)

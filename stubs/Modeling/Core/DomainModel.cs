@@ -84,25 +84,21 @@ namespace Microsoft.VisualStudio.Modeling
 		internal static ModelElement CreateElementByReflection(Partition partition, Type elementType, PropertyAssignment[] propertyAssignments)
 		{
 			if (elementType == null) throw new ArgumentNullException("elementType");
-			try
-			{
-				return (ModelElement)Activator.CreateInstance(elementType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-					new object[] { partition, propertyAssignments ?? new PropertyAssignment[0] }, null);
-			}
-			catch (TargetInvocationException ex)
-			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
-				throw;
-			}
+			return (ModelElement)CreateByReflection(elementType, partition, propertyAssignments ?? new PropertyAssignment[0]);
 		}
 
 		internal static ElementLink CreateElementLinkByReflection(Partition partition, Type elementLinkType, RoleAssignment[] roleAssignments, PropertyAssignment[] propertyAssignments)
 		{
 			if (elementLinkType == null) throw new ArgumentNullException("elementLinkType");
+			return (ElementLink)CreateByReflection(elementLinkType, partition, roleAssignments, propertyAssignments ?? new PropertyAssignment[0]);
+		}
+
+		/// <summary>Calls the type's (public or not) constructor that takes the arguments; its exception is thrown as it is.</summary>
+		internal static object CreateByReflection(Type type, params object[] args)
+		{
 			try
 			{
-				return (ElementLink)Activator.CreateInstance(elementLinkType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-					new object[] { partition, roleAssignments, propertyAssignments ?? new PropertyAssignment[0] }, null);
+				return Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
 			}
 			catch (TargetInvocationException ex)
 			{

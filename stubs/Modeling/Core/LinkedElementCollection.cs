@@ -20,16 +20,6 @@ namespace Microsoft.VisualStudio.Modeling
 			this.sourceRole = sourceElement.Store.DomainDataDirectory.GetDomainRole(sourceDomainRoleId);
 		}
 
-		internal ModelElement SourceElement
-		{
-			get { return this.sourceElement; }
-		}
-
-		internal DomainRoleInfo SourceDomainRole
-		{
-			get { return this.sourceRole; }
-		}
-
 		internal virtual bool ReadOnly
 		{
 			get { return false; }

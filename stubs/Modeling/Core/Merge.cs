@@ -10,7 +10,6 @@ namespace Microsoft.VisualStudio.Modeling
 	/// <summary>A set of elements and links of one partition, some of them roots.</summary>
 	public partial class ElementGroup
 	{
-		private readonly Partition partition;
 		private readonly List<ModelElement> rootElements = new List<ModelElement>();
 		private readonly List<ModelElement> elements = new List<ModelElement>();
 		private readonly List<ElementLink> links = new List<ElementLink>();
@@ -18,12 +17,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public ElementGroup(Partition partition)
 		{
 			if (partition == null) throw new ArgumentNullException("partition");
-			this.partition = partition;
-		}
-
-		internal Partition Partition
-		{
-			get { return this.partition; }
 		}
 
 		internal ReadOnlyCollection<ModelElement> RootElements
@@ -144,21 +137,6 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 		}
 
-		internal ReadOnlyCollection<ProtoElement> RootProtoElements
-		{
-			get { return this.rootProtoElements.AsReadOnly(); }
-		}
-
-		internal ReadOnlyCollection<ProtoElement> ProtoElements
-		{
-			get { return this.protoElements.AsReadOnly(); }
-		}
-
-		internal ReadOnlyCollection<ProtoLink> ProtoLinks
-		{
-			get { return this.protoLinks.AsReadOnly(); }
-		}
-
 		/// <summary>Whether the target accepts every root of the prototype (ModelElement.CanMerge).</summary>
 		internal bool CanMergeInto(ModelElement target)
 		{
@@ -226,14 +204,12 @@ namespace Microsoft.VisualStudio.Modeling
 	public abstract partial class ProtoElementBase
 	{
 		private readonly Guid domainClassId;
-		private readonly Guid elementId;
 		private readonly List<KeyValuePair<Guid, object>> propertyValues = new List<KeyValuePair<Guid, object>>();
 
 		internal ProtoElementBase(ModelElement element)
 		{
 			DomainClassInfo info = element.GetDomainClass();
 			this.domainClassId = info.Id;
-			this.elementId = element.Id;
 			foreach (DomainPropertyInfo property in info.AllDomainProperties)
 			{
 				if (property.Kind != DomainPropertyKind.Calculated)
@@ -246,17 +222,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public Guid DomainClassId
 		{
 			get { return this.domainClassId; }
-		}
-
-		/// <summary>The Id of the element the prototype was made from.</summary>
-		internal Guid ElementId
-		{
-			get { return this.elementId; }
-		}
-
-		internal ReadOnlyCollection<KeyValuePair<Guid, object>> PropertyValues
-		{
-			get { return this.propertyValues.AsReadOnly(); }
 		}
 
 		internal PropertyAssignment[] GetPropertyAssignments(Store store)

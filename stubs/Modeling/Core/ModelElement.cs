@@ -142,13 +142,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public Partition Partition
 		{
 			get { return this.partition; }
-			set
-			{
-				if (value == null) throw new ArgumentNullException("value");
-				Partition old = this.partition;
-				this.partition = value;
-				this.store.LogUndo(delegate { this.partition = old; });
-			}
 		}
 
 		public bool IsDeleted
@@ -210,12 +203,12 @@ namespace Microsoft.VisualStudio.Modeling
 
 		internal void AttachLink(ElementLink link, DomainRoleInfo role)
 		{
-			List<KeyValuePair<List<ElementLink>, int>> added = new List<KeyValuePair<List<ElementLink>, int>>();
+			List<List<ElementLink>> added = new List<List<ElementLink>>();
 			for (DomainRoleInfo r = role; r != null; r = r.BaseDomainRole)
 			{
 				List<ElementLink> list = this.GetLinkList(r.Id);
 				list.Add(link);
-				added.Add(new KeyValuePair<List<ElementLink>, int>(list, list.Count - 1));
+				added.Add(list);
 			}
 			bool addedToAll = !this.allLinks.Contains(link);
 			if (addedToAll)
@@ -224,9 +217,9 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 			this.store.LogUndo(delegate
 			{
-				foreach (KeyValuePair<List<ElementLink>, int> entry in added)
+				foreach (List<ElementLink> list in added)
 				{
-					entry.Key.Remove(link);
+					list.Remove(link);
 				}
 				if (addedToAll)
 				{
@@ -304,7 +297,7 @@ namespace Microsoft.VisualStudio.Modeling
 			this.DeleteCore(new HashSet<Guid>(domainRoleIdsToNotPropagate ?? new Guid[0]));
 		}
 
-		internal virtual void DeleteCore(HashSet<Guid> rolesNotToPropagate)
+		internal void DeleteCore(HashSet<Guid> rolesNotToPropagate)
 		{
 			if (this.isDeleted || this.isDeleting)
 			{
@@ -332,7 +325,6 @@ namespace Microsoft.VisualStudio.Modeling
 				this.isDeleting = false;
 			}
 			this.OnDeleted();
-			this.store.OnElementDeleted(this);
 		}
 
 		/// <summary>For links: disconnects the role players (and deletes those whose role propagates delete).</summary>
@@ -382,11 +374,6 @@ namespace Microsoft.VisualStudio.Modeling
 		internal void CallMergeRelate(ModelElement sourceElement, ElementGroup elementGroup)
 		{
 			this.MergeRelate(sourceElement, elementGroup);
-		}
-
-		internal void CallMergeDisconnect(ModelElement sourceElement)
-		{
-			this.MergeDisconnect(sourceElement);
 		}
 		#endregion
 
@@ -462,11 +449,6 @@ namespace Microsoft.VisualStudio.Modeling
 			return this.rolePlayers[index];
 		}
 
-		internal ModelElement GetRolePlayer(DomainRoleInfo role)
-		{
-			return this.rolePlayers[this.GetDomainRelationship().FindRole(role.Id).Index];
-		}
-
 		/// <summary>The player opposite to the element, which plays the given role (or one derived from it).</summary>
 		internal ModelElement GetOppositeRolePlayer(ModelElement element, DomainRoleInfo role)
 		{
@@ -515,7 +497,7 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 			if (oldPlayer != null)
 			{
-				this.Store.OnRolePlayerChanged(this, own, oldPlayer, newPlayer);
+				this.Store.OnRolePlayerChanged(this, newPlayer);
 			}
 		}
 

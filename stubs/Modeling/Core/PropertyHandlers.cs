@@ -9,8 +9,6 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		public abstract Guid DomainPropertyId { get; }
 
-		internal abstract Type ValueType { get; }
-
 		internal virtual bool IsCalculated
 		{
 			get { return false; }
@@ -31,11 +29,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public abstract TValue GetValue(TElement element);
 
 		public abstract void SetValue(TElement element, TValue newValue);
-
-		internal override Type ValueType
-		{
-			get { return typeof(TValue); }
-		}
 
 		internal override object GetValueAsObject(ModelElement element)
 		{
@@ -67,7 +60,7 @@ namespace Microsoft.VisualStudio.Modeling
 				DomainPropertyInfo property = store.DomainDataDirectory.FindDomainProperty(this.DomainPropertyId);
 				if (property != null)
 				{
-					store.OnPropertyChanged(element, property, oldValue, newValue);
+					store.OnPropertyChanged(element, property, newValue);
 				}
 			}
 		}
@@ -79,7 +72,7 @@ namespace Microsoft.VisualStudio.Modeling
 			DomainPropertyInfo property = store.DomainDataDirectory.FindDomainProperty(this.DomainPropertyId);
 			if (property != null && !store.InUndoRedoOrRollback)
 			{
-				store.OnPropertyChanged(element, property, oldValue, newValue);
+				store.OnPropertyChanged(element, property, newValue);
 			}
 		}
 

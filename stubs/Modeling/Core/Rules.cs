@@ -50,24 +50,6 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 	}
 
-	/// <summary>Fires when an element of the watched class has been deleted.</summary>
-	public abstract partial class DeleteRule : Rule
-	{
-		public virtual void ElementDeleted(ElementDeletedEventArgs e)
-		{
-		}
-
-		internal override RuleKind Kind
-		{
-			get { return RuleKind.Delete; }
-		}
-
-		internal override void Invoke(ElementEventArgs e)
-		{
-			this.ElementDeleted((ElementDeletedEventArgs)e);
-		}
-	}
-
 	/// <summary>Fires when an element of the watched class is about to be deleted.</summary>
 	public abstract partial class DeletingRule : Rule
 	{
@@ -108,7 +90,6 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		Add,
 		Change,
-		Delete,
 		Deleting,
 		RolePlayerChange,
 	}
@@ -189,12 +170,7 @@ namespace Microsoft.VisualStudio.Modeling
 			this.disabled.Add(ruleType);
 		}
 
-		internal bool IsRuleEnabled(Type ruleType)
-		{
-			return this.rules.ContainsKey(ruleType) && !this.disabled.Contains(ruleType);
-		}
-
-		/// <summary>Fires (Inline) or queues (LocalCommit, TopLevelCommit) the enabled rules that watch the element's class.</summary>
+		/// <summary>Fires (Inline) or queues (TopLevelCommit) the enabled rules that watch the element's class.</summary>
 		internal void Fire(RuleKind kind, ModelElement element, ElementEventArgs args)
 		{
 			if (this.store.InUndoRedoOrRollback)
@@ -261,14 +237,6 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 	}
 
-	public partial class ElementDeletedEventArgs : ElementEventArgs
-	{
-		internal ElementDeletedEventArgs(ModelElement modelElement)
-			: base(modelElement)
-		{
-		}
-	}
-
 	public partial class ElementDeletingEventArgs : ElementEventArgs
 	{
 		internal ElementDeletingEventArgs(ModelElement modelElement)
@@ -280,25 +248,18 @@ namespace Microsoft.VisualStudio.Modeling
 	public partial class ElementPropertyChangedEventArgs : ElementEventArgs
 	{
 		private readonly DomainPropertyInfo domainProperty;
-		private readonly object oldValue;
 		private readonly object newValue;
 
-		internal ElementPropertyChangedEventArgs(ModelElement modelElement, DomainPropertyInfo domainProperty, object oldValue, object newValue)
+		internal ElementPropertyChangedEventArgs(ModelElement modelElement, DomainPropertyInfo domainProperty, object newValue)
 			: base(modelElement)
 		{
 			this.domainProperty = domainProperty;
-			this.oldValue = oldValue;
 			this.newValue = newValue;
 		}
 
 		public DomainPropertyInfo DomainProperty
 		{
 			get { return this.domainProperty; }
-		}
-
-		internal object OldValue
-		{
-			get { return this.oldValue; }
 		}
 
 		internal object NewValue
@@ -309,15 +270,11 @@ namespace Microsoft.VisualStudio.Modeling
 
 	public partial class RolePlayerChangedEventArgs : ElementEventArgs
 	{
-		private readonly DomainRoleInfo domainRole;
-		private readonly ModelElement oldRolePlayer;
 		private readonly ModelElement newRolePlayer;
 
-		internal RolePlayerChangedEventArgs(ElementLink link, DomainRoleInfo domainRole, ModelElement oldRolePlayer, ModelElement newRolePlayer)
+		internal RolePlayerChangedEventArgs(ElementLink link, ModelElement newRolePlayer)
 			: base(link)
 		{
-			this.domainRole = domainRole;
-			this.oldRolePlayer = oldRolePlayer;
 			this.newRolePlayer = newRolePlayer;
 		}
 
@@ -330,26 +287,13 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			get { return this.newRolePlayer; }
 		}
-
-		internal ModelElement OldRolePlayer
-		{
-			get { return this.oldRolePlayer; }
-		}
-
-		internal DomainRoleInfo DomainRole
-		{
-			get { return this.domainRole; }
-		}
 	}
 
 	/// <summary>Arguments of the store's transaction events.</summary>
 	internal sealed class TransactionEventArgs : EventArgs
 	{
-		internal TransactionEventArgs(Transaction transaction)
+		internal TransactionEventArgs()
 		{
-			this.Transaction = transaction;
 		}
-
-		internal Transaction Transaction { get; private set; }
 	}
 }

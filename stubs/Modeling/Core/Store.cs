@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Reflection;
 
 namespace Microsoft.VisualStudio.Modeling
 {
@@ -14,16 +13,13 @@ namespace Microsoft.VisualStudio.Modeling
 		private readonly IServiceProvider serviceProvider;
 		private readonly DomainDataDirectory domainDataDirectory;
 		private readonly List<DomainModel> domainModels = new List<DomainModel>();
-		private readonly List<Partition> partitions = new List<Partition>();
 		private readonly Partition defaultPartition;
 		private readonly ElementDirectory elementDirectory;
 		private readonly ElementFactory elementFactory;
 		private readonly RuleManager ruleManager;
 		private readonly TransactionManager transactionManager;
 		private readonly List<PendingRolePlayerMoniker> pendingRolePlayerMonikers = new List<PendingRolePlayerMoniker>();
-		private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
 		private bool inUndoRedoOrRollback;
-		private bool disposed;
 
 		public Store(params Type[] domainModelTypes)
 			: this(null, domainModelTypes)
@@ -33,8 +29,8 @@ namespace Microsoft.VisualStudio.Modeling
 		public Store(IServiceProvider serviceProvider, params Type[] domainModelTypes)
 		{
 			this.serviceProvider = serviceProvider;
-			this.domainDataDirectory = new DomainDataDirectory(this);
-			this.elementDirectory = new ElementDirectory(this, null);
+			this.domainDataDirectory = new DomainDataDirectory();
+			this.elementDirectory = new ElementDirectory();
 			this.elementFactory = new ElementFactory(this);
 			this.ruleManager = new RuleManager(this);
 			this.transactionManager = new TransactionManager(this);
@@ -59,16 +55,7 @@ namespace Microsoft.VisualStudio.Modeling
 				{
 					throw new ArgumentException(type.FullName + " is not a DomainModel.", "domainModelTypes");
 				}
-				DomainModel model;
-				try
-				{
-					model = (DomainModel)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { this }, null);
-				}
-				catch (TargetInvocationException ex)
-				{
-					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
-				throw;
-				}
+				DomainModel model = (DomainModel)DomainModel.CreateByReflection(type, this);
 				this.domainModels.Add(model);
 				this.domainDataDirectory.AddDomainModel(model);
 				foreach (Type member in model.InternalGetGeneratedDomainModelTypes() ?? new Type[0])
@@ -120,11 +107,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public object GetService(Type serviceType)
 		{
 			if (serviceType == null) throw new ArgumentNullException("serviceType");
-			object service;
-			if (this.services.TryGetValue(serviceType, out service))
-			{
-				return service;
-			}
 			if (serviceType == typeof(Store))
 			{
 				return this;
@@ -132,57 +114,13 @@ namespace Microsoft.VisualStudio.Modeling
 			return this.serviceProvider != null ? this.serviceProvider.GetService(serviceType) : null;
 		}
 
-		/// <summary>Adds a service that GetService hands out before asking the outer service provider.</summary>
-		internal void AddService(Type serviceType, object service)
-		{
-			this.services[serviceType] = service;
-		}
-
 		public void Dispose()
 		{
-			if (this.disposed)
-			{
-				return;
-			}
-			this.disposed = true;
-			this.StoreDisposing?.Invoke(this, EventArgs.Empty);
-		}
-
-		internal bool Disposed
-		{
-			get { return this.disposed; }
 		}
 
 		internal DomainDataDirectory DomainDataDirectory
 		{
 			get { return this.domainDataDirectory; }
-		}
-
-		internal ReadOnlyCollection<DomainModel> DomainModels
-		{
-			get { return this.domainModels.AsReadOnly(); }
-		}
-
-		/// <summary>The loaded domain model with the given id, or null.</summary>
-		internal DomainModel GetDomainModel(Guid domainModelId)
-		{
-			return this.domainModels.Find(delegate(DomainModel m) { return m.DomainModelId == domainModelId; });
-		}
-
-		/// <summary>The loaded domain model of the given type, or null.</summary>
-		internal T GetDomainModel<T>() where T : DomainModel
-		{
-			return (T)this.domainModels.Find(delegate(DomainModel m) { return m is T; });
-		}
-
-		internal ReadOnlyCollection<Partition> Partitions
-		{
-			get { return this.partitions.AsReadOnly(); }
-		}
-
-		internal void AddPartition(Partition partition)
-		{
-			this.partitions.Add(partition);
 		}
 
 		#region Element bookkeeping (called by ModelElement / ElementLink)
@@ -225,28 +163,17 @@ namespace Microsoft.VisualStudio.Modeling
 		#endregion
 
 		#region Change notifications
-		/// <summary>Raised after the outermost transaction commits (at once outside a transaction), for every element added.</summary>
-		internal event EventHandler<ElementAddedEventArgs> ElementAdded;
-		/// <summary>Raised after commit for every element deleted.</summary>
-		internal event EventHandler<ElementDeletedEventArgs> ElementDeleted;
-		/// <summary>Raised after commit for every domain property value changed.</summary>
+		/// <summary>Raised after the outermost transaction commits (at once outside a transaction), for every domain property value changed.</summary>
 		internal event EventHandler<ElementPropertyChangedEventArgs> ElementPropertyChanged;
-		/// <summary>Raised at once (inside the transaction, not during rollback) for every domain property value changed.</summary>
-		internal event EventHandler<ElementPropertyChangedEventArgs> ElementPropertyChangedInline;
-		/// <summary>Raised after commit for every role player changed on an existing link.</summary>
-		internal event EventHandler<RolePlayerChangedEventArgs> RolePlayerChanged;
 		/// <summary>Raised after the outermost transaction has committed (after the element events).</summary>
 		internal event EventHandler<TransactionEventArgs> TransactionCommitted;
 		/// <summary>Raised after the outermost transaction has been rolled back.</summary>
 		internal event EventHandler<TransactionEventArgs> TransactionRolledBack;
-		/// <summary>Raised when the store is disposed.</summary>
-		internal event EventHandler StoreDisposing;
 
 		internal void OnElementAdded(ModelElement element)
 		{
 			ElementAddedEventArgs args = new ElementAddedEventArgs(element);
 			this.ruleManager.Fire(RuleKind.Add, element, args);
-			this.QueueEvent(args);
 		}
 
 		internal void OnElementDeleting(ModelElement element)
@@ -255,29 +182,20 @@ namespace Microsoft.VisualStudio.Modeling
 			this.ruleManager.Fire(RuleKind.Deleting, element, args);
 		}
 
-		internal void OnElementDeleted(ModelElement element)
+		internal void OnPropertyChanged(ModelElement element, DomainPropertyInfo property, object newValue)
 		{
-			ElementDeletedEventArgs args = new ElementDeletedEventArgs(element);
-			this.ruleManager.Fire(RuleKind.Delete, element, args);
-			this.QueueEvent(args);
-		}
-
-		internal void OnPropertyChanged(ModelElement element, DomainPropertyInfo property, object oldValue, object newValue)
-		{
-			ElementPropertyChangedEventArgs args = new ElementPropertyChangedEventArgs(element, property, oldValue, newValue);
+			ElementPropertyChangedEventArgs args = new ElementPropertyChangedEventArgs(element, property, newValue);
 			this.ruleManager.Fire(RuleKind.Change, element, args);
-			this.ElementPropertyChangedInline?.Invoke(this, args);
 			this.QueueEvent(args);
 		}
 
-		internal void OnRolePlayerChanged(ElementLink link, DomainRoleInfo role, ModelElement oldPlayer, ModelElement newPlayer)
+		internal void OnRolePlayerChanged(ElementLink link, ModelElement newPlayer)
 		{
-			RolePlayerChangedEventArgs args = new RolePlayerChangedEventArgs(link, role, oldPlayer, newPlayer);
+			RolePlayerChangedEventArgs args = new RolePlayerChangedEventArgs(link, newPlayer);
 			this.ruleManager.Fire(RuleKind.RolePlayerChange, link, args);
-			this.QueueEvent(args);
 		}
 
-		private void QueueEvent(ElementEventArgs args)
+		private void QueueEvent(ElementPropertyChangedEventArgs args)
 		{
 			if (this.inUndoRedoOrRollback)
 			{
@@ -294,34 +212,19 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 		}
 
-		internal void RaiseEvent(ElementEventArgs args)
+		internal void RaiseEvent(ElementPropertyChangedEventArgs args)
 		{
-			if (args is ElementAddedEventArgs)
-			{
-				this.ElementAdded?.Invoke(this, (ElementAddedEventArgs)args);
-			}
-			else if (args is ElementDeletedEventArgs)
-			{
-				this.ElementDeleted?.Invoke(this, (ElementDeletedEventArgs)args);
-			}
-			else if (args is ElementPropertyChangedEventArgs)
-			{
-				this.ElementPropertyChanged?.Invoke(this, (ElementPropertyChangedEventArgs)args);
-			}
-			else if (args is RolePlayerChangedEventArgs)
-			{
-				this.RolePlayerChanged?.Invoke(this, (RolePlayerChangedEventArgs)args);
-			}
+			this.ElementPropertyChanged?.Invoke(this, args);
 		}
 
-		internal void RaiseTransactionCommitted(Transaction transaction)
+		internal void RaiseTransactionCommitted()
 		{
-			this.TransactionCommitted?.Invoke(this, new TransactionEventArgs(transaction));
+			this.TransactionCommitted?.Invoke(this, new TransactionEventArgs());
 		}
 
-		internal void RaiseTransactionRolledBack(Transaction transaction)
+		internal void RaiseTransactionRolledBack()
 		{
-			this.TransactionRolledBack?.Invoke(this, new TransactionEventArgs(transaction));
+			this.TransactionRolledBack?.Invoke(this, new TransactionEventArgs());
 		}
 		#endregion
 
@@ -360,15 +263,11 @@ namespace Microsoft.VisualStudio.Modeling
 	public sealed partial class Partition
 	{
 		private readonly Store store;
-		private readonly Guid id = Guid.NewGuid();
-		private readonly ElementDirectory elementDirectory;
 
 		internal Partition(Store store)
 		{
 			if (store == null) throw new ArgumentNullException("store");
 			this.store = store;
-			this.elementDirectory = new ElementDirectory(store, this);
-			store.AddPartition(this);
 		}
 
 		public Store Store
@@ -380,63 +279,28 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			get { return this.store.DomainDataDirectory; }
 		}
-
-		internal Guid Id
-		{
-			get { return this.id; }
-		}
-
-		/// <summary>The elements of this partition.</summary>
-		internal ElementDirectory ElementDirectory
-		{
-			get { return this.elementDirectory; }
-		}
 	}
 
-	/// <summary>Finds the elements of a store (or of one partition).</summary>
+	/// <summary>Finds the elements of a store.</summary>
 	public partial class ElementDirectory
 	{
-		private readonly Store store;
-		private readonly Partition partition;
-		// only the store-wide directory keeps the elements; a partition's directory filters it
-		private readonly List<ModelElement> elements;
-		private readonly Dictionary<Guid, ModelElement> byId;
+		private readonly List<ModelElement> elements = new List<ModelElement>();
+		private readonly Dictionary<Guid, ModelElement> byId = new Dictionary<Guid, ModelElement>();
 
-		internal ElementDirectory(Store store, Partition partition)
+		internal ElementDirectory()
 		{
-			this.store = store;
-			this.partition = partition;
-			if (partition == null)
-			{
-				this.elements = new List<ModelElement>();
-				this.byId = new Dictionary<Guid, ModelElement>();
-			}
-		}
-
-		private IEnumerable<ModelElement> Elements
-		{
-			get
-			{
-				foreach (ModelElement element in this.store.ElementDirectory.elements)
-				{
-					if (this.partition == null || element.Partition == this.partition)
-					{
-						yield return element;
-					}
-				}
-			}
 		}
 
 		public ReadOnlyCollection<ModelElement> AllElements
 		{
-			get { return new List<ModelElement>(this.Elements).AsReadOnly(); }
+			get { return new List<ModelElement>(this.elements).AsReadOnly(); }
 		}
 
 		/// <summary>The elements of the domain class or of classes derived from it.</summary>
 		public ReadOnlyCollection<ModelElement> FindElements(Guid domainClassId)
 		{
 			List<ModelElement> result = new List<ModelElement>();
-			foreach (ModelElement element in this.Elements)
+			foreach (ModelElement element in this.elements)
 			{
 				DomainClassInfo info = element.GetDomainClass();
 				if (info != null && info.IsDerivedFrom(domainClassId))
@@ -450,7 +314,7 @@ namespace Microsoft.VisualStudio.Modeling
 		public ReadOnlyCollection<T> FindElements<T>() where T : ModelElement
 		{
 			List<T> result = new List<T>();
-			foreach (ModelElement element in this.Elements)
+			foreach (ModelElement element in this.elements)
 			{
 				T typed = element as T;
 				if (typed != null)
@@ -461,20 +325,9 @@ namespace Microsoft.VisualStudio.Modeling
 			return result.AsReadOnly();
 		}
 
-		/// <summary>The element with the given Id, or null.</summary>
-		internal ModelElement FindElement(Guid id)
-		{
-			ModelElement element;
-			if (this.store.ElementDirectory.byId.TryGetValue(id, out element) && (this.partition == null || element.Partition == this.partition))
-			{
-				return element;
-			}
-			return null;
-		}
-
 		internal bool Contains(Guid id)
 		{
-			return this.store.ElementDirectory.byId.ContainsKey(id);
+			return this.byId.ContainsKey(id);
 		}
 
 		internal int Add(ModelElement element)

@@ -2,6 +2,7 @@
 // transactions that nest, commit (firing the rules queued for commit time) and roll back what they changed.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Microsoft.VisualStudio.Modeling
 {
@@ -41,12 +42,6 @@ namespace Microsoft.VisualStudio.Modeling
 			get { return this.stack.Count > 0 ? this.stack[this.stack.Count - 1] : null; }
 		}
 
-		/// <summary>The outermost transaction in progress, or null.</summary>
-		internal Transaction TopLevelTransaction
-		{
-			get { return this.stack.Count > 0 ? this.stack[0] : null; }
-		}
-
 		internal bool InTransaction
 		{
 			get { return this.stack.Count > 0; }
@@ -66,13 +61,9 @@ namespace Microsoft.VisualStudio.Modeling
 		private readonly bool isSerializing;
 		private readonly Transaction parent;
 		private readonly List<Action> undo = new List<Action>();
-		private readonly List<PendingRule> localCommitRules = new List<PendingRule>();
 		private readonly List<PendingRule> topLevelCommitRules = new List<PendingRule>();
-		private readonly List<ElementEventArgs> events = new List<ElementEventArgs>();
+		private readonly List<ElementPropertyChangedEventArgs> events = new List<ElementPropertyChangedEventArgs>();
 		private bool active = true;
-		private bool committed;
-		private bool firingRules;
-		private readonly Dictionary<string, object> context = new Dictionary<string, object>();
 
 		internal Transaction(TransactionManager manager, string name, bool isSerializing, Transaction parent)
 		{
@@ -82,36 +73,10 @@ namespace Microsoft.VisualStudio.Modeling
 			this.parent = parent;
 		}
 
-		internal string Name
-		{
-			get { return this.name; }
-		}
-
 		/// <summary>Whether the transaction (or the one it is nested in) loads a model from a file.</summary>
 		internal bool IsSerializing
 		{
 			get { return this.isSerializing; }
-		}
-
-		internal Transaction Parent
-		{
-			get { return this.parent; }
-		}
-
-		internal bool IsActive
-		{
-			get { return this.active; }
-		}
-
-		internal bool HasCommitted
-		{
-			get { return this.committed; }
-		}
-
-		/// <summary>Values that code running in the transaction shares (like the SDK's TransactionContext).</summary>
-		internal Dictionary<string, object> Context
-		{
-			get { return this.context; }
 		}
 
 		internal Store Store
@@ -124,21 +89,14 @@ namespace Microsoft.VisualStudio.Modeling
 			this.undo.Add(action);
 		}
 
-		internal void AddEvent(ElementEventArgs args)
+		internal void AddEvent(ElementPropertyChangedEventArgs args)
 		{
 			this.events.Add(args);
 		}
 
 		internal void QueueRule(PendingRule pending)
 		{
-			if (pending.Entry.FireTime == TimeToFire.LocalCommit)
-			{
-				this.localCommitRules.Add(pending);
-			}
-			else
-			{
-				this.topLevelCommitRules.Add(pending);
-			}
+			this.topLevelCommitRules.Add(pending);
 		}
 
 		/// <summary>Keeps the changes: fires the rules due at this commit, then (outermost) raises the store's events.</summary>
@@ -152,25 +110,11 @@ namespace Microsoft.VisualStudio.Modeling
 			{
 				throw new InvalidOperationException("The transaction '" + this.name + "' cannot commit while a nested transaction is in progress.");
 			}
-			this.firingRules = true;
-			try
+			if (this.parent == null)
 			{
-				this.FireQueued(this.localCommitRules);
-				if (this.parent == null)
-				{
-					while (this.topLevelCommitRules.Count > 0 || this.localCommitRules.Count > 0)
-					{
-						this.FireQueued(this.topLevelCommitRules);
-						this.FireQueued(this.localCommitRules);
-					}
-				}
-			}
-			finally
-			{
-				this.firingRules = false;
+				this.FireQueued(this.topLevelCommitRules);
 			}
 			this.active = false;
-			this.committed = true;
 			this.manager.Pop(this);
 			Store store = this.Store;
 			if (this.parent != null)
@@ -181,11 +125,11 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 			else
 			{
-				foreach (ElementEventArgs args in this.events)
+				foreach (ElementPropertyChangedEventArgs args in this.events)
 				{
 					store.RaiseEvent(args);
 				}
-				store.RaiseTransactionCommitted(this);
+				store.RaiseTransactionCommitted();
 			}
 		}
 
@@ -196,19 +140,9 @@ namespace Microsoft.VisualStudio.Modeling
 				List<PendingRule> batch = new List<PendingRule>(queue);
 				queue.Clear();
 				// stable sort by priority, lower values first
-				List<KeyValuePair<int, PendingRule>> ordered = new List<KeyValuePair<int, PendingRule>>();
-				for (int i = 0; i < batch.Count; i++)
+				foreach (PendingRule pending in batch.OrderBy(p => p.Entry.Priority))
 				{
-					ordered.Add(new KeyValuePair<int, PendingRule>(i, batch[i]));
-				}
-				ordered.Sort(delegate(KeyValuePair<int, PendingRule> a, KeyValuePair<int, PendingRule> b)
-				{
-					int c = a.Value.Entry.Priority.CompareTo(b.Value.Entry.Priority);
-					return c != 0 ? c : a.Key.CompareTo(b.Key);
-				});
-				foreach (KeyValuePair<int, PendingRule> item in ordered)
-				{
-					this.Store.RuleManager.Invoke(item.Value);
+					this.Store.RuleManager.Invoke(pending);
 				}
 			}
 		}
@@ -240,14 +174,13 @@ namespace Microsoft.VisualStudio.Modeling
 			{
 				store.SetInUndoRedoOrRollback(wasInRollback);
 				this.undo.Clear();
-				this.localCommitRules.Clear();
 				this.topLevelCommitRules.Clear();
 				this.events.Clear();
 				this.manager.Pop(this);
 			}
 			if (this.parent == null)
 			{
-				store.RaiseTransactionRolledBack(this);
+				store.RaiseTransactionRolledBack();
 			}
 		}
 

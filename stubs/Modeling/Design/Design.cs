@@ -112,22 +112,12 @@ namespace Microsoft.VisualStudio.Modeling.Design
 	/// <summary>A toolbox item that carries the element group prototype it creates and its filters.</summary>
 	public class ModelingToolboxItem : ToolboxItem
 	{
-		private readonly string id;
-		private readonly int position;
-		private readonly string tabNameId;
 		private readonly string tabName;
-		private readonly string f1Keyword;
-		private readonly string tooltip;
 		private readonly ElementGroupPrototype prototype;
 
 		public ModelingToolboxItem(string id, int position, string displayName, Bitmap bitmap, string tabNameId, string tabName, string f1Keyword, string tooltip, ElementGroupPrototype prototype, params ToolboxItemFilterAttribute[] filters)
 		{
-			this.id = id;
-			this.position = position;
-			this.tabNameId = tabNameId;
 			this.tabName = tabName;
-			this.f1Keyword = f1Keyword;
-			this.tooltip = tooltip;
 			this.prototype = prototype;
 			this.DisplayName = displayName ?? string.Empty;
 			this.Description = tooltip ?? string.Empty;
@@ -138,12 +128,7 @@ namespace Microsoft.VisualStudio.Modeling.Design
 			this.Filter = (ICollection)(filters ?? new ToolboxItemFilterAttribute[0]);
 		}
 
-		internal string Id { get { return this.id; } }
-		internal int Position { get { return this.position; } }
-		internal string TabNameId { get { return this.tabNameId; } }
 		internal string TabName { get { return this.tabName; } }
-		internal string F1Keyword { get { return this.f1Keyword; } }
-		internal string Tooltip { get { return this.tooltip; } }
 
 		/// <summary>The element group this tool creates (null for a connection tool).</summary>
 		internal ElementGroupPrototype Prototype { get { return this.prototype; } }

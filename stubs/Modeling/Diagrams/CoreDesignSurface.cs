@@ -45,18 +45,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				new DomainRolePlayerInfo(typeof(PresentationViewsSubject), "Presentation", PresentationViewsSubject.PresentationDomainRoleId),
 			};
 		}
-
-		public override IElementVisitorFilter GetClosureFilter(ClosureType type, ICollection<ModelElement> rootElements)
-		{
-			switch (type)
-			{
-				case ClosureType.CopyClosure:
-					return new CoreDesignSurfaceCopyClosure();
-				case ClosureType.DeleteClosure:
-					return new CoreDesignSurfaceDeleteClosure();
-			}
-			return base.GetClosureFilter(type, rootElements);
-		}
 	}
 
 	/// <summary>

@@ -13,8 +13,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a29")]
 	public abstract partial class Diagram : NodeShape, IDisposable
 	{
-		public static readonly new Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a29");
-
 		/// <summary>Size of a diagram page (inches): new shapes are placed across its width.</summary>
 		private static readonly SizeD PageSize = new SizeD(11, 8.5);
 		private const double Margin = 0.5;
@@ -434,7 +432,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		/// <summary>What a bitmap of the diagram favours.</summary>
 		public enum CreateBitmapPreference
 		{
-			FavorSmallSizeOverClarity,
 			FavorClarityOverSmallSize,
 		}
 
@@ -457,7 +454,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 					}
 				}
 			}
-			float dpi = preference == CreateBitmapPreference.FavorClarityOverSmallSize ? 144f : 96f;
+			const float dpi = 144f;
 			RectangleD extent = DiagramPainter.GetExtent(selection);
 			const double border = 0.2;
 			extent = new RectangleD(extent.X - border, extent.Y - border, extent.Width + 2 * border, extent.Height + 2 * border);

@@ -38,11 +38,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				return new PointF((float)((point.X - this.origin.X) * this.dpi), (float)((point.Y - this.origin.Y) * this.dpi));
 			}
 
-			internal PointF ToDevice(PointF point)
-			{
-				return this.ToDevice(new PointD(point.X, point.Y));
-			}
-
 			internal RectangleF ToDevice(RectangleD box)
 			{
 				PointF corner = this.ToDevice(box.Location);
@@ -231,39 +226,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				format.Alignment = StringAlignment.Center;
 				format.LineAlignment = StringAlignment.Center;
-				switch (decorator.Position)
-				{
-					case ShapeDecoratorPosition.InnerTopLeft:
-						format.Alignment = StringAlignment.Near;
-						format.LineAlignment = StringAlignment.Near;
-						break;
-					case ShapeDecoratorPosition.InnerTopCenter:
-						format.LineAlignment = StringAlignment.Near;
-						break;
-					case ShapeDecoratorPosition.InnerTopRight:
-						format.Alignment = StringAlignment.Far;
-						format.LineAlignment = StringAlignment.Near;
-						break;
-					case ShapeDecoratorPosition.InnerBottomLeft:
-						format.Alignment = StringAlignment.Near;
-						format.LineAlignment = StringAlignment.Far;
-						break;
-					case ShapeDecoratorPosition.InnerBottomCenter:
-						format.LineAlignment = StringAlignment.Far;
-						break;
-					case ShapeDecoratorPosition.InnerBottomRight:
-						format.Alignment = StringAlignment.Far;
-						format.LineAlignment = StringAlignment.Far;
-						break;
-					case ShapeDecoratorPosition.OuterTopCenter:
-						box = new RectangleF(box.Left - 1, box.Top - 0.25f, box.Width + 2, 0.25f);
-						format.LineAlignment = StringAlignment.Far;
-						break;
-					case ShapeDecoratorPosition.OuterBottomCenter:
-						box = new RectangleF(box.Left - 1, box.Bottom, box.Width + 2, 0.25f);
-						format.LineAlignment = StringAlignment.Near;
-						break;
-				}
 				font.DrawString(graphics, text, brush, box, format);
 			}
 		}
@@ -321,38 +283,19 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			}
 		}
 
-		/// <summary>Writes a connector label beside the source end, the target end or the middle, above or below the line.</summary>
+		/// <summary>Writes a connector label beside the source end or the target end, above or below the line.</summary>
 		private static void DrawLinkText(Graphics graphics, string text, DeviceMapping font, Brush brush, PointF[] line, ConnectorDecorator decorator)
 		{
-			PointF anchor, toward;
-			bool top;
-			switch (decorator.Position)
-			{
-				case ConnectorDecoratorPosition.SourceTop:
-				case ConnectorDecoratorPosition.SourceBottom:
-					anchor = line[0];
-					toward = line[1];
-					top = decorator.Position == ConnectorDecoratorPosition.SourceTop;
-					break;
-				case ConnectorDecoratorPosition.TargetTop:
-				case ConnectorDecoratorPosition.TargetBottom:
-					anchor = line[line.Length - 1];
-					toward = line[line.Length - 2];
-					top = decorator.Position == ConnectorDecoratorPosition.TargetTop;
-					break;
-				default:
-					int middle = (line.Length - 1) / 2;
-					anchor = new PointF((line[middle].X + line[middle + 1].X) / 2, (line[middle].Y + line[middle + 1].Y) / 2);
-					toward = line[middle + 1];
-					top = decorator.Position == ConnectorDecoratorPosition.CenterTop;
-					break;
-			}
+			bool source = decorator.Position == ConnectorDecoratorPosition.SourceTop || decorator.Position == ConnectorDecoratorPosition.SourceBottom;
+			PointF anchor = source ? line[0] : line[line.Length - 1];
+			PointF toward = source ? line[1] : line[line.Length - 2];
+			bool top = decorator.Position == ConnectorDecoratorPosition.SourceTop || decorator.Position == ConnectorDecoratorPosition.TargetTop;
 			SizeF size = font.MeasureString(graphics, text);
 			double dx = toward.X - anchor.X, dy = toward.Y - anchor.Y;
 			double length = Math.Sqrt(dx * dx + dy * dy);
 			float step = 0.12f;
 			float x = anchor.X, y = anchor.Y;
-			if (length > 1e-6 && decorator.Position != ConnectorDecoratorPosition.CenterTop && decorator.Position != ConnectorDecoratorPosition.CenterBottom)
+			if (length > 1e-6)
 			{
 				x += (float)(dx / length * step);
 				y += (float)(dy / length * step);

@@ -53,7 +53,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				return;
 			}
-			PropertyChangedEventArgs args = new PropertyChangedEventArgs(element, property.Id, property.Name, e.OldValue, e.NewValue);
+			PropertyChangedEventArgs args = new PropertyChangedEventArgs(property.Name, e.NewValue);
 			ShapeElement self = element as ShapeElement;
 			if (self != null)
 			{

@@ -21,11 +21,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		public DiagramClientView DiagramClientView { get; private set; }
-
-		public Diagram Diagram
-		{
-			get { return this.DiagramClientView != null ? this.DiagramClientView.Diagram : null; }
-		}
 	}
 
 	/// <summary>Arguments of a mouse event at a point of the diagram.</summary>
@@ -34,11 +29,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramPointEventArgs(DiagramClientView diagramClientView, PointD mousePosition)
 			: base(diagramClientView)
 		{
-			this.MousePosition = mousePosition;
 		}
-
-		/// <summary>Where the mouse is, in diagram coordinates.</summary>
-		public PointD MousePosition { get; private set; }
 	}
 
 	public delegate void MouseActionEventHandler(object sender, DiagramEventArgs e);
@@ -59,24 +50,18 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public DiagramHitTestInfo(DiagramClientView view)
 		{
-			this.DiagramClientView = view;
 		}
-
-		public DiagramClientView DiagramClientView { get; private set; }
 
 		/// <summary>The item at the point (the diagram itself where there is no shape).</summary>
 		public DiagramItem HitDiagramItem { get; internal set; }
 	}
 
-	/// <summary>Handed to ConnectionType.CreateConnection: the view the connection was drawn in.</summary>
+	/// <summary>Handed to ConnectionType.CreateConnection.</summary>
 	public class PaintFeedbackArgs
 	{
-		internal PaintFeedbackArgs(DiagramClientView view)
+		internal PaintFeedbackArgs()
 		{
-			this.DiagramClientView = view;
 		}
-
-		public DiagramClientView DiagramClientView { get; private set; }
 	}
 
 	/// <summary>A mode of the mouse in a view (active while set as the view's ActiveMouseAction).</summary>
@@ -137,12 +122,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		public void Dispose()
-		{
-			this.Dispose(true);
-			GC.SuppressFinalize(this);
-		}
-
-		protected virtual void Dispose(bool disposing)
 		{
 		}
 	}
@@ -248,7 +227,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				using (Transaction transaction = this.Diagram.Store.TransactionManager.BeginTransaction("Create connection"))
 				{
-					type.CreateConnection(source, target, new PaintFeedbackArgs(view));
+					type.CreateConnection(source, target, new PaintFeedbackArgs());
 					transaction.Commit();
 				}
 			}
@@ -336,10 +315,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public bool SelectedToolboxItemSupportsFilterString(string filterString)
 		{
 			ToolboxItem item = this.SelectedToolboxItem;
-			if (item == null)
-			{
-				return false;
-			}
+			return item != null && HasFilterString(item, filterString);
+		}
+
+		/// <summary>true if the toolbox item carries the given filter string.</summary>
+		internal static bool HasFilterString(ToolboxItem item, string filterString)
+		{
 			foreach (object filter in item.Filter)
 			{
 				ToolboxItemFilterAttribute attribute = filter as ToolboxItemFilterAttribute;
@@ -389,11 +370,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			this.BackColor = Color.White;
 			this.SetStyle(ControlStyles.Selectable | ControlStyles.ResizeRedraw, true);
 			this.UpdateExtent();
-		}
-
-		public DiagramView DiagramView
-		{
-			get { return this.view; }
 		}
 
 		public Diagram Diagram
@@ -579,16 +555,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				{
 					continue;
 				}
-				bool found = false;
-				foreach (object filter in item.Filter)
-				{
-					ToolboxItemFilterAttribute offered = filter as ToolboxItemFilterAttribute;
-					if (offered != null && string.Equals(offered.FilterString, required.FilterString, StringComparison.Ordinal))
-					{
-						found = true;
-					}
-				}
-				if (!found)
+				if (!DiagramView.HasFilterString(item, required.FilterString))
 				{
 					return false;
 				}
@@ -597,14 +564,14 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		/// <summary>Merges the elements of the selected toolbox item into the diagram's model element, at the point.</summary>
-		internal bool DropSelectedToolboxItem(PointD point)
+		internal void DropSelectedToolboxItem(PointD point)
 		{
 			Diagram diagram = this.Diagram;
 			ModelingToolboxItem item = this.view != null ? this.view.SelectedToolboxItem as ModelingToolboxItem : null;
 			ModelElement target = diagram != null ? diagram.ModelElement : null;
 			if (item == null || item.Prototype == null || target == null || !AcceptsFilters(diagram, item) || !item.Prototype.CanMergeInto(target))
 			{
-				return false;
+				return;
 			}
 			using (Transaction transaction = diagram.Store.TransactionManager.BeginTransaction("Drop " + item.DisplayName))
 			{
@@ -625,7 +592,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 				toolbox.SelectedToolboxItemUsed();
 			}
 			this.Invalidate();
-			return true;
 		}
 	}
 }

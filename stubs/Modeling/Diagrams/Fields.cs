@@ -13,7 +13,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public enum BoundsFixupState
 	{
 		ViewFixup,
-		Invalid,
 	}
 
 	/// <summary>How a text field may shrink.</summary>
@@ -95,16 +94,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				this.associations.Add(pair);
 			}
-		}
-
-		/// <summary>true if the field shows the given property of elements of the given class.</summary>
-		internal bool IsAssociatedWith(Guid domainPropertyId)
-		{
-			foreach (KeyValuePair<Guid, Guid> pair in this.associations)
-			{
-				if (pair.Value == domainPropertyId) return true;
-			}
-			return false;
 		}
 
 		/// <summary>The text the field shows on the given shape.</summary>
@@ -213,14 +202,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public enum ShapeDecoratorPosition
 	{
 		Center,
-		InnerTopLeft,
-		InnerTopCenter,
-		InnerTopRight,
-		InnerBottomLeft,
-		InnerBottomCenter,
-		InnerBottomRight,
-		OuterTopCenter,
-		OuterBottomCenter,
 	}
 
 	/// <summary>A decorator on a node shape.</summary>
@@ -229,10 +210,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public ShapeDecorator(ShapeField field, ShapeDecoratorPosition position, PointD offset)
 			: base(field, offset)
 		{
-			this.Position = position;
 		}
-
-		public ShapeDecoratorPosition Position { get; set; }
 	}
 
 	/// <summary>Where a decorator sits along a connector.</summary>
@@ -242,8 +220,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		SourceBottom,
 		TargetTop,
 		TargetBottom,
-		CenterTop,
-		CenterBottom,
 	}
 
 	/// <summary>A decorator on a connector.</summary>
@@ -302,22 +278,13 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	/// <summary>A change of a property that shapes are associated with (see ShapeElement.AssociateValueWith).</summary>
 	public class PropertyChangedEventArgs : EventArgs
 	{
-		internal PropertyChangedEventArgs(ModelElement element, Guid domainPropertyId, string propertyName, object oldValue, object newValue)
+		internal PropertyChangedEventArgs(string propertyName, object newValue)
 		{
-			this.ModelElement = element;
-			this.DomainPropertyId = domainPropertyId;
 			this.PropertyName = propertyName;
-			this.OldValue = oldValue;
 			this.NewValue = newValue;
 		}
 
-		public ModelElement ModelElement { get; private set; }
-
-		public Guid DomainPropertyId { get; private set; }
-
 		public string PropertyName { get; private set; }
-
-		public object OldValue { get; private set; }
 
 		public object NewValue { get; private set; }
 	}

@@ -10,8 +10,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a26")]
 	public abstract partial class LinkShape : ShapeElement
 	{
-		public static readonly new Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a26");
-
 		private readonly List<PointD> edgePoints = new List<PointD>();
 
 		protected LinkShape(Partition partition, params PropertyAssignment[] propertyAssignments)
@@ -74,8 +72,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a27")]
 	public abstract partial class BinaryLinkShapeBase : LinkShape
 	{
-		public static readonly new Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a27");
-
 		private NodeShape fromShape;
 		private NodeShape toShape;
 
@@ -183,7 +179,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 			PointD onBox = ClipToBox(shape.AbsoluteBounds, center, toward);
 			ShapeGeometry geometry = shape.ShapeGeometry;
-			if (geometry is RectangleShapeGeometry && !(geometry.GetType().IsSubclassOf(typeof(RectangleShapeGeometry))) || !geometry.HitTest(shape, center))
+			if (geometry.GetType() == typeof(RectangleShapeGeometry) || !geometry.HitTest(shape, center))
 			{
 				return onBox;
 			}
@@ -275,8 +271,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a28")]
 	public abstract partial class BinaryLinkShape : BinaryLinkShapeBase
 	{
-		public static readonly new Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a28");
-
 		protected BinaryLinkShape(Partition partition, params PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
 		{

@@ -8,8 +8,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a22")]
 	public abstract partial class NodeShape : ShapeElement
 	{
-		public static readonly new Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a22");
-
 		protected NodeShape(Partition partition, params PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
 		{
@@ -39,8 +37,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a23")]
 	public abstract partial class Port : NodeShape
 	{
-		public static readonly new Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a23");
-
 		protected Port(Partition partition, params PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
 		{
@@ -56,8 +52,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a24")]
 	public abstract partial class SwimlaneShape : NodeShape
 	{
-		public static readonly new Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a24");
-
 		protected SwimlaneShape(Partition partition, params PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
 		{
@@ -74,8 +68,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a25")]
 	public abstract partial class Compartment : ShapeElement
 	{
-		public static readonly new Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a25");
-
 		protected Compartment(Partition partition, params PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
 		{

@@ -9,8 +9,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a11")]
 	public abstract partial class PresentationElement : ModelElement
 	{
-		public static readonly Guid DomainClassId = new Guid("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a11");
-
 		protected PresentationElement(Partition partition, PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
 		{
@@ -54,12 +52,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 		}
 
-		public PresentationViewsSubject(ModelElement subject, PresentationElement presentation)
-			: this(presentation != null ? presentation.Partition : null,
-				new RoleAssignment(SubjectDomainRoleId, subject), new RoleAssignment(PresentationDomainRoleId, presentation))
-		{
-		}
-
 		[DomainRole(DomainRoleOrder.Source, PropertyName = "Presentation", Multiplicity = Multiplicity.ZeroMany)]
 		[DomainObjectId("9a1a3b3e-5c2f-4b8e-a51f-2d4c6e8f0a13")]
 		public ModelElement Subject
@@ -73,19 +65,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public PresentationElement Presentation
 		{
 			get { return (PresentationElement)DomainRoleInfo.GetRolePlayer(this, PresentationDomainRoleId); }
-			set { DomainRoleInfo.SetRolePlayer(this, PresentationDomainRoleId, value); }
 		}
 
 		/// <summary>The elements presenting the given model element.</summary>
 		public static ReadOnlyLinkedElementCollection<PresentationElement> GetPresentation(ModelElement element)
 		{
 			return new ReadOnlyLinkedElementCollection<PresentationElement>(element, SubjectDomainRoleId);
-		}
-
-		/// <summary>The model element the given element presents.</summary>
-		public static ModelElement GetSubject(PresentationElement element)
-		{
-			return DomainRoleInfo.GetLinkedElement(element, PresentationDomainRoleId);
 		}
 
 		/// <summary>The links from the given model element to its presentations.</summary>

@@ -51,25 +51,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			}
 		}
 
-		/// <summary>The shape this one is a nested or relative child of. Setting it makes the shape a nested child.</summary>
+		/// <summary>The shape this one is a nested or relative child of.</summary>
 		public ShapeElement ParentShape
 		{
 			get { return this.parentShape; }
-			set
-			{
-				if (value == this.parentShape)
-				{
-					return;
-				}
-				if (this.parentShape != null)
-				{
-					this.parentShape.RemoveChild(this);
-				}
-				if (value != null)
-				{
-					value.AddNestedChild(this);
-				}
-			}
 		}
 
 		/// <summary>Shapes placed inside this one (for a diagram: every top-level shape and connector).</summary>
@@ -194,7 +179,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		/// <summary>Called when the shape has moved or been resized (connectors re-route).</summary>
-		internal virtual void OnAbsoluteBoundsChanged()
+		internal void OnAbsoluteBoundsChanged()
 		{
 			Diagram diagram = this.Diagram;
 			if (diagram != null && diagram != this)
@@ -210,38 +195,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			}
 		}
 
-		/// <summary>The box relative to the parent shape's top-left corner.</summary>
-		public RectangleD Bounds
-		{
-			get
-			{
-				RectangleD bounds = this.absoluteBounds;
-				if (this.parentShape != null && !(this.parentShape is Diagram))
-				{
-					bounds.X -= this.parentShape.absoluteBounds.X;
-					bounds.Y -= this.parentShape.absoluteBounds.Y;
-				}
-				return bounds;
-			}
-			set
-			{
-				RectangleD bounds = value;
-				if (this.parentShape != null && !(this.parentShape is Diagram))
-				{
-					bounds.X += this.parentShape.absoluteBounds.X;
-					bounds.Y += this.parentShape.absoluteBounds.Y;
-				}
-				this.SetAbsoluteBounds(bounds);
-			}
-		}
-
-		/// <summary>Top-left corner relative to the parent shape.</summary>
-		public PointD Location
-		{
-			get { return this.Bounds.Location; }
-			set { this.Bounds = new RectangleD(value, this.Bounds.Size); }
-		}
-
 		RectangleD IGeometryHost.GeometryBoundingBox
 		{
 			get { return this.absoluteBounds; }
@@ -252,18 +205,21 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		/// <summary>The style set shared by the shapes of this class (made once by CreateClassStyleSet).</summary>
 		protected virtual StyleSet ClassStyleSet
 		{
-			get
+			get { return GetOrCreate(defaultClassStyleSets, this.GetType(), this.CreateClassStyleSet); }
+		}
+
+		/// <summary>The value the class-level cache holds for the shape class, made by create the first time.</summary>
+		private static T GetOrCreate<T>(Dictionary<Type, T> cache, Type shapeType, Func<T> create)
+		{
+			lock (cache)
 			{
-				StyleSet set;
-				lock (defaultClassStyleSets)
+				T value;
+				if (!cache.TryGetValue(shapeType, out value))
 				{
-					if (!defaultClassStyleSets.TryGetValue(this.GetType(), out set))
-					{
-						set = this.CreateClassStyleSet();
-						defaultClassStyleSets[this.GetType()] = set;
-					}
+					value = create();
+					cache[shapeType] = value;
 				}
-				return set;
+				return value;
 			}
 		}
 
@@ -314,19 +270,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		/// <summary>The shape fields of this class (made once by CreateShapeFields).</summary>
 		public virtual IList<ShapeField> ShapeFields
 		{
-			get
-			{
-				IList<ShapeField> fields;
-				lock (defaultShapeFields)
-				{
-					if (!defaultShapeFields.TryGetValue(this.GetType(), out fields))
-					{
-						fields = this.CreateShapeFields();
-						defaultShapeFields[this.GetType()] = fields;
-					}
-				}
-				return fields;
-			}
+			get { return GetOrCreate(defaultShapeFields, this.GetType(), this.CreateShapeFields); }
 		}
 
 		/// <summary>Makes the field list and lets the shape class fill it (InitializeShapeFields).</summary>
@@ -344,19 +288,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		/// <summary>The decorators of this class (made once by CreateDecorators).</summary>
 		public virtual IList<Decorator> Decorators
 		{
-			get
-			{
-				IList<Decorator> list;
-				lock (defaultDecorators)
-				{
-					if (!defaultDecorators.TryGetValue(this.GetType(), out list))
-					{
-						list = this.CreateDecorators();
-						defaultDecorators[this.GetType()] = list;
-					}
-				}
-				return list;
-			}
+			get { return GetOrCreate(defaultDecorators, this.GetType(), this.CreateDecorators); }
 		}
 
 		/// <summary>Makes the decorator list and lets the shape class fill it from its shape fields (InitializeDecorators).</summary>

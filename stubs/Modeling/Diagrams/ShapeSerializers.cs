@@ -447,7 +447,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 					DomainClassXmlSerializer serializer = this.FindShapeMonikerSerializer(serializationContext, link.Partition, reader.LocalName);
 					string id = serializer != null ? reader.GetAttribute(serializer.MonikerAttributeName) : null;
 					Guid guid;
-					if (id != null && TryParseGuid(SerializationUtilities.UnescapeXmlString(id), out guid))
+					if (id != null && Guid.TryParse(SerializationUtilities.UnescapeXmlString(id), out guid))
 					{
 						ends.Add(guid);
 					}
@@ -463,25 +463,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				link.PendingFromShapeId = ends[0];
 				link.PendingToShapeId = ends[1];
-			}
-		}
-
-		private static bool TryParseGuid(string text, out Guid guid)
-		{
-			try
-			{
-				guid = new Guid(text);
-				return true;
-			}
-			catch (FormatException)
-			{
-				guid = Guid.Empty;
-				return false;
-			}
-			catch (OverflowException)
-			{
-				guid = Guid.Empty;
-				return false;
 			}
 		}
 

@@ -8,8 +8,6 @@ namespace Microsoft.VisualStudio.Modeling
 {
 	public interface IMonikerResolver
 	{
-		/// <summary>The element the moniker names, or null when none does.</summary>
-		ModelElement ResolveMoniker(Moniker moniker);
 	}
 
 	/// <summary>Two elements answer to the same moniker.</summary>
@@ -182,13 +180,7 @@ namespace Microsoft.VisualStudio.Modeling
 		/// <summary>Forgets every name.</summary>
 		public void Dispose()
 		{
-			this.Dispose(true);
-			GC.SuppressFinalize(this);
-		}
-
-		protected virtual void Dispose(bool disposing)
-		{
-			if (disposing && this.elementsByName != null)
+			if (this.elementsByName != null)
 			{
 				this.elementsByName.Clear();
 				this.elementsByName = null;

@@ -9,7 +9,6 @@ namespace Microsoft.VisualStudio.Modeling
 {
 	public enum SerializationMessageKind
 	{
-		Info,
 		Warning,
 		Error
 	}

@@ -13,11 +13,10 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	/// <summary>
 	/// A designer's set of menu commands: Initialize adds the commands of GetMenuCommands to the menu command service.
 	/// </summary>
-	public abstract class CommandSet : IDisposable
+	public abstract class CommandSet
 	{
 		private readonly IServiceProvider serviceProvider;
 		private MonitorSelectionService monitorSelection;
-		private IList<MenuCommand> commands;
 
 		protected CommandSet(IServiceProvider serviceProvider)
 		{
@@ -70,32 +69,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			{
 				throw new InvalidOperationException("No menu command service.");
 			}
-			commands = GetMenuCommands();
-			foreach (MenuCommand command in commands)
+			foreach (MenuCommand command in GetMenuCommands())
 			{
 				menuCommandService.AddCommand(command);
-			}
-		}
-
-		public void Dispose()
-		{
-			Dispose(true);
-			GC.SuppressFinalize(this);
-		}
-
-		protected virtual void Dispose(bool disposing)
-		{
-			if (disposing && commands != null)
-			{
-				IMenuCommandService menuCommandService = serviceProvider.GetService(typeof(IMenuCommandService)) as IMenuCommandService;
-				if (menuCommandService != null)
-				{
-					foreach (MenuCommand command in commands)
-					{
-						menuCommandService.RemoveCommand(command);
-					}
-				}
-				commands = null;
 			}
 		}
 	}
@@ -140,17 +116,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		private void OnBeforeQueryStatus(object sender, EventArgs e)
 		{
-			bool active = false;
-			IVsMonitorSelection monitor = serviceProvider.GetService(typeof(SVsShellMonitorSelection)) as IVsMonitorSelection;
-			if (monitor != null)
-			{
-				Guid context = commandContext;
-				uint cookie;
-				int isActive;
-				active = ErrorHandler.Succeeded(monitor.GetCmdUIContextCookie(ref context, out cookie))
-					&& ErrorHandler.Succeeded(monitor.IsCmdUIContextActive(cookie, out isActive)) && isActive != 0;
-			}
-			this.Visible = this.Enabled = active;
+			this.Visible = this.Enabled = MonitorSelectionService.IsCommandContextActive(serviceProvider, commandContext);
 		}
 	}
 
@@ -180,6 +146,20 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public object CurrentWindow
 		{
 			get { return GetFrameProperty(VSConstants.VSSELELEMID.SEID_WindowFrame, __VSFPROPID.VSFPROPID_DocView); }
+		}
+
+		/// <summary>True when the shell's command UI context of the GUID is active.</summary>
+		internal static bool IsCommandContextActive(IServiceProvider serviceProvider, Guid context)
+		{
+			IVsMonitorSelection monitor = serviceProvider.GetService(typeof(SVsShellMonitorSelection)) as IVsMonitorSelection;
+			if (monitor == null)
+			{
+				return false;
+			}
+			uint cookie;
+			int active;
+			return ErrorHandler.Succeeded(monitor.GetCmdUIContextCookie(ref context, out cookie))
+				&& ErrorHandler.Succeeded(monitor.IsCmdUIContextActive(cookie, out active)) && active != 0;
 		}
 
 		private object GetFrameProperty(VSConstants.VSSELELEMID element, __VSFPROPID property)

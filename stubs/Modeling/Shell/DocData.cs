@@ -1,7 +1,6 @@
 // Stand-in for the Visual Studio Modeling SDK (DSL Tools runtime), Microsoft.VisualStudio.Modeling.Shell:
 // DocData (a document's data, loaded and saved by the shell through IVsPersistDocData) and DocumentSavedEventArgs.
 using System;
-using System.Collections.Generic;
 using System.Text;
 using Microsoft.VisualStudio.Shell.Interop;
 
@@ -11,17 +10,14 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	/// The data of an open document: the shell loads it (LoadDocData), registers it in the running document table
 	/// (OnRegisterDocData), saves it (SaveDocData) and closes it.
 	/// </summary>
-	public abstract class DocData : MarshalByRefObject, IVsPersistDocData, IServiceProvider, IDisposable
+	public abstract class DocData : MarshalByRefObject, IVsPersistDocData, IDisposable
 	{
 		private readonly IServiceProvider serviceProvider;
-		private readonly Guid editorFactoryId;
 		private string fileName;
-		private Encoding encoding = new UTF8Encoding(false);
+		private readonly Encoding encoding = new UTF8Encoding(false);
 		private IVsHierarchy hierarchy;
 		private uint itemId = VSConstants.VSITEMID_NIL;
 		private uint cookie;
-		private bool backupObsolete;
-		private readonly List<string> suspendedFileNames = new List<string>();
 		private bool disposed;
 
 		protected DocData(IServiceProvider serviceProvider, Guid editorFactoryId)
@@ -31,11 +27,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				throw new ArgumentNullException("serviceProvider");
 			}
 			this.serviceProvider = serviceProvider;
-			this.editorFactoryId = editorFactoryId;
 		}
-
-		/// <summary>Raised after the document was saved (DocumentSavedEventArgs).</summary>
-		public event EventHandler DocumentSaved;
 
 		protected IServiceProvider ServiceProvider
 		{
@@ -53,7 +45,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public Encoding Encoding
 		{
 			get { return encoding; }
-			set { encoding = value; }
 		}
 
 		/// <summary>The project hierarchy holding the file, when the shell registered it with one.</summary>
@@ -74,13 +65,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		/// <summary>True when the document changed since it was loaded or saved.</summary>
-		public virtual bool IsDirty { get; protected set; }
-
-		/// <summary>True when the shell's backup copy of the document is out of date.</summary>
-		public bool BackupObsolete
-		{
-			get { return backupObsolete; }
-		}
+		protected bool IsDirty { get; set; }
 
 		protected abstract void Load(string fileName, bool isReload);
 
@@ -97,13 +82,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		{
 		}
 
+		/// <summary>Called after the document was saved (DocumentSavedEventArgs).</summary>
 		protected virtual void OnDocumentSaved(EventArgs e)
 		{
-			EventHandler handler = DocumentSaved;
-			if (handler != null)
-			{
-				handler(this, e);
-			}
 		}
 
 		/// <summary>Saves a document subordinate to this one (e.g. its diagram file).</summary>
@@ -111,50 +92,24 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		{
 		}
 
-		/// <summary>Marks the backup copy of the document out of date.</summary>
+		/// <summary>Marks the backup copy of the document out of date (the stand-in shell keeps no backups).</summary>
 		public virtual void MarkDocumentChangedForBackup()
 		{
-			backupObsolete = true;
 		}
 
-		/// <summary>Stops reporting changes to the file (while the document writes it itself).</summary>
+		/// <summary>Stops reporting changes to the file while the document writes it (the stand-in shell watches no files).</summary>
 		protected void SuspendFileChangeNotification(string fileName)
 		{
-			suspendedFileNames.Add(fileName);
 		}
 
 		protected void ResumeFileChangeNotification(string fileName)
 		{
-			suspendedFileNames.Remove(fileName);
-		}
-
-		/// <summary>True while changes to the file are not reported.</summary>
-		public bool IsFileChangeNotificationSuspended(string fileName)
-		{
-			return suspendedFileNames.Contains(fileName);
-		}
-
-		public virtual object GetService(Type serviceType)
-		{
-			return serviceProvider.GetService(serviceType);
 		}
 
 		#region IVsPersistDocData
-		public int GetGuidEditorType(out Guid pClassID)
-		{
-			pClassID = editorFactoryId;
-			return VSConstants.S_OK;
-		}
-
 		public int IsDocDataDirty(out int pfDirty)
 		{
 			pfDirty = IsDirty ? 1 : 0;
-			return VSConstants.S_OK;
-		}
-
-		public int SetUntitledDocPath(string pszDocDataPath)
-		{
-			fileName = pszDocDataPath;
 			return VSConstants.S_OK;
 		}
 
@@ -180,7 +135,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			}
 			Save(fileName);
 			IsDirty = false;
-			backupObsolete = false;
 			OnDocumentSaved(new DocumentSavedEventArgs(fileName, fileName));
 			return VSConstants.S_OK;
 		}
@@ -199,27 +153,11 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return VSConstants.S_OK;
 		}
 
-		public int RenameDocData(uint grfAttribs, IVsHierarchy pHierNew, uint itemidNew, string pszMkDocumentNew)
-		{
-			hierarchy = pHierNew;
-			itemId = itemidNew;
-			fileName = pszMkDocumentNew;
-			return VSConstants.S_OK;
-		}
-
-		public int IsDocDataReloadable(out int pfReloadable)
-		{
-			pfReloadable = 1;
-			return VSConstants.S_OK;
-		}
-
-		public int ReloadDocData(uint grfFlags)
-		{
-			Load(fileName, true);
-			IsDirty = false;
-			OnDocumentLoaded(EventArgs.Empty);
-			return VSConstants.S_OK;
-		}
+		int IVsPersistDocData.GetGuidEditorType(out Guid pClassID) { throw new NotSupportedException(); }
+		int IVsPersistDocData.SetUntitledDocPath(string pszDocDataPath) { throw new NotSupportedException(); }
+		int IVsPersistDocData.RenameDocData(uint grfAttribs, IVsHierarchy pHierNew, uint itemidNew, string pszMkDocumentNew) { throw new NotSupportedException(); }
+		int IVsPersistDocData.IsDocDataReloadable(out int pfReloadable) { throw new NotSupportedException(); }
+		int IVsPersistDocData.ReloadDocData(uint grfFlags) { throw new NotSupportedException(); }
 		#endregion
 
 		public void Dispose()

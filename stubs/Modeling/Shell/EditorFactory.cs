@@ -7,7 +7,7 @@ using Microsoft.VisualStudio.Shell.Interop;
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
 	/// <summary>An editor factory registered with the shell.</summary>
-	public abstract class EditorFactory : IVsEditorFactory, IDisposable
+	public abstract class EditorFactory : IVsEditorFactory
 	{
 		private readonly IServiceProvider serviceProvider;
 
@@ -25,36 +25,18 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			get { return serviceProvider; }
 		}
 
-		/// <summary>Makes the doc data (unless one is passed in) and a doc view for a file; both handed back as IUnknowns.</summary>
+		/// <summary>Makes the doc data and a doc view for a file; both handed back as IUnknowns.</summary>
 		public abstract int CreateEditorInstance(uint grfCreateDoc, string pszMkDocument, string pszPhysicalView, IVsHierarchy pvHier, uint itemid, IntPtr punkDocDataExisting, out IntPtr ppunkDocView, out IntPtr ppunkDocData, out string pbstrEditorCaption, out Guid pguidCmdUI, out int pgrfCDW);
-
-		public int SetSite(Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp)
-		{
-			return VSConstants.S_OK;
-		}
-
-		public int Close()
-		{
-			Dispose();
-			return VSConstants.S_OK;
-		}
 
 		/// <summary>The primary view is the only one (physical view null).</summary>
 		public int MapLogicalView(ref Guid rguidLogicalView, out string pbstrPhysicalView)
 		{
 			pbstrPhysicalView = null;
-			return rguidLogicalView == VSConstants.LOGVIEWID_Primary || rguidLogicalView == Guid.Empty ? VSConstants.S_OK : VSConstants.E_NOTIMPL;
+			return rguidLogicalView == VSConstants.LOGVIEWID_Primary ? VSConstants.S_OK : VSConstants.E_NOTIMPL;
 		}
 
-		public void Dispose()
-		{
-			Dispose(true);
-			GC.SuppressFinalize(this);
-		}
-
-		protected virtual void Dispose(bool disposing)
-		{
-		}
+		int IVsEditorFactory.SetSite(Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp) { throw new NotSupportedException(); }
+		int IVsEditorFactory.Close() { throw new NotSupportedException(); }
 	}
 
 	/// <summary>The editor factory of a model file type.</summary>
@@ -77,19 +59,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			pguidCmdUI = GetType().GUID;
 			pgrfCDW = 0;
 
-			ModelingDocData docData;
-			if (punkDocDataExisting != IntPtr.Zero)
-			{
-				docData = Marshal.GetObjectForIUnknown(punkDocDataExisting) as ModelingDocData;
-				if (docData == null)
-				{
-					return VSConstants.VS_E_INCOMPATIBLEDOCDATA;
-				}
-			}
-			else
-			{
-				docData = CreateDocData(pszMkDocument, pvHier, itemid);
-			}
+			// The shell stand-in opens each file once: it passes no existing doc data.
+			ModelingDocData docData = CreateDocData(pszMkDocument, pvHier, itemid);
 			ModelingDocView docView = CreateDocView(docData, pszPhysicalView, out pbstrEditorCaption);
 			ppunkDocView = Marshal.GetIUnknownForObject(docView);
 			ppunkDocData = Marshal.GetIUnknownForObject(docData);

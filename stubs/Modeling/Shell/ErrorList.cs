@@ -5,25 +5,15 @@ using System;
 using System.Collections.Generic;
 using Microsoft.VisualStudio.Shell.Interop;
 
+// The shell stand-in lists its text template errors through the same task provider.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("VisualStudio.StandIn")]
+
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
 	/// <summary>An entry of the error list: its text, category, file and position.</summary>
 	public abstract class ErrorListItem : IVsTaskItem, IVsErrorItem
 	{
-		private readonly IServiceProvider serviceProvider;
-
-		protected ErrorListItem(IServiceProvider serviceProvider)
-		{
-			this.serviceProvider = serviceProvider;
-		}
-
-		protected IServiceProvider ServiceProvider
-		{
-			get { return serviceProvider; }
-		}
-
 		public abstract string Text { get; }
-		public abstract VSTASKCATEGORY Category { get; }
 		/// <summary>Error, warning or message.</summary>
 		public abstract __VSERRORCATEGORY ErrorCategory { get; }
 		public virtual string Document { get { return string.Empty; } }
@@ -32,17 +22,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		/// <summary>Zero-based column.</summary>
 		public virtual int Column { get { return 0; } }
 
-		public override string ToString()
-		{
-			return Text;
-		}
-
 		#region IVsErrorItem
-		int IVsErrorItem.GetHierarchy(out IVsHierarchy ppProject)
-		{
-			ppProject = null;
-			return VSConstants.S_OK;
-		}
+		int IVsErrorItem.GetHierarchy(out IVsHierarchy ppProject) { throw new NotSupportedException(); }
 
 		int IVsErrorItem.GetCategory(out uint pCategory)
 		{
@@ -52,12 +33,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		#endregion
 
 		#region IVsTaskItem
-		int IVsTaskItem.Category(VSTASKCATEGORY[] pCat)
-		{
-			pCat[0] = Category;
-			return VSConstants.S_OK;
-		}
-
 		int IVsTaskItem.get_Text(out string pbstrName)
 		{
 			pbstrName = Text;
@@ -82,12 +57,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return VSConstants.S_OK;
 		}
 
-		int IVsTaskItem.CanDelete(out int pfCanDelete)
-		{
-			pfCanDelete = 0;
-			return VSConstants.S_OK;
-		}
-
+		int IVsTaskItem.Category(VSTASKCATEGORY[] pCat) { throw new NotSupportedException(); }
+		int IVsTaskItem.CanDelete(out int pfCanDelete) { throw new NotSupportedException(); }
 		int IVsTaskItem.get_Priority(VSTASKPRIORITY[] ptpPriority) { throw new NotSupportedException(); }
 		int IVsTaskItem.put_Priority(VSTASKPRIORITY tpPriority) { throw new NotSupportedException(); }
 		int IVsTaskItem.SubcategoryIndex(out int pIndex) { throw new NotSupportedException(); }
@@ -110,7 +81,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		private readonly SerializationMessage serializationMessage;
 
 		public SerializationErrorListItem(IServiceProvider serviceProvider, SerializationMessage serializationMessage)
-			: base(serviceProvider)
 		{
 			if (serializationMessage == null)
 			{
@@ -122,11 +92,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public override string Text
 		{
 			get { return serializationMessage.Message; }
-		}
-
-		public override VSTASKCATEGORY Category
-		{
-			get { return VSTASKCATEGORY.CAT_BUILDCOMPILE; }
 		}
 
 		public override __VSERRORCATEGORY ErrorCategory
@@ -278,23 +243,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				return fetched == celt ? VSConstants.S_OK : VSConstants.S_FALSE;
 			}
 
-			public int Skip(uint celt)
-			{
-				position = (int)Math.Min(items.Length, position + celt);
-				return VSConstants.S_OK;
-			}
-
-			public int Reset()
-			{
-				position = 0;
-				return VSConstants.S_OK;
-			}
-
-			public int Clone(out IVsEnumTaskItems ppenum)
-			{
-				ppenum = new TaskItemEnumerator(items) { position = position };
-				return VSConstants.S_OK;
-			}
+			int IVsEnumTaskItems.Skip(uint celt) { throw new NotSupportedException(); }
+			int IVsEnumTaskItems.Reset() { throw new NotSupportedException(); }
+			int IVsEnumTaskItems.Clone(out IVsEnumTaskItems ppenum) { throw new NotSupportedException(); }
 		}
 	}
 }

@@ -75,15 +75,12 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return VSConstants.S_OK;
 		}
 
-		public int OnSelectionChanged(IVsHierarchy pHierOld, uint itemidOld, IVsMultiItemSelect pMISOld, ISelectionContainer pSCOld, IVsHierarchy pHierNew, uint itemidNew, IVsMultiItemSelect pMISNew, ISelectionContainer pSCNew)
-		{
-			return VSConstants.S_OK;
-		}
-
 		public int OnCmdUIContextChanged(uint dwCmdUICookie, int fActive)
 		{
 			return VSConstants.S_OK;
 		}
+
+		int IVsSelectionEvents.OnSelectionChanged(IVsHierarchy pHierOld, uint itemidOld, IVsMultiItemSelect pMISOld, ISelectionContainer pSCOld, IVsHierarchy pHierNew, uint itemidNew, IVsMultiItemSelect pMISNew, ISelectionContainer pSCNew) { throw new NotSupportedException(); }
 		#endregion
 
 		protected override void Dispose(bool disposing)
@@ -113,7 +110,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	{
 		private readonly IServiceProvider serviceProvider;
 		private readonly TreeView treeView;
-		private readonly Dictionary<Guid, ExplorerNodeSetting> nodeSettings = new Dictionary<Guid, ExplorerNodeSetting>();
+		private readonly Dictionary<Guid, bool> nodeSettings = new Dictionary<Guid, bool>();
 		private readonly Dictionary<ModelElement, TreeNode> nodes = new Dictionary<ModelElement, TreeNode>();
 		private ModelingDocData docData;
 
@@ -123,7 +120,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			treeView = new TreeView();
 			treeView.Dock = DockStyle.Fill;
 			treeView.HideSelection = false;
-			treeView.ImageList = new ImageList();
 			treeView.MouseUp += OnTreeMouseUp;
 			Controls.Add(treeView);
 		}
@@ -147,18 +143,12 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		/// <summary>
-		/// Sets how the elements of a domain class (and its subclasses) show: with an image, and with their class name
-		/// after their own name when showsDomainClass.
+		/// Sets how the elements of a domain class (and its subclasses) show: with their class name after their own name
+		/// when showsDomainClass (the callers give no image).
 		/// </summary>
 		public void AddExplorerNodeCustomSetting(Guid domainClassId, Image image, bool showsDomainClass)
 		{
-			int imageIndex = -1;
-			if (image != null)
-			{
-				treeView.ImageList.Images.Add(image);
-				imageIndex = treeView.ImageList.Images.Count - 1;
-			}
-			nodeSettings[domainClassId] = new ExplorerNodeSetting(imageIndex, showsDomainClass);
+			nodeSettings[domainClassId] = showsDomainClass;
 		}
 
 		/// <summary>The tree view.</summary>
@@ -193,7 +183,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		/// <summary>Rebuilds the tree from the document's store.</summary>
-		public void RefreshBrowserView()
+		private void RefreshBrowserView()
 		{
 			treeView.BeginUpdate();
 			try
@@ -226,8 +216,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			}
 			DomainClassInfo domainClass = element.GetDomainClass();
 			string text = GetElementName(element, domainClass);
-			ExplorerNodeSetting setting = FindSetting(domainClass);
-			if (setting != null && setting.ShowsDomainClass)
+			if (ShowsDomainClass(domainClass))
 			{
 				text = string.IsNullOrEmpty(text) ? domainClass.Name : text + " (" + domainClass.Name + ")";
 			}
@@ -237,10 +226,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			}
 			TreeNode node = new TreeNode(text);
 			node.Tag = element;
-			if (setting != null && setting.ImageIndex >= 0)
-			{
-				node.ImageIndex = node.SelectedImageIndex = setting.ImageIndex;
-			}
 			ModelElement parent = DomainClassInfo.FindEmbeddingElement(element);
 			TreeNode parentNode;
 			if (parent != null && nodes.TryGetValue(parent, out parentNode))
@@ -265,17 +250,17 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return name != null ? name.ToString() : null;
 		}
 
-		private ExplorerNodeSetting FindSetting(DomainClassInfo domainClass)
+		private bool ShowsDomainClass(DomainClassInfo domainClass)
 		{
 			for (DomainClassInfo c = domainClass; c != null; c = c.BaseDomainClass)
 			{
-				ExplorerNodeSetting setting;
-				if (nodeSettings.TryGetValue(c.Id, out setting))
+				bool showsDomainClass;
+				if (nodeSettings.TryGetValue(c.Id, out showsDomainClass))
 				{
-					return setting;
+					return showsDomainClass;
 				}
 			}
-			return null;
+			return false;
 		}
 
 		private void OnTreeMouseUp(object sender, MouseEventArgs e)
@@ -289,18 +274,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			{
 				Point screen = treeView.PointToScreen(e.Location);
 				menuCommandService.ShowContextMenu(ContextMenuCommandId, screen.X, screen.Y);
-			}
-		}
-
-		private sealed class ExplorerNodeSetting
-		{
-			public readonly int ImageIndex;
-			public readonly bool ShowsDomainClass;
-
-			public ExplorerNodeSetting(int imageIndex, bool showsDomainClass)
-			{
-				ImageIndex = imageIndex;
-				ShowsDomainClass = showsDomainClass;
 			}
 		}
 	}

@@ -10,7 +10,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	/// The data of an open model file: a Store made from the document's domain models (with the package's
 	/// services), the root element, the views showing it and the file's entries in the error list.
 	/// </summary>
-	public abstract class ModelingDocData : DocData, IServiceProvider
+	public abstract class ModelingDocData : DocData
 	{
 		private Store store;
 		private ModelElement rootElement;

@@ -39,19 +39,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		/// </summary>
 		protected bool DesignTimeRunMode
 		{
-			get
-			{
-				IVsMonitorSelection monitor = GetService(typeof(SVsShellMonitorSelection)) as IVsMonitorSelection;
-				if (monitor == null)
-				{
-					return false;
-				}
-				Guid designMode = VSConstants.UICONTEXT_DesignMode;
-				uint cookie;
-				int active;
-				return ErrorHandler.Succeeded(monitor.GetCmdUIContextCookie(ref designMode, out cookie))
-					&& ErrorHandler.Succeeded(monitor.IsCmdUIContextActive(cookie, out active)) && active != 0;
-			}
+			get { return MonitorSelectionService.IsCommandContextActive(this, VSConstants.UICONTEXT_DesignMode); }
 		}
 
 		/// <summary>Registers an editor factory with the shell (SVsRegisterEditors) under the factory's GUID.</summary>
@@ -134,11 +122,11 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		/// </summary>
 		public object GetService(Type serviceType)
 		{
-			if (serviceType == typeof(Microsoft.VisualStudio.Shell.Package) || serviceType == typeof(ModelingPackage) || serviceType == GetType())
+			if (serviceType == typeof(Microsoft.VisualStudio.Shell.Package))
 			{
 				return this;
 			}
-			if (serviceType == typeof(IMenuCommandService) || serviceType == typeof(MenuCommandService))
+			if (serviceType == typeof(IMenuCommandService))
 			{
 				if (menuCommandService == null)
 				{
@@ -170,12 +158,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return VSConstants.S_OK;
 		}
 
-		public int QueryClose(out int pfCanClose)
-		{
-			pfCanClose = 1;
-			return VSConstants.S_OK;
-		}
-
 		public int Close()
 		{
 			Dispose();
@@ -196,6 +178,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return VSConstants.E_FAIL;
 		}
 
+		int IVsPackage.QueryClose(out int pfCanClose) { throw new NotSupportedException(); }
 		int IVsPackage.GetAutomationObject(string pszPropName, out object ppDisp) { throw new NotSupportedException(); }
 		int IVsPackage.ResetDefaults(uint grfFlags) { throw new NotSupportedException(); }
 		int IVsPackage.GetPropertyPage(ref Guid rguidPage, VSPROPSHEETPAGE[] ppage) { throw new NotSupportedException(); }

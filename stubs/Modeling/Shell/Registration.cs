@@ -10,7 +10,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	[Flags]
 	public enum RelatedFileType
 	{
-		None = 0,
 		/// <summary>The related file's name is the primary file's name plus the related extension.</summary>
 		FileName = 1,
 	}
@@ -19,10 +18,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
 	public sealed class RegisterAsDslToolsEditorAttribute : RegistrationAttribute
 	{
-		public RegisterAsDslToolsEditorAttribute()
-		{
-		}
-
 		private static string KeyName(RegistrationContext context)
 		{
 			return "DSLTools\\Packages\\" + context.ComponentType.GUID.ToString("B");
@@ -55,16 +50,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		{
 			this.primaryFileExtension = primaryFileExtension;
 			this.relatedFileExtension = relatedFileExtension;
-		}
-
-		public string PrimaryFileExtension
-		{
-			get { return primaryFileExtension; }
-		}
-
-		public string RelatedFileExtension
-		{
-			get { return relatedFileExtension; }
 		}
 
 		/// <summary>The GUID of the project system (project type).</summary>

@@ -11,10 +11,9 @@ namespace Microsoft.VisualStudio.TextTemplating.VSHost
 	{
 	}
 
-	/// <summary>Receives the errors of a transformation.</summary>
+	/// <summary>Receives the errors of a transformation (the callers pass none: errors go to the error list).</summary>
 	public interface ITextTemplatingCallback
 	{
-		void ErrorCallback(bool warning, string message, int line, int column);
 	}
 
 	/// <summary>Transforms text templates.</summary>

@@ -9,37 +9,24 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	/// <summary>The validation controller of a designer in the shell; its tool window shows the elements messages name.</summary>
 	public class VsValidationController : ValidationController
 	{
-		private readonly IServiceProvider serviceProvider;
-		private readonly Type toolWindowType;
-
 		public VsValidationController(IServiceProvider serviceProvider, Type toolWindowType)
 		{
-			this.serviceProvider = serviceProvider;
-			this.toolWindowType = toolWindowType;
-		}
-
-		/// <summary>The tool window that shows the elements of a message.</summary>
-		public Type ToolWindowType
-		{
-			get { return toolWindowType; }
 		}
 	}
 
 	/// <summary>Puts the messages of the validation controllers it observes in the shell's error list.</summary>
 	public class ErrorListObserver : ValidationMessageObserver, IDisposable
 	{
-		private readonly IServiceProvider serviceProvider;
 		private ErrorListTaskProvider errorList;
 
 		public ErrorListObserver(IServiceProvider serviceProvider)
 		{
-			this.serviceProvider = serviceProvider;
 			this.errorList = new ErrorListTaskProvider(serviceProvider);
 		}
 
 		protected override void OnValidationMessageAdded(ValidationMessage addedMessage)
 		{
-			errorList.Add(new ValidationErrorListItem(serviceProvider, addedMessage));
+			errorList.Add(new ValidationErrorListItem(addedMessage));
 		}
 
 		protected override void OnValidationMessagesCleared()
@@ -62,8 +49,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	{
 		private readonly ValidationMessage message;
 
-		public ValidationErrorListItem(IServiceProvider serviceProvider, ValidationMessage message)
-			: base(serviceProvider)
+		public ValidationErrorListItem(ValidationMessage message)
 		{
 			this.message = message;
 		}
@@ -71,11 +57,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public override string Text
 		{
 			get { return message.Description; }
-		}
-
-		public override VSTASKCATEGORY Category
-		{
-			get { return VSTASKCATEGORY.CAT_BUILDCOMPILE; }
 		}
 
 		public override __VSERRORCATEGORY ErrorCategory

@@ -57,16 +57,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			OnSelectionChanged(EventArgs.Empty);
 		}
 
-		/// <summary>Raised after the selection changed.</summary>
-		public event EventHandler SelectionChanged;
-
+		/// <summary>Called after the selection changed.</summary>
 		protected virtual void OnSelectionChanged(EventArgs e)
 		{
-			EventHandler handler = SelectionChanged;
-			if (handler != null)
-			{
-				handler(this, e);
-			}
 		}
 
 		public virtual object GetService(Type serviceType)
@@ -135,12 +128,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return true;
 		}
 
-		/// <summary>True once LoadView succeeded.</summary>
-		public bool IsLoaded { get; private set; }
-
 		internal void InitializeView()
 		{
-			IsLoaded = LoadView();
+			LoadView();
 		}
 
 		/// <summary>Shows the view's context menu (ContextMenuId) at a screen point through the menu command service.</summary>
@@ -174,7 +164,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		/// <summary>The diagram view control (made on first use, with the shell's toolbox).</summary>
-		public DiagramView CurrentDesigner
+		private DiagramView CurrentDesigner
 		{
 			get
 			{

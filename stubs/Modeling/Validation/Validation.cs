@@ -15,7 +15,6 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 		Open = 1,
 		Save = 2,
 		Menu = 4,
-		Custom = 8,
 		Load = 16,
 	}
 
@@ -23,7 +22,6 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	public enum ValidationState
 	{
 		Enabled,
-		Disabled,
 	}
 
 	/// <summary>Kind of a validation message.</summary>
@@ -31,7 +29,6 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	{
 		Error,
 		Warning,
-		Message,
 	}
 
 	/// <summary>Enables (or disables) the validation methods of a domain class and of classes derived from it.</summary>
@@ -74,14 +71,12 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 		private readonly ViolationType type;
 		private readonly string description;
 		private readonly string code;
-		private readonly ReadOnlyCollection<ModelElement> elements;
 
-		internal ValidationMessage(ViolationType type, string description, string code, IList<ModelElement> elements)
+		internal ValidationMessage(ViolationType type, string description, string code)
 		{
 			this.type = type;
 			this.description = description;
 			this.code = code;
-			this.elements = new List<ModelElement>(elements ?? new ModelElement[0]).AsReadOnly();
 		}
 
 		internal ViolationType Type
@@ -94,16 +89,6 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 			get { return this.description; }
 		}
 
-		internal string Code
-		{
-			get { return this.code; }
-		}
-
-		internal ReadOnlyCollection<ModelElement> ReferencedModelElements
-		{
-			get { return this.elements; }
-		}
-
 		public override string ToString()
 		{
 			return this.type.ToString() + " " + this.code + ": " + this.description;
@@ -113,31 +98,11 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	/// <summary>Handed to each validation method: it logs the method's findings.</summary>
 	public partial class ValidationContext
 	{
-		private readonly ValidationCategories categories;
-		private readonly ReadOnlyCollection<ModelElement> subjects;
-		private readonly List<ValidationMessage> messages = new List<ValidationMessage>();
 		private readonly ValidationController controller;
 
-		internal ValidationContext(ValidationController controller, ValidationCategories categories, IList<ModelElement> subjects)
+		internal ValidationContext(ValidationController controller)
 		{
 			this.controller = controller;
-			this.categories = categories;
-			this.subjects = new List<ModelElement>(subjects).AsReadOnly();
-		}
-
-		internal ValidationCategories Categories
-		{
-			get { return this.categories; }
-		}
-
-		internal ReadOnlyCollection<ModelElement> ValidationSubjects
-		{
-			get { return this.subjects; }
-		}
-
-		internal ReadOnlyCollection<ValidationMessage> CurrentViolations
-		{
-			get { return this.messages.AsReadOnly(); }
 		}
 
 		public void LogError(string description, string code, params ModelElement[] elements)
@@ -150,19 +115,9 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 			this.LogViolation(ViolationType.Warning, description, code, elements);
 		}
 
-		internal void LogMessage(string description, string code, params ModelElement[] elements)
-		{
-			this.LogViolation(ViolationType.Message, description, code, elements);
-		}
-
 		public void LogViolation(ViolationType type, string description, string code, params ModelElement[] elements)
 		{
-			ValidationMessage message = new ValidationMessage(type, description, code, elements);
-			this.messages.Add(message);
-			if (this.controller != null)
-			{
-				this.controller.AddMessage(message);
-			}
+			this.controller.AddMessage(new ValidationMessage(type, description, code));
 		}
 	}
 
@@ -212,27 +167,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 
 		public ReadOnlyCollection<ValidationMessage> ErrorMessages
 		{
-			get { return this.MessagesOf(ViolationType.Error); }
-		}
-
-		internal ReadOnlyCollection<ValidationMessage> WarningMessages
-		{
-			get { return this.MessagesOf(ViolationType.Warning); }
-		}
-
-		internal ReadOnlyCollection<ValidationMessage> InformationalMessages
-		{
-			get { return this.MessagesOf(ViolationType.Message); }
-		}
-
-		internal ReadOnlyCollection<ValidationMessage> AllMessages
-		{
-			get { return this.messages.AsReadOnly(); }
-		}
-
-		private ReadOnlyCollection<ValidationMessage> MessagesOf(ViolationType type)
-		{
-			return this.messages.FindAll(delegate(ValidationMessage m) { return m.Type == type; }).AsReadOnly();
+			get { return this.messages.FindAll(delegate(ValidationMessage m) { return m.Type == ViolationType.Error; }).AsReadOnly(); }
 		}
 
 		public void AddObserver(ValidationMessageObserver observer)
@@ -272,7 +207,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 			if (subjects == null) throw new ArgumentNullException("subjects");
 			this.ClearMessages();
 			List<ModelElement> list = new List<ModelElement>(subjects);
-			ValidationContext context = new ValidationContext(this, categories, list);
+			ValidationContext context = new ValidationContext(this);
 			foreach (ValidationMessageObserver observer in this.observers.ToArray())
 			{
 				observer.NotifyBegin();

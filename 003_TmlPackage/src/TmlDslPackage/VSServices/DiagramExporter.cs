@@ -59,23 +59,7 @@ namespace Caldetix.Studio.Tml
 
 		private static string GetExtension(ImageFormat format)
 		{
-			if (format.Equals(ImageFormat.Jpeg))
-			{
-				return ".jpg";
-			}
-			if (format.Equals(ImageFormat.Png))
-			{
-				return ".png";
-			}
-			if (format.Equals(ImageFormat.Gif))
-			{
-				return ".gif";
-			}
-			if (format.Equals(ImageFormat.Bmp))
-			{
-				return ".bmp";
-			}
-			return "." + format.ToString().ToLowerInvariant();
+			return format.Equals(ImageFormat.Jpeg) ? ".jpg" : "." + format.ToString().ToLowerInvariant();
 		}
 	}
 }
