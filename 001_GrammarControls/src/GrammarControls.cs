@@ -1163,6 +1163,7 @@ namespace GrammarControls
                     return "NGRAM";
                 case GrammarConfiguration.MODEL.RULE:
                     return "RULE";
+                case GrammarConfiguration.MODEL.BACKBONENGRAM:
                 case GrammarConfiguration.MODEL.POOLNGRAM:
                     return "POOLNGRAM";
                 case GrammarConfiguration.MODEL.POOLNONAMBIGUOUS:

@@ -1,6 +1,7 @@
 // Stand-in for the Visual Studio shell: the main window. Document windows (a designer's diagram view) in the middle,
 // the toolbox on the left, tool windows (the model explorer) on the right, the error list at the bottom, and a menu
-// of the packages' commands. Mouse actions on a diagram go to the diagram control itself.
+// of the packages' commands. Mouse actions on a diagram go to the diagram control itself; the Delete key in a document
+// window runs the Delete command.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
@@ -91,6 +92,16 @@ namespace VisualStudio.StandIn
 			UpdateFrames();
 			UpdateToolbox();
 			UpdateErrorList();
+		}
+
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData == Keys.Delete && documents.ContainsFocus)
+			{
+				RunCommand("Delete");
+				return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
 		private void RunCommand(string name)

@@ -121,7 +121,7 @@ namespace VisualStudio.StandIn
 			packages.Add(package);
 			ErrorHandler.ThrowOnFailure(package.SetSite(this));
 			AddCommandNames(packageType.Assembly.GetTypes());
-			AddCommandNames(new Type[] { typeof(CommonModelingCommands) });
+			AddCommandNames(new Type[] { typeof(CommonModelingCommands), typeof(StandardCommands) });
 			return package;
 		}
 

@@ -28,6 +28,13 @@ namespace GrammarControls.Tests
         public void NGramBackboneRejectsOtherPreCommand()
         {
             Assert.Throws<DorsarixGrammarException>(() => new GrammarConfiguration().Load(Data("config-bad.xml")));
+            string saved = Path.Combine(Path.GetTempPath(), "config-ngram.xml");
+            using (var writer = new System.Xml.XmlTextWriter(saved, null))
+                new GrammarConfiguration { Backbone = BACKBONEMODEL.DOMAIN_NGRAM }.Save(writer);
+            var config = new GrammarConfiguration();
+            config.Load(saved);
+            Assert.Equal(new[] { MODEL.RULE, MODEL.POOLNGRAM, MODEL.POOLNGRAM, MODEL.NONE },
+                new[] { config.PreambleModel, config.PostambleModel, config.PreCommandModel, config.PostCommandModel });
         }
     }
 }

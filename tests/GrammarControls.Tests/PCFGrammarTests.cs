@@ -28,7 +28,7 @@ namespace GrammarControls.Tests
             var g = new PCFGrammar(new Lexicon());
             LexicalItem root = g.Load(Data("order.grxml"));
             Assert.Equal("order", root.ToString());
-            Assert.Equal("i want (coffee:0.7|tea:0.3) (very much){0-1}p0.4 $please", DescribeRule(g, "order"));
+            Assert.Equal("i want (coffee:0.7|tea{1-2}p0.5:0.3) (very much){0-1}p0.4 $please", DescribeRule(g, "order"));
             Assert.Equal("please{0-1}p0.5", DescribeRule(g, "please"));
             Assert.Equal(new[] { "order", "please" }, g.PublicRules.Cast<LexicalItem>().Select(i => i.ToString()));
         }
@@ -43,7 +43,7 @@ namespace GrammarControls.Tests
 
             var g2 = new PCFGrammar(new Lexicon());
             Assert.Equal("order", g2.Load(saved).ToString());
-            Assert.Equal("i want (coffee:0.7|tea:0.3) (very much){0-1}p0.4 $please", DescribeRule(g2, "order"));
+            Assert.Equal("i want (coffee:0.7|tea{1-2}p0.5:0.3) (very much){0-1}p0.4 $please", DescribeRule(g2, "order"));
             Assert.Equal("please{0-1}p0.5", DescribeRule(g2, "please"));
         }
 

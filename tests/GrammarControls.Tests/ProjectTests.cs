@@ -70,6 +70,10 @@ namespace GrammarControls.Tests
             p.AddConcept("code", Concept.DefinitionType.NUMBER_SET, "1,2", false);
             Assert.Throws<NoRootException>(() => p.Save(false, ""));
             Assert.Throws<Exception>(() => p.AddConcept("code", Concept.DefinitionType.NUMBER_SET, "3", true));
+            Assert.Throws<Exception>(() => p.AddConcept("code", Concept.DefinitionType.NUMBER_SET, new DataView(new DataTable()), true));
+            p.AddConcept("top", Concept.DefinitionType.ALPHANUMERIC_REGEXP, "y", true);
+            p.Name = "kept"; // the failed Save above leaves checks.grxml open
+            Assert.Equal("one / two", Rules(SaveAndLoad(p).Item1, "code")); // the rejected duplicates keep the first definition
             Assert.Throws<Exception>(() => p.RemoveConcept("unknown"));
         }
 

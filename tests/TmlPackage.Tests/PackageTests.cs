@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Caldetix.Studio.Tml;
 using Microsoft.VisualStudio.Modeling;
@@ -23,6 +24,19 @@ namespace TmlPackage.Tests
 				model.States.Single(s => s.Name == from).Name = to;
 				t.Commit();
 			}
+		}
+
+		/// <summary>A left press of the mouse on the shape in the document's diagram view.</summary>
+		internal static void Click(WindowFrame frame, ShapeElement shape)
+		{
+			PointD center = shape.AbsoluteBounds.Center;
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(((DiagramView)frame.Pane.Window).DiagramClientView,
+				new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)(center.X * 96), (int)(center.Y * 96), 0) });
+		}
+
+		internal static ShapeElement ShapeOf(ModelElement element)
+		{
+			return PresentationViewsSubject.GetPresentation(element).OfType<ShapeElement>().Single();
 		}
 
 		[Fact]
@@ -130,6 +144,42 @@ namespace TmlPackage.Tests
 				host.Answer = DialogResult.Yes;
 				Assert.True(host.Shell.ExecuteCommand("File.Save"));
 				Assert.Contains("name=\"Quiet\"", File.ReadAllText(host.Module("Broken.tml")));
+			}
+		}
+	
+		[Fact]
+		public void DeleteRemovesTheSelectedStateWithWhatItOwnsItsTransitionsAndShapes()
+		{
+			using (PackageHost host = new PackageHost())
+			{
+				WindowFrame frame = host.Shell.OpenDocument(host.Module("All.tml"));
+				Store store = ((ModelingDocData)frame.DocData).Store;
+				VoiceApplicationModel model = (VoiceApplicationModel)((ModelingDocData)frame.DocData).RootElement;
+				UserInput menu = model.States.OfType<UserInput>().Single();
+				Assert.False(host.Shell.QueryStatus("Delete"));
+
+				// The confirmation port: the user input stays and becomes a plain menu.
+				Click(frame, ShapeOf(menu.Confirmation));
+				Assert.True(host.Shell.ExecuteCommand("Delete"));
+				Assert.Null(menu.Confirmation);
+				Assert.Equal(UserInputTypeEnum.Menu, menu.Type);
+				Assert.Empty(store.ElementDirectory.FindElements<ConfirmationShape>());
+
+				int states = model.States.Count, connectors = store.ElementDirectory.FindElements<LinkShape>().Count;
+				Click(frame, ShapeOf(menu));
+				Assert.True(host.Shell.ExecuteCommand("Delete"));
+				Assert.True(menu.IsDeleted);
+				Assert.Equal(states - 1, model.States.Count);
+				Assert.Empty(store.ElementDirectory.FindElements<ErrorHandler>().Where(h => h.Name == "Menu Error"));
+				Assert.Empty(store.ElementDirectory.FindElements<Grammar>());
+				Assert.Equal(connectors - 5, store.ElementDirectory.FindElements<LinkShape>().Count);
+				Assert.All(store.ElementDirectory.FindElements<ShapeElement>(), s => Assert.True(s is Diagram || (s.ModelElement != null && !s.ModelElement.IsDeleted)));
+
+				Assert.True(host.Shell.ExecuteCommand("File.Save"));
+				Assert.DoesNotContain("000000000012", File.ReadAllText(host.Module("All.tml")));
+				Assert.DoesNotContain("Menu Error", File.ReadAllText(host.Module("All.tml")));
+				Assert.DoesNotContain("000000000012", File.ReadAllText(host.Module("All.tml.diagram")));
+				Assert.Contains("name=\"Welcome\"", File.ReadAllText(host.Module("All.tml")));
 			}
 		}
 	}

@@ -100,10 +100,10 @@ namespace GrammarControls
 
         public void AddConcept(string ruleName, Concept.DefinitionType ruleType, string ruleDefinition, bool root)
         {
-            Concept c = new Concept(this, ruleName, ruleType, ruleDefinition, root, false);
-            _ruleName2Concept[ruleName] = c;
             if (_defined.Contains(ruleName))
                 throw new Exception("The rule with the name " + ruleName + " has already been defined");
+            Concept c = new Concept(this, ruleName, ruleType, ruleDefinition, root, false);
+            _ruleName2Concept[ruleName] = c;
             _defined.Add(ruleName);
 
             if (root)
@@ -112,12 +112,12 @@ namespace GrammarControls
 
         public void AddConcept(string ruleName, Concept.DefinitionType ruleType, DataView examples, bool root)
         {
+            if (_defined.Contains(ruleName))
+                throw new Exception("The rule with the name " + ruleName + " has already been defined");
             Concept c = new Concept(this, ruleName, ruleType, string.Empty, examples, root, false);
             _ruleName2Concept[ruleName] = c;
             if (root)
                 _roots.Add(ruleName);
-            if (_defined.Contains(ruleName))
-                throw new Exception("The rule with the name " + ruleName + " has already been defined");
             _defined.Add(ruleName);
             foreach (string nt in c.ReferencedNTs)
             {

@@ -223,3 +223,56 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 	}
 }
+
+namespace Microsoft.VisualStudio.Modeling
+{
+	/// <summary>Collects the elements a walker visits, in the order it visits them.</summary>
+	internal sealed class ElementCollector : IElementVisitor
+	{
+		internal readonly List<ModelElement> Elements = new List<ModelElement>();
+
+		public void StartTraverse(ElementWalker walker)
+		{
+		}
+
+		public bool Visit(ElementWalker walker, ModelElement element)
+		{
+			if (!this.Elements.Contains(element))
+			{
+				this.Elements.Add(element);
+			}
+			return true;
+		}
+
+		public void EndTraverse(ElementWalker walker)
+		{
+		}
+	}
+
+	public partial class Store
+	{
+		/// <summary>The elements and what the delete closures of the store's domain models take along from them.</summary>
+		internal List<ModelElement> GetDeleteClosure(ICollection<ModelElement> elements)
+		{
+			ChainingElementVisitorFilter filter = new ChainingElementVisitorFilter();
+			foreach (DomainModel model in this.domainModels)
+			{
+				IElementVisitorFilter closure = model.GetClosureFilter(ClosureType.DeleteClosure, elements);
+				if (closure != null)
+				{
+					filter.AddFilter(closure);
+				}
+			}
+			ElementCollector collector = new ElementCollector();
+			DepthFirstElementWalker walker = new DepthFirstElementWalker(collector, filter, false);
+			foreach (ModelElement element in elements)
+			{
+				if (!collector.Elements.Contains(element))
+				{
+					walker.DoTraverse(element);
+				}
+			}
+			return collector.Elements;
+		}
+	}
+}

@@ -1,10 +1,12 @@
 // Stand-in for the Visual Studio Modeling SDK (DSL Tools runtime), Microsoft.VisualStudio.Modeling.Shell:
-// CommandSet (a designer's menu commands, added to the package's menu command service), CommonModelingCommands,
+// CommandSet (a designer's menu commands, added to the package's menu command service, with the standard Delete of
+// the selection), CommonModelingCommands,
 // DynamicStatusMenuCommand and CommandContextBoundMenuCommand (over the served OleMenuCommand).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
+using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 
@@ -55,10 +57,55 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			}
 		}
 
-		/// <summary>The commands of this command set.</summary>
+		/// <summary>The commands of this command set: those of every designer (Delete).</summary>
 		protected virtual IList<MenuCommand> GetMenuCommands()
 		{
-			return new List<MenuCommand>();
+			List<MenuCommand> commands = new List<MenuCommand>();
+			commands.Add(new DynamicStatusMenuCommand(OnStatusDelete, OnMenuDelete, StandardCommands.Delete));
+			return commands;
+		}
+
+		/// <summary>The model elements of the selected shapes, connectors and elements; not the diagram nor the model root.</summary>
+		private List<ModelElement> DeletableSelection()
+		{
+			ModelingDocData docData = MonitorSelection.CurrentDocument as ModelingDocData;
+			List<ModelElement> elements = new List<ModelElement>();
+			foreach (object selected in CurrentSelection)
+			{
+				PresentationElement presentation = selected as PresentationElement;
+				ModelElement element = presentation != null ? (presentation is Diagram ? null : presentation.Subject) : selected as ModelElement;
+				if (element != null && !element.IsDeleted && (docData == null || element != docData.RootElement) && !elements.Contains(element))
+				{
+					elements.Add(element);
+				}
+			}
+			return elements;
+		}
+
+		private void OnStatusDelete(object sender, EventArgs e)
+		{
+			MenuCommand command = (MenuCommand)sender;
+			command.Visible = true;
+			command.Enabled = DeletableSelection().Count > 0;
+		}
+
+		/// <summary>Deletes the selection, with what the delete closure takes along, in one transaction.</summary>
+		private void OnMenuDelete(object sender, EventArgs e)
+		{
+			List<ModelElement> elements = DeletableSelection();
+			if (elements.Count == 0)
+			{
+				return;
+			}
+			Store store = elements[0].Store;
+			using (Transaction transaction = store.TransactionManager.BeginTransaction("Delete"))
+			{
+				foreach (ModelElement element in store.GetDeleteClosure(elements))
+				{
+					element.Delete();
+				}
+				transaction.Commit();
+			}
 		}
 
 		/// <summary>Adds the commands to the menu command service.</summary>

@@ -61,6 +61,8 @@ namespace GrammarControls
         public void MapRules()
         {
             this.terminalActivatedRules.Clear();
+            foreach ( NonTerminal nt in fixed_nonterminals )
+                if ( null != nt ) nt.ActivatedRules.Clear();
             int n = lexicon.Size(Lexicon.Kind.Terminal);
             for ( int i = 0; i < n; i++ )
                 terminalActivatedRules.Add(new ArrayList());
@@ -326,6 +328,9 @@ namespace GrammarControls
                             || itemTokens.Count == 1
                             || (repeatParm[0] ==1 && repeatParm[1] == 1) )
                         {
+                            foreach ( Token tokItem in itemTokens )
+                                tokItem.SetRepeat(repeatParm[0]*tokItem.RepeatMin,
+                                    repeatParm[1]*tokItem.RepeatMax, tokItem.RepeatProb);
                             def.AddRule(itemTokens, weight);
                         }
                         else
