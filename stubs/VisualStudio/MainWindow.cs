@@ -1,5 +1,6 @@
 // Stand-in for the Visual Studio shell: the main window. Document windows (a designer's diagram view) in the middle,
-// the toolbox on the left, tool windows (the model explorer) on the right, the error list at the bottom, and a menu
+// the toolbox on the left, tool windows (the model explorer) on the right above the Properties window (the selection
+// of the window whose selection changed last), the error list at the bottom, and a menu
 // of the packages' commands. Mouse actions on a diagram go to the diagram control itself; the Delete key in a document
 // window runs the Delete command.
 using System;
@@ -9,6 +10,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 
 namespace VisualStudio.StandIn
@@ -20,6 +22,7 @@ namespace VisualStudio.StandIn
 		private readonly TabControl toolWindows = new TabControl();
 		private readonly ListBox toolbox = new ListBox();
 		private readonly ListView errorList = new ListView();
+		private readonly PropertyGrid properties = new PropertyGrid();
 		private readonly ToolStripMenuItem commandsMenu = new ToolStripMenuItem("&Commands");
 		private readonly StatusStrip statusStrip = new StatusStrip();
 		private readonly ToolStripStatusLabel status = new ToolStripStatusLabel();
@@ -61,9 +64,16 @@ namespace VisualStudio.StandIn
 			GroupBox errorBox = new GroupBox { Text = "Error List", Dock = DockStyle.Fill };
 			errorBox.Controls.Add(errorList);
 
+			properties.Dock = DockStyle.Fill;
+			GroupBox propertiesBox = new GroupBox { Text = "Properties", Dock = DockStyle.Fill };
+			propertiesBox.Controls.Add(properties);
+			SplitContainer toolSplit = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
+			toolSplit.Panel1.Controls.Add(toolWindows);
+			toolSplit.Panel2.Controls.Add(propertiesBox);
+
 			SplitContainer right = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Vertical, SplitterDistance = 850 };
 			right.Panel1.Controls.Add(documents);
-			right.Panel2.Controls.Add(toolWindows);
+			right.Panel2.Controls.Add(toolSplit);
 			SplitContainer left = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Vertical, SplitterDistance = 170 };
 			left.Panel1.Controls.Add(toolboxBox);
 			left.Panel2.Controls.Add(right);
@@ -88,6 +98,7 @@ namespace VisualStudio.StandIn
 				right.SplitterDistance = Math.Max(100, right.Width - 280);
 				left.SplitterDistance = 170;
 				main.SplitterDistance = Math.Max(100, main.Height - 170);
+				toolSplit.SplitterDistance = toolSplit.Height / 2;
 			};
 			UpdateFrames();
 			UpdateToolbox();
@@ -146,6 +157,13 @@ namespace VisualStudio.StandIn
 			}
 			WindowFrame frame = (WindowFrame)tabs.SelectedTab.Tag;
 			frame.Show();
+			ShowSelection(frame.Pane);
+		}
+
+		/// <summary>Shows the selection of the pane in the Properties window.</summary>
+		private void ShowSelection(ModelingWindowPane pane)
+		{
+			properties.SelectedObjects = pane.GetSelectedComponents().Cast<object>().ToArray();
 		}
 
 		private void UpdateFrames()
@@ -164,6 +182,7 @@ namespace VisualStudio.StandIn
 					if (page == null && frame.IsShown)
 					{
 						page = new TabPage(frame.Caption) { Tag = frame };
+						frame.Pane.SelectionChanged += (s, e) => ShowSelection((ModelingWindowPane)s);
 						Control control = (Control)frame.Pane.Window;
 						control.Dock = DockStyle.Fill;
 						page.Controls.Add(control);
@@ -193,6 +212,7 @@ namespace VisualStudio.StandIn
 						if (page != null)
 						{
 							tabs.SelectedTab = page;
+							ShowSelection(((WindowFrame)active).Pane);
 						}
 					}
 				}

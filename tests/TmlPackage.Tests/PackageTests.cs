@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -170,7 +171,7 @@ namespace TmlPackage.Tests
 				Assert.True(host.Shell.ExecuteCommand("Delete"));
 				Assert.True(menu.IsDeleted);
 				Assert.Equal(states - 1, model.States.Count);
-				Assert.Empty(store.ElementDirectory.FindElements<ErrorHandler>().Where(h => h.Name == "Menu Error"));
+				Assert.DoesNotContain(store.ElementDirectory.FindElements<ErrorHandler>(), h => h.Name == "Menu Error");
 				Assert.Empty(store.ElementDirectory.FindElements<Grammar>());
 				Assert.Equal(connectors - 5, store.ElementDirectory.FindElements<LinkShape>().Count);
 				Assert.All(store.ElementDirectory.FindElements<ShapeElement>(), s => Assert.True(s is Diagram || (s.ModelElement != null && !s.ModelElement.IsDeleted)));
@@ -180,6 +181,39 @@ namespace TmlPackage.Tests
 				Assert.DoesNotContain("Menu Error", File.ReadAllText(host.Module("All.tml")));
 				Assert.DoesNotContain("000000000012", File.ReadAllText(host.Module("All.tml.diagram")));
 				Assert.Contains("name=\"Welcome\"", File.ReadAllText(host.Module("All.tml")));
+			}
+		}
+	
+		[Fact]
+		public void PropertiesOfTheSelectedShapeRenameItsStateAndSetAnExitType()
+		{
+			using (PackageHost host = new PackageHost())
+			{
+				WindowFrame frame = host.Shell.OpenDocument(host.Module("All.tml"));
+				VoiceApplicationModel model = (VoiceApplicationModel)((ModelingDocData)frame.DocData).RootElement;
+				UserInput menu = model.States.OfType<UserInput>().Single();
+				Click(frame, ShapeOf(menu));
+				ShapeElement shape = (ShapeElement)frame.Pane.PrimarySelection;
+				PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(shape);
+				Assert.True(properties["EncodedName"].IsReadOnly);
+				properties["Name"].SetValue(shape, "Greeting");
+				Assert.Equal("Greeting", menu.Name);
+				Assert.Contains("Greeting", shape.Decorators.Select(d => (d.Field as TextField)?.GetDisplayText(shape)));
+
+				// A value the element rejects keeps the old one and shows why.
+				Decision check = model.States.OfType<Decision>().Single();
+				Click(frame, ShapeOf(check));
+				TypeDescriptor.GetProperties(frame.Pane.PrimarySelection)["Count"].SetValue(frame.Pane.PrimarySelection, (short)12);
+				Assert.Equal(2, check.Count);
+				Assert.Contains(host.Prompts, p => p.Contains("Count must be an integer [1-9]"));
+
+				Exit bye = model.States.OfType<Exit>().Single();
+				Click(frame, ShapeOf(bye));
+				TypeDescriptor.GetProperties(frame.Pane.PrimarySelection)["Type"].SetValue(frame.Pane.PrimarySelection, ExitTypeEnum.Return);
+				Assert.True(host.Shell.ExecuteCommand("File.Save"));
+				string saved = File.ReadAllText(host.Module("All.tml"));
+				Assert.Contains("name=\"Greeting\"", saved);
+				Assert.Contains("name=\"Bye\" type=\"Return\"", saved);
 			}
 		}
 	}

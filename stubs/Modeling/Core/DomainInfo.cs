@@ -523,6 +523,12 @@ namespace Microsoft.VisualStudio.Modeling
 			get { return this.kind; }
 		}
 
+		/// <summary>The CLR property of the domain property (null when it has none).</summary>
+		internal PropertyInfo ClrProperty
+		{
+			get { return this.clrProperty; }
+		}
+
 		internal bool IsElementName
 		{
 			get { return this.isElementName; }

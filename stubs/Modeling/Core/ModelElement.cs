@@ -76,7 +76,8 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 	}
 
-	/// <summary>An element of a model held in a store.</summary>
+	/// <summary>An element of a model held in a store (described to a property grid by its domain properties).</summary>
+	[System.ComponentModel.TypeDescriptionProvider(typeof(Design.ElementTypeDescriptionProvider))]
 	public abstract partial class ModelElement
 	{
 		private Guid id;

@@ -88,6 +88,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				if (!view.IsDisposed)
 				{
+					if (view.SelectedShape != null && view.SelectedShape.IsDeleted)
+					{
+						view.SelectedShape = null;
+					}
 					view.Invalidate();
 				}
 			}

@@ -97,7 +97,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		/// <summary>The text the field shows on the given shape.</summary>
-		internal string GetDisplayText(ShapeElement shape)
+		public string GetDisplayText(ShapeElement shape)
 		{
 			ModelElement element = shape.ModelElement;
 			if (element != null && !element.IsDeleted)

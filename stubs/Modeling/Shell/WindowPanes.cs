@@ -50,11 +50,15 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			}
 		}
 
+		/// <summary>Raised after the selection changed (the shell's Properties window shows it).</summary>
+		internal event EventHandler SelectionChanged;
+
 		/// <summary>Replaces the selection and calls OnSelectionChanged.</summary>
 		protected void SetSelectedComponents(ICollection components)
 		{
 			selection = components ?? new object[0];
 			OnSelectionChanged(EventArgs.Empty);
+			SelectionChanged?.Invoke(this, EventArgs.Empty);
 		}
 
 		/// <summary>Called after the selection changed.</summary>
