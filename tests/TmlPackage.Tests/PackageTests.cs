@@ -47,7 +47,7 @@ namespace TmlPackage.Tests
 			{
 				Assert.Contains(new Guid("bc6bf4f8-5775-496b-8b60-6dbdc96fe716"), host.Shell.Editors.EditorGuids);
 				string[] commands = host.Shell.Commands.Select(c => c.Key).ToArray();
-				Assert.Subset(new[] { "File.Save", "ViewTmlExplorerCommand", "GenerateApplicationCommand", "GenerateModuleCommand", "PublishApplicationCommand", "Validate", "ValidateModel" }.ToHashSet(), commands.ToHashSet());
+				Assert.Subset(new[] { "File.Save", "ViewTmlExplorerCommand", "GenerateApplicationCommand", "GenerateModuleCommand", "PublishApplicationCommand", "Validate", "ValidateModel", "Delete" }.ToHashSet(), commands.ToHashSet());
 				Assert.Equal(11, host.Shell.Toolbox.GetToolboxItems().Count);
 
 				// The explorer command is bound to the editor's context: available once a .tml document is active.
