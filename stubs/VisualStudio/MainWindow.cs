@@ -1,8 +1,8 @@
 // Stand-in for the Visual Studio shell: the main window. Document windows (a designer's diagram view) in the middle,
 // the toolbox on the left, tool windows (the model explorer) on the right above the Properties window (the selection
-// of the window whose selection changed last), the error list at the bottom, and a menu
-// of the packages' commands. Mouse actions on a diagram go to the diagram control itself; the Delete key in a document
-// window runs the Delete command.
+// of the window whose selection changed last), the error list at the bottom, and a menu of the packages' commands.
+// Mouse actions on a diagram go to the diagram control itself; the Delete key in a document window runs the Delete
+// command.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;

@@ -26,7 +26,7 @@ namespace Microsoft.VisualStudio.Modeling.Design
 				return base.GetTypeDescriptor(objectType, instance);
 			}
 			ModelElement element = ElementPropertyDescriptor.ElementOf(instance);
-			return element != null && !element.IsDeleted ? new ElementTypeDescriptor(element) : new ElementTypeDescriptor(null);
+			return new ElementTypeDescriptor(element != null && !element.IsDeleted ? element : null);
 		}
 	}
 
@@ -38,11 +38,6 @@ namespace Microsoft.VisualStudio.Modeling.Design
 		public ElementTypeDescriptor(ModelElement element)
 		{
 			this.element = element;
-		}
-
-		public override string GetClassName()
-		{
-			return this.element != null ? this.element.GetDomainClass().Name : null;
 		}
 
 		public override PropertyDescriptorCollection GetProperties()

@@ -72,8 +72,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			List<ModelElement> elements = new List<ModelElement>();
 			foreach (object selected in CurrentSelection)
 			{
-				PresentationElement presentation = selected as PresentationElement;
-				ModelElement element = presentation != null ? (presentation is Diagram ? null : presentation.Subject) : selected as ModelElement;
+				ModelElement element = selected is Diagram ? null : Design.ElementPropertyDescriptor.ElementOf(selected);
 				if (element != null && !element.IsDeleted && (docData == null || element != docData.RootElement) && !elements.Contains(element))
 				{
 					elements.Add(element);
