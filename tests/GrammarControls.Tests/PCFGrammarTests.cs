@@ -31,6 +31,14 @@ namespace GrammarControls.Tests
             Assert.Equal("i want (coffee:0.7|tea{1-2}p0.5:0.3) (very much){0-1}p0.4 $please", DescribeRule(g, "order"));
             Assert.Equal("please{0-1}p0.5", DescribeRule(g, "please"));
             Assert.Equal(new[] { "order", "please" }, g.PublicRules.Cast<LexicalItem>().Select(i => i.ToString()));
+
+            // a rule refers to a local rule defined further down, before a rule that loads another file
+            var lex = new Lexicon();
+            var g2 = new PCFGrammar(lex);
+            Assert.Equal("top", g2.Load(Data("forward.grxml")).ToString());
+            Assert.Equal("$x then $y", DescribeRule(g2, "top"));
+            DottedRule triggered = Assert.Single(g2.GetTriggedRules(lex.GetItem("x", Lexicon.Kind.NonTerminal)).Cast<DottedRule>());
+            Assert.Equal("top", triggered.Rule.LHS.ToString());
         }
 
         [Fact]

@@ -216,7 +216,8 @@ namespace GrammarControls
             grammarRoots[(int)loadedGrammar[fileRule]] = rootName;
 
             // update rule activation map
-            this.MapRules();
+            if ( 0 == directoryStack.Count )
+                this.MapRules();
 
             return rootName;
         }
