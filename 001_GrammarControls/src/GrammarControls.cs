@@ -1145,9 +1145,9 @@ namespace GrammarControls
             else if (str == "WILDCARD") return MODEL.WILDCARD;
             else
             {
-                Console.WriteLine("Unknown model type {0}", line);
-                Environment.Exit(1);
-                return MODEL.WILDCARD;
+                string msg = "Unknown model type " + line;
+                DorsarixGrammarException e = new DorsarixGrammarException(msg);
+                throw e;
             }
         }
 

@@ -25,6 +25,12 @@ namespace GrammarControls.Tests
         }
 
         [Fact]
+        public void AnUnknownModelTypeIsAGrammarError()
+        {
+            Assert.Throws<DorsarixGrammarException>(() => new GrammarConfiguration().Load(Data("config-unknown.xml")));
+        }
+
+        [Fact]
         public void NGramBackboneRejectsOtherPreCommand()
         {
             Assert.Throws<DorsarixGrammarException>(() => new GrammarConfiguration().Load(Data("config-bad.xml")));
