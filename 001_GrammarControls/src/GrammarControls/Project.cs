@@ -285,8 +285,8 @@ namespace GrammarControls
                         if (xmlRead.Name == "ruleref")
                         {
                             string uri = xmlRead.GetAttribute("uri");
-                            uri = uri.Substring(1);
-                            if (!addedRules.Contains(uri) && !referenced.Contains(uri))
+                            uri = uri == null ? null : uri.Substring(1);
+                            if (uri != null && !addedRules.Contains(uri) && !referenced.Contains(uri))
                             {
                                 candidates.Add(uri);
                                 referenced.Add(uri);
