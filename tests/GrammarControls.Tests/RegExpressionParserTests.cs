@@ -66,6 +66,7 @@ namespace GrammarControls.Tests
         public void UnterminatedClassThrows()
         {
             Assert.Throws<RegexpParsingException>(() => Parse("[a-z"));
+            Assert.Throws<RegexpParsingException>(() => Parse("(ab"));
         }
     }
 }

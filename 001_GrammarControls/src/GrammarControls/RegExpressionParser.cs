@@ -100,6 +100,11 @@ public class RegExpressionParser
                     case '(':
                         RegExpr = ProcessRegExpression(ref inputExpression);
                         Debug.Assert(null != RegExpr);
+                        if (inputExpression.EndofInput())
+                        {
+                            String = "RegExpressionParser::ProcessBranch: Closing parenthesis ')' was expected in regular expression";
+                            throw new RegexpParsingException(String);
+                        }
                         inputExpression.AdvanceHead();
                         TempPiece = new ExpressionPiece();
                         TempPiece.SetAtom(RegExpr);
@@ -302,6 +307,7 @@ public class RegExpressionParser
                                             "' occurred while processing number in quantifier {...} in regular expression";
                                 throw new RegexpParsingException(String);
                             }
+                            break;
                         }
                         inputExpression.AdvanceHead();
                         break;
@@ -500,6 +506,12 @@ public class RegExpressionParser
                         break;
 
                     case '[':
+                        if (null == CharGroup)
+                        {
+                            String = "RegExpressionParser::ProcessCharacterGroup: Bad group [...] contents is found in regular expression";
+                            RegexpParsingException ExceptionObj = new RegexpParsingException(String);
+                            throw ExceptionObj;
+                        }
                         if (null != CharGroup.GetSubtractedGroup())
                         {
                             String = "RegExpressionParser::ProcessCharacterGroup: Subtraction group is already defined in regular expression";
