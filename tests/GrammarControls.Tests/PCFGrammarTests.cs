@@ -37,6 +37,7 @@ namespace GrammarControls.Tests
             var g2 = new PCFGrammar(lex);
             Assert.Equal("top", g2.Load(Data("forward.grxml")).ToString());
             Assert.Equal("$x then $y", DescribeRule(g2, "top"));
+            Assert.Equal("a / b c", DescribeRule(g2, "x"));
             DottedRule triggered = Assert.Single(g2.GetTriggedRules(lex.GetItem("x", Lexicon.Kind.NonTerminal)).Cast<DottedRule>());
             Assert.Equal("top", triggered.Rule.LHS.ToString());
         }

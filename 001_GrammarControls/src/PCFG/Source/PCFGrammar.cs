@@ -189,30 +189,35 @@ namespace GrammarControls
             Directory.SetCurrentDirectory(directoryName);
 
             XmlTextReader xmlfr = new XmlTextReader(grammarName);
-            xmlfr.XmlResolver = null;
-
-            while(!xmlfr.EOF)
+            try
             {
-                if ( xmlfr.IsStartElement() )
+                xmlfr.XmlResolver = null;
+
+                while(!xmlfr.EOF)
                 {
-                    if ( xmlfr.LocalName == "rule" ) 
+                    if ( xmlfr.IsStartElement() )
                     {
-                        ReadRule(xmlfr);
+                        if ( xmlfr.LocalName == "rule" ) 
+                        {
+                            ReadRule(xmlfr);
+                        }
+                        else if ( xmlfr.LocalName == "grammar" )
+                        {
+                            string nameRoot = xmlfr.GetAttribute("root");
+                            if ( null != nameRoot && nameRoot.Length > 0 ) 
+                                rootName = lexicon.Add(nameRoot, Lexicon.Kind.NonTerminal);
+                        }
                     }
-                    else if ( xmlfr.LocalName == "grammar" )
-                    {
-                        string nameRoot = xmlfr.GetAttribute("root");
-                        if ( null != nameRoot && nameRoot.Length > 0 ) 
-                            rootName = lexicon.Add(nameRoot, Lexicon.Kind.NonTerminal);
-                    }
+
+                    xmlfr.Read();
                 }
-
-                xmlfr.Read();
             }
-
-            xmlfr.Close();
-            directoryName = (string)directoryStack.Pop();
-            Directory.SetCurrentDirectory(directoryName);
+            finally
+            {
+                xmlfr.Close();
+                directoryName = (string)directoryStack.Pop();
+                Directory.SetCurrentDirectory(directoryName);
+            }
             grammarRoots[(int)loadedGrammar[fileRule]] = rootName;
 
             // update rule activation map
@@ -353,14 +358,17 @@ namespace GrammarControls
                     {
                         string ruleName = xmlReader.GetAttribute("uri");
                         string[] fileRule = String2URI(ruleName);
-                        LexicalItem ruleRef;
-                        if ( ! this.Loaded(Path.GetFullPath(fileRule[0])) )
+                        LexicalItem ruleRef = null;
+                        if ( fileRule[0].Length > 0 )
                         {
-                            ruleRef = this.Load(fileRule[0]);
-                        }
-                        else
-                        {
-                            ruleRef = (LexicalItem)grammarRoots[(int)loadedGrammar[Path.GetFullPath(fileRule[0])]];
+                            if ( ! this.Loaded(Path.GetFullPath(fileRule[0])) )
+                            {
+                                ruleRef = this.Load(fileRule[0]);
+                            }
+                            else
+                            {
+                                ruleRef = (LexicalItem)grammarRoots[(int)loadedGrammar[Path.GetFullPath(fileRule[0])]];
+                            }
                         }
                         Token tok;
                         if ( null == fileRule[1] || fileRule[1].Length == 0 )
@@ -389,10 +397,11 @@ namespace GrammarControls
                 {
                     string words = 
                         xmlReader.ReadString().TrimStart(new char[] {}).TrimEnd(new char[] {});
-                    string [] tokWords = new System.String [] { words }[0].Split(new char[]{' '});
+                    string [] tokWords = new System.String [] { words }[0].Split((char[])null);
 
                     foreach ( string word in tokWords )
                     {
+                        if ( word.Length == 0 ) continue;
                         LexicalItem newItem = lexicon.Add(word,
                             Lexicon.Kind.Terminal);
                         Token tok = new Token(newItem, Lexicon.DummySlot);
@@ -540,10 +549,11 @@ namespace GrammarControls
                     // read all words separated by space
                     string words = 
                         xmlReader.ReadString().TrimStart(new char[] {}).TrimEnd(new char[] {});
-                    string [] tokWords = new System.String [] { words }[0].Split(new char[]{' '});
+                    string [] tokWords = new System.String [] { words }[0].Split((char[])null);
 
                     foreach ( string word in tokWords )
                     {
+                        if ( word.Length == 0 ) continue;
                         LexicalItem nameMuItem = lexicon.Add(word, Lexicon.Kind.Terminal);
                         Token tok = new Token(nameMuItem, Lexicon.DummySlot);
                         al.Add(tok);
