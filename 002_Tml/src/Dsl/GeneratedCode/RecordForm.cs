@@ -459,7 +459,7 @@ namespace Caldetix.Studio.Tml
 				}
 
 				// Finish and clean up
-				AudioTransaction.SetLanguages(fRecord, out fAudioPresentation);
+				language.DataSource = AudioTransaction.SetLanguages(fRecord, out fAudioPresentation);
 				language.SelectedItem = fAudioPresentation.Language;
 				buildTransactionList();
 				updateAudioControls(0);
