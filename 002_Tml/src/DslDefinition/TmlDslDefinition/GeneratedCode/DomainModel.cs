@@ -512,7 +512,7 @@ namespace Caldetix.Studio.Tml
 			textField0.AnchoringBehavior.MinimumHeightInLines = 1; // AUTO-GENERATED
 			textField0.AnchoringBehavior.MinimumWidthInCharacters = 1; // AUTO-GENERATED
 			textField0.DefaultAccessibleState = global::System.Windows.Forms.AccessibleStates.Invisible;
-			global::Microsoft.VisualStudio.Modeling.Diagrams.Decorator decorator0 = new global::Microsoft.VisualStudio.Modeling.Diagrams.ConnectorDecorator(textField0, global::Microsoft.VisualStudio.Modeling.Diagrams.ConnectorDecoratorPosition.TargetTop, global::Microsoft.VisualStudio.Modeling.Diagrams.PointD.Empty);
+			global::Microsoft.VisualStudio.Modeling.Diagrams.Decorator decorator0 = new global::Microsoft.VisualStudio.Modeling.Diagrams.ConnectorDecorator(textField0, global::Microsoft.VisualStudio.Modeling.Diagrams.ConnectorDecoratorPosition.SourceTop, global::Microsoft.VisualStudio.Modeling.Diagrams.PointD.Empty);
 			decorators.Add(decorator0);
 		}
 		#endregion
