@@ -208,9 +208,9 @@ namespace Tml.Tests
 			audio.Content = "Call us";
 			AudioContents second = (AudioContents)new XmlSerializer(typeof(AudioContents)).Deserialize(new StringReader(audio.Audio.XML));
 
-			Assert.Equal(new[] { "Hello:kCoart:Custom:", "{John}:kVariable::Custom", "your balance is:kStatic::", "[$12.50]:kVariable::Money", "Call us:kStatic::" },
+			Assert.Equal(new[] { "Hello:kCoart:propername:", "{John}:kVariable::Proper Names", "your balance is:kStatic::", "[$12.50]:kVariable::Money", "Call us:kStatic::" },
 				first.AudioSegments.Select(s => s.Content + ":" + s.Type + ":" + s.CoArt + ":" + s.Library));
-			Assert.Equal("john.txt", first.AudioSegments[1].BulkAudioFilename);
+			Assert.Null(first.AudioSegments[1].BulkAudioFilename);
 			string md5 = string.Concat(MD5.Create().ComputeHash(Encoding.Default.GetBytes("[$12.50]")).Select(b => b.ToString("x2")));
 			Assert.Equal(md5 + ".wav", first.AudioSegments[3].URL);
 			Assert.Equal("Call us", audio.Audio.Content);

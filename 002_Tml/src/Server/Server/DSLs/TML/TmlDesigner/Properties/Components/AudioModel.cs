@@ -102,42 +102,43 @@ namespace Caldetix.Studio.Tml
                 {
                     string coArt = "Custom";
                     s = "[" + s + "]";
+                    string v = Regex.Replace(a.Content, @"^(\{|\[)|(\}|\])$", "").Trim();
 
                     if (a.TTS[0] == '$')
                     {
                         a.Library = "Money";
                         coArt = "money";
                     }
-                    else if (Regex.Match(a.Content, @"^\d{2}:\d{2}").Success)
+                    else if (Regex.Match(v, @"^\d{2}:\d{2}").Success)
                     {
                         a.Library = "Time";
                         coArt = "time";
                     }
-                    else if (Regex.Match(a.Content, @"^\d{3}-\d{3}-\d{4}$").Success)
+                    else if (Regex.Match(v, @"^\d{3}-\d{3}-\d{4}$").Success)
                     {
                         //3 digits - 3 digits - 4 digits
                         a.Library = "Phone Numbers";
                         coArt = "phonenumber";
                     } 
-                    else if (Regex.Match(a.Content, @"^[^0]\d{1,4}$").Success)
+                    else if (Regex.Match(v, @"^[^0]\d{1,4}$").Success)
                     {
                         a.Library = "Generic Numbers";
                         coArt = "genericnum";
                     }
-                    else if (Regex.Match(a.Content, @"^\d+$").Success)
+                    else if (Regex.Match(v, @"^\d+$").Success)
                     {
                         a.Library = "Numbers";
                     }
-                    else if (Regex.Match(a.Content, @"^\d{1,3},").Success)
+                    else if (Regex.Match(v, @"^\d{1,3},").Success)
                     {
                         a.Library = "Natural Numbers";
                     }
-                    else if (Regex.Match(a.Content, @"^\d{1,3}%$").Success)
+                    else if (Regex.Match(v, @"^\d{1,3}%$").Success)
                     {
                         a.Library = "Percentages";
                         coArt = "percentage";
                     }
-                    else if (Regex.Match(a.Content, @"^John$").Success)
+                    else if (Regex.Match(v, @"^John$").Success)
                     {
                         a.Library = "Proper Names";
                         coArt = "propername";
