@@ -32,7 +32,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	}
 
 	/// <summary>Enables (or disables) the validation methods of a domain class and of classes derived from it.</summary>
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
 	public sealed class ValidationStateAttribute : Attribute
 	{
 		private readonly ValidationState state;

@@ -18,7 +18,6 @@ namespace Caldetix.Studio.Tml
 	[CLSCompliant(true)]
 	[DomainObjectId("e7ae2cc2-1fe0-4904-8c0c-24c86f6d6cd2")]
 	[ValidationState(ValidationState.Enabled)]
-	[ValidationState(ValidationState.Enabled)]
 	public class VoiceApplicationModel : ModelElement
 	{
 		#region Constructor
