@@ -79,6 +79,11 @@ namespace Tml.Tests
 		public void SavingAndLoadingAgainGivesTheSameModelAndShapes()
 		{
 			VoiceApplicationModel model = Load(DataFile("All.tml"), out SerializationResult result, out Store store);
+			using (Transaction t = store.TransactionManager.BeginTransaction("Rename"))
+			{
+				State<UserInput>(model, "Menu").Confirmation.Name = "Check Choice";
+				t.Commit();
+			}
 			string file = TempCopy("");
 			SerializationResult saved = new SerializationResult();
 

@@ -99,6 +99,12 @@ namespace Microsoft.VisualStudio.Modeling
 			get { return this.inUndoRedoOrRollback; }
 		}
 
+		/// <summary>True while a model is being loaded from a file.</summary>
+		public bool InSerializationTransaction
+		{
+			get { return this.transactionManager.InTransaction && this.transactionManager.CurrentTransaction.IsSerializing; }
+		}
+
 		internal void SetInUndoRedoOrRollback(bool value)
 		{
 			this.inUndoRedoOrRollback = value;

@@ -112,12 +112,15 @@ namespace Caldetix.Studio.Tml
 			/// </summary>
 			protected override void OnValueChanged(UserInput element, global::Caldetix.Studio.Tml.UserInputTypeEnum oldValue, global::Caldetix.Studio.Tml.UserInputTypeEnum newValue)
 			{
-			    if (!element.Store.InUndoRedoOrRollback)
+			    if (!element.Store.InUndoRedoOrRollback && !element.Store.InSerializationTransaction)
 			    {
 			        if (newValue.Equals(global::Caldetix.Studio.Tml.UserInputTypeEnum.ConfidenceBasedConfirmation))
 			        {
-			            element.Confirmation = new Confirmation(element.Store);
-			            element.Confirmation.Name = "Confidence Based Confirmation";
+			            if (element.Confirmation == null)
+			            {
+			                element.Confirmation = new Confirmation(element.Store);
+			                element.Confirmation.Name = "Confidence Based Confirmation";
+			            }
 			        }
 			        else
 			        {
