@@ -595,7 +595,7 @@ namespace Caldetix.Studio.Tml
           transaction.Commit();
         }
 
-        AudioTransaction.SetLanguages( this.fUserInput, out this.fAudioPresentation );
+        this.language.DataSource = AudioTransaction.SetLanguages( this.fUserInput, out this.fAudioPresentation );
         language.SelectedItem = this.fAudioPresentation.Language;
 
         this.buildTransactionList();
