@@ -276,6 +276,10 @@ namespace Caldetix.Studio.Tml
 
 			if(Directory.Exists(fGenPath))
 			{
+				foreach(string file in Directory.GetFiles(fGenPath, "*", SearchOption.AllDirectories))
+				{
+					File.SetAttributes(file, FileAttributes.Normal);
+				}
 				Directory.Delete(fGenPath, true);
 			}
 			CreateDirectory(fGenImagePath);
