@@ -255,11 +255,11 @@ namespace Caldetix.Studio.Tml
                         DomainClassXmlSerializer derivedSerializer = serializationContext.Directory.GetSerializer(derivedClass.Id);
                         if (derivedSerializer != null)
                         {
-                            string teXtmlTagName = derivedSerializer.XmlTagName;
-                            if (!string.IsNullOrEmpty(teXtmlTagName))
+                            string derivedXmlTagName = derivedSerializer.XmlTagName;
+                            if (!string.IsNullOrEmpty(derivedXmlTagName))
                             {
-                                Debug.Assert(!derivedClasses.ContainsKey(teXtmlTagName));
-                                derivedClasses.Add(teXtmlTagName, derivedClass);
+                                Debug.Assert(!derivedClasses.ContainsKey(derivedXmlTagName));
+                                derivedClasses.Add(derivedXmlTagName, derivedClass);
                             }
                         }
                     }

@@ -83,14 +83,14 @@ namespace Caldetix.Studio.Tml
 		protected override void ReadPropertiesFromAttributes(Microsoft.VisualStudio.Modeling.SerializationContext serializationContext, Microsoft.VisualStudio.Modeling.ModelElement element, System.Xml.XmlReader reader)
 		{
 			base.ReadPropertiesFromAttributes(serializationContext, element, reader);
-			Transfer fleTransfer = (element as Transfer);
-			Debug.Assert((fleTransfer != null), "Expecting an instance of Transfer");
+			Transfer instanceOfTransfer = (element as Transfer);
+			Debug.Assert((instanceOfTransfer != null), "Expecting an instance of Transfer");
 			if ((serializationContext.Result.Failed == false)) {
 				string destinationAttributeValue = reader.GetAttribute("destination");
 				if ((destinationAttributeValue != null)) {
 					string destinationPropertyValue;
 					if (Microsoft.VisualStudio.Modeling.SerializationUtilities.TryGetValue(Microsoft.VisualStudio.Modeling.SerializationUtilities.UnescapeXmlString(destinationAttributeValue), out destinationPropertyValue)) {
-						fleTransfer.Destination = destinationPropertyValue;
+						instanceOfTransfer.Destination = destinationPropertyValue;
 					}
 					else {
 						TmlSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "destination", typeof(string), destinationAttributeValue);
@@ -102,7 +102,7 @@ namespace Caldetix.Studio.Tml
 				if ((typeAttributeValue != null)) {
 					TransferTypeEnum typePropertyValue;
 					if (Microsoft.VisualStudio.Modeling.SerializationUtilities.TryGetValue(Microsoft.VisualStudio.Modeling.SerializationUtilities.UnescapeXmlString(typeAttributeValue), out typePropertyValue)) {
-						fleTransfer.Type = typePropertyValue;
+						instanceOfTransfer.Type = typePropertyValue;
 					}
 					else {
 						TmlSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "type", typeof(TransferTypeEnum), typeAttributeValue);
@@ -114,7 +114,7 @@ namespace Caldetix.Studio.Tml
 				if ((transferAudioAttributeValue != null)) {
 					string transferAudioPropertyValue;
 					if (Microsoft.VisualStudio.Modeling.SerializationUtilities.TryGetValue(Microsoft.VisualStudio.Modeling.SerializationUtilities.UnescapeXmlString(transferAudioAttributeValue), out transferAudioPropertyValue)) {
-						fleTransfer.TransferAudio = transferAudioPropertyValue;
+						instanceOfTransfer.TransferAudio = transferAudioPropertyValue;
 					}
 					else {
 						TmlSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "transferAudio", typeof(string), transferAudioAttributeValue);
@@ -126,7 +126,7 @@ namespace Caldetix.Studio.Tml
 				if ((dTMFTerminationAttributeValue != null)) {
 					string dTMFTerminationPropertyValue;
 					if (Microsoft.VisualStudio.Modeling.SerializationUtilities.TryGetValue(Microsoft.VisualStudio.Modeling.SerializationUtilities.UnescapeXmlString(dTMFTerminationAttributeValue), out dTMFTerminationPropertyValue)) {
-						fleTransfer.DTMFTermination = dTMFTerminationPropertyValue;
+						instanceOfTransfer.DTMFTermination = dTMFTerminationPropertyValue;
 					}
 					else {
 						TmlSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "dTMFTermination", typeof(string), dTMFTerminationAttributeValue);
@@ -138,7 +138,7 @@ namespace Caldetix.Studio.Tml
 				if ((voiceTerminationAttributeValue != null)) {
 					string voiceTerminationPropertyValue;
 					if (Microsoft.VisualStudio.Modeling.SerializationUtilities.TryGetValue(Microsoft.VisualStudio.Modeling.SerializationUtilities.UnescapeXmlString(voiceTerminationAttributeValue), out voiceTerminationPropertyValue)) {
-						fleTransfer.VoiceTermination = voiceTerminationPropertyValue;
+						instanceOfTransfer.VoiceTermination = voiceTerminationPropertyValue;
 					}
 					else {
 						TmlSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "voiceTermination", typeof(string), voiceTerminationAttributeValue);
@@ -150,12 +150,12 @@ namespace Caldetix.Studio.Tml
 		protected override void ReadElements(Microsoft.VisualStudio.Modeling.SerializationContext serializationContext, Microsoft.VisualStudio.Modeling.ModelElement element, System.Xml.XmlReader reader)
 		{
 			base.ReadElements(serializationContext, element, reader);
-			Transfer fleTransfer = (element as Transfer);
-			Debug.Assert((fleTransfer != null), "Expecting an instance of Transfer!");
+			Transfer instanceOfTransfer = (element as Transfer);
+			Debug.Assert((instanceOfTransfer != null), "Expecting an instance of Transfer!");
 			if (((serializationContext.Result.Failed == false) 
 						&& ((reader.EOF == false) 
 						&& (reader.NodeType == System.Xml.XmlNodeType.Element)))) {
-				TransferSerializer.ReadChildElements(serializationContext, fleTransfer, reader);
+				TransferSerializer.ReadChildElements(serializationContext, instanceOfTransfer, reader);
 			}
 		}
 		
@@ -487,10 +487,10 @@ namespace Caldetix.Studio.Tml
 		protected override void WritePropertiesAsAttributes(Microsoft.VisualStudio.Modeling.SerializationContext serializationContext, Microsoft.VisualStudio.Modeling.ModelElement element, System.Xml.XmlWriter writer)
 		{
 			base.WritePropertiesAsAttributes(serializationContext, element, writer);
-			Transfer fleTransfer = (element as Transfer);
-			Debug.Assert((fleTransfer != null), "Expecting an instance of Transfer");
+			Transfer instanceOfTransfer = (element as Transfer);
+			Debug.Assert((instanceOfTransfer != null), "Expecting an instance of Transfer");
 			if ((serializationContext.Result.Failed == false)) {
-				string destinationPropertyValue = fleTransfer.Destination;
+				string destinationPropertyValue = instanceOfTransfer.Destination;
 				if ((serializationContext.Result.Failed == false)) {
 					if ((string.IsNullOrEmpty(destinationPropertyValue) == false)) {
 						writer.WriteAttributeString("destination", destinationPropertyValue);
@@ -498,7 +498,7 @@ namespace Caldetix.Studio.Tml
 				}
 			}
 			if ((serializationContext.Result.Failed == false)) {
-				TransferTypeEnum typePropertyValue = fleTransfer.Type;
+				TransferTypeEnum typePropertyValue = instanceOfTransfer.Type;
 				string typeValueXmlString = Microsoft.VisualStudio.Modeling.SerializationUtilities.GetString(serializationContext, typePropertyValue);
 				if ((serializationContext.Result.Failed == false)) {
 					if ((serializationContext.WriteOptionalPropertiesWithDefaultValue 
@@ -508,7 +508,7 @@ namespace Caldetix.Studio.Tml
 				}
 			}
 			if ((serializationContext.Result.Failed == false)) {
-				string transferAudioPropertyValue = fleTransfer.TransferAudio;
+				string transferAudioPropertyValue = instanceOfTransfer.TransferAudio;
 				if ((serializationContext.Result.Failed == false)) {
 					if ((string.IsNullOrEmpty(transferAudioPropertyValue) == false)) {
 						writer.WriteAttributeString("transferAudio", transferAudioPropertyValue);
@@ -516,7 +516,7 @@ namespace Caldetix.Studio.Tml
 				}
 			}
 			if ((serializationContext.Result.Failed == false)) {
-				string dTMFTerminationPropertyValue = fleTransfer.DTMFTermination;
+				string dTMFTerminationPropertyValue = instanceOfTransfer.DTMFTermination;
 				if ((serializationContext.Result.Failed == false)) {
 					if (((dTMFTerminationPropertyValue != null) 
 								&& (serializationContext.WriteOptionalPropertiesWithDefaultValue 
@@ -526,7 +526,7 @@ namespace Caldetix.Studio.Tml
 				}
 			}
 			if ((serializationContext.Result.Failed == false)) {
-				string voiceTerminationPropertyValue = fleTransfer.VoiceTermination;
+				string voiceTerminationPropertyValue = instanceOfTransfer.VoiceTermination;
 				if ((serializationContext.Result.Failed == false)) {
 					if (((voiceTerminationPropertyValue != null) 
 								&& (serializationContext.WriteOptionalPropertiesWithDefaultValue 
@@ -540,10 +540,10 @@ namespace Caldetix.Studio.Tml
 		protected override void WriteElements(Microsoft.VisualStudio.Modeling.SerializationContext serializationContext, Microsoft.VisualStudio.Modeling.ModelElement element, System.Xml.XmlWriter writer)
 		{
 			base.WriteElements(serializationContext, element, writer);
-			Transfer fleTransfer = (element as Transfer);
-			Debug.Assert((fleTransfer != null), "Expecting an instance of Transfer!");
+			Transfer instanceOfTransfer = (element as Transfer);
+			Debug.Assert((instanceOfTransfer != null), "Expecting an instance of Transfer!");
 			if ((serializationContext.Result.Failed == false)) {
-				TransferSerializer.WriteChildElements(serializationContext, fleTransfer, writer);
+				TransferSerializer.WriteChildElements(serializationContext, instanceOfTransfer, writer);
 			}
 		}
 		
@@ -581,9 +581,9 @@ namespace Caldetix.Studio.Tml
 			if ((element == null)) {
 				throw new System.ArgumentNullException("element");
 			}
-			Transfer fleTransfer = (element as Transfer);
-			Debug.Assert((fleTransfer != null), "Expecting an instance of Transfer!");
-			return fleTransfer.Id.ToString("D", System.Globalization.CultureInfo.CurrentCulture);
+			Transfer instanceOfTransfer = (element as Transfer);
+			Debug.Assert((instanceOfTransfer != null), "Expecting an instance of Transfer!");
+			return instanceOfTransfer.Id.ToString("D", System.Globalization.CultureInfo.CurrentCulture);
 		}
 		
 		public override string GetMonikerQualifier(Microsoft.VisualStudio.Modeling.DomainXmlSerializerDirectory directory, Microsoft.VisualStudio.Modeling.ModelElement element)

@@ -229,11 +229,11 @@ namespace Caldetix.Studio.Tml
 						DomainClassXmlSerializer serializerForDerivedType = serializationContext.Directory.GetSerializer(derivedTypeOfClass.Id);
 						if (serializerForDerivedType != null)
 						{
-							string derviedTypeTagName = serializerForDerivedType.XmlTagName;
-							if (!string.IsNullOrEmpty(derviedTypeTagName))
+							string derivedTypeTagName = serializerForDerivedType.XmlTagName;
+							if (!string.IsNullOrEmpty(derivedTypeTagName))
 							{
-								Debug.Assert(!this.derivedClasses.ContainsKey(derviedTypeTagName));
-								this.derivedClasses.Add(derviedTypeTagName, derivedTypeOfClass);
+								Debug.Assert(!this.derivedClasses.ContainsKey(derivedTypeTagName));
+								this.derivedClasses.Add(derivedTypeTagName, derivedTypeOfClass);
 							}
 						}
 					}
@@ -300,11 +300,11 @@ namespace Caldetix.Studio.Tml
 					DomainClassXmlSerializer serializerForDerivedType = serializationContext.Directory.GetSerializer(derivedTypeOfClass.Id);
 					if (serializerForDerivedType != null)
 					{
-						string derviedTypeMonikerTagName = serializerForDerivedType.MonikerTagName;
-						if (!string.IsNullOrEmpty(derviedTypeMonikerTagName))
+						string derivedTypeMonikerTagName = serializerForDerivedType.MonikerTagName;
+						if (!string.IsNullOrEmpty(derivedTypeMonikerTagName))
 						{
-							Debug.Assert(!this.derivedClassMonikers.ContainsKey(derviedTypeMonikerTagName));
-							this.derivedClassMonikers.Add(derviedTypeMonikerTagName, derivedTypeOfClass);
+							Debug.Assert(!this.derivedClassMonikers.ContainsKey(derivedTypeMonikerTagName));
+							this.derivedClassMonikers.Add(derivedTypeMonikerTagName, derivedTypeOfClass);
 						}
 					}
 				}
