@@ -333,18 +333,18 @@ namespace Caldetix.Studio.Tml
 
                     // If the Presentation has no Audio, then it clearly can't have a grammar. OR, if it has any Audio,
                     // it must have a grammar.
-                    foreach (PresentationBase presetationBase in presentation.PresentationBases)
+                    foreach (PresentationBase presentationBase in presentation.PresentationBases)
                     {
-                        if (presetationBase is AudioPresentation)
+                        if (presentationBase is AudioPresentation)
                         {
-                            AudioPresentation audioPresentation = presetationBase as AudioPresentation;
+                            AudioPresentation audioPresentation = presentationBase as AudioPresentation;
 
                             if (0 == audioPresentation.Audio.Count)
                             {
                                 errorMessage = string.Format(CultureInfo.CurrentCulture,
                                         "'{0}' {1} is missing audio.",
                                         state.Name,
-                                        presetationBase.Language);
+                                        presentationBase.Language);
                                 context.LogWarning(errorMessage, "No Prompt", state);
                             }
 
@@ -355,7 +355,7 @@ namespace Caldetix.Studio.Tml
                                     errorMessage = string.Format(CultureInfo.CurrentCulture,
                                         "'{0}' {1} is missing a grammar.",
                                         state.Name,
-                                        presetationBase.Language);
+                                        presentationBase.Language);
                                     context.LogWarning(errorMessage, "No Grammar", state);
                                 }
                             }

@@ -244,8 +244,8 @@ namespace Caldetix.Studio.Tml
 			// Custom mapping for NameDecorator
 			// Provides the shape used to display the name of the record
 			ShapeField shapeField = FindShapeField(shapeFields, "NameDecorator");
-			Decorator shapeDecp8 = new ShapeDecorator(shapeField, ShapeDecoratorPosition.Center, new PointD(0, 0));
-			decorators.Add(shapeDecp8);
+			Decorator decorator = new ShapeDecorator(shapeField, ShapeDecoratorPosition.Center, new PointD(0, 0));
+			decorators.Add(decorator);
 		}
 		#endregion
 		#region Custom OnBoundsFixup for Decorators (only if shape has Decorators)

@@ -852,10 +852,10 @@ namespace Caldetix.Studio.Tml
 		protected override void MergeRelate(Microsoft.VisualStudio.Modeling.ModelElement sourceElement, Microsoft.VisualStudio.Modeling.ElementGroup elementGroup)
 		{
 			if(sourceElement == null) throw new System.ArgumentNullException("sourceElement");
-			Caldetix.Studio.Tml.ErrorHandler matchedSourceELementAsErrorHandler = sourceElement as Caldetix.Studio.Tml.ErrorHandler;
-			if(matchedSourceELementAsErrorHandler != null)
+			Caldetix.Studio.Tml.ErrorHandler matchedSourceElementAsErrorHandler = sourceElement as Caldetix.Studio.Tml.ErrorHandler;
+			if(matchedSourceElementAsErrorHandler != null)
 			{
-				this.ErrorHandler = matchedSourceELementAsErrorHandler;
+				this.ErrorHandler = matchedSourceElementAsErrorHandler;
 				return;
 			}
 			base.MergeRelate(sourceElement, elementGroup);
@@ -868,10 +868,10 @@ namespace Caldetix.Studio.Tml
 		protected override void MergeDisconnect(Microsoft.VisualStudio.Modeling.ModelElement sourceElement)
 		{
 			if(sourceElement == null) throw new System.ArgumentNullException("sourceElement");
-			Caldetix.Studio.Tml.ErrorHandler matchedSourceELementAsErrorHandler = sourceElement as Caldetix.Studio.Tml.ErrorHandler;
-			if(matchedSourceELementAsErrorHandler != null)
+			Caldetix.Studio.Tml.ErrorHandler matchedSourceElementAsErrorHandler = sourceElement as Caldetix.Studio.Tml.ErrorHandler;
+			if(matchedSourceElementAsErrorHandler != null)
 			{
-				foreach(Caldetix.Studio.Tml.FetchHasErrorHandler link in Caldetix.Studio.Tml.FetchHasErrorHandler.GetLinks(this, matchedSourceELementAsErrorHandler))
+				foreach(Caldetix.Studio.Tml.FetchHasErrorHandler link in Caldetix.Studio.Tml.FetchHasErrorHandler.GetLinks(this, matchedSourceElementAsErrorHandler))
 				{
 					link.Delete(FetchHasErrorHandler.FetchDomainRoleId, FetchHasErrorHandler.ErrorHandlerDomainRoleId);
 				}
