@@ -63,17 +63,17 @@ namespace Caldetix.Studio.Tml
 			}
 
 			AppGen appGen = new AppGen(dte.ActiveDocument.ProjectItem.ContainingProject, ServiceProvider);
-			ITextTemplating texTemplating = ServiceProvider.GetService(typeof(STextTemplating)) as ITextTemplating;
-			if(texTemplating == null)
+			ITextTemplating textTemplating = ServiceProvider.GetService(typeof(STextTemplating)) as ITextTemplating;
+			if(textTemplating == null)
 			{
 				throw new System.InvalidOperationException("Failed to retrieve Text Templating service.");
 			}
 
 			ApplyAttributesToDirRecursively(appGen.GenPath, FileAttributes.Normal);
 
-			texTemplating.BeginErrorSession();
-			appGen.GenerateModule(texTemplating, dte.ActiveDocument.FullName);
-			texTemplating.EndErrorSession();
+			textTemplating.BeginErrorSession();
+			appGen.GenerateModule(textTemplating, dte.ActiveDocument.FullName);
+			textTemplating.EndErrorSession();
 
 			appGen.AddDirectoriesToProject();
 
@@ -125,17 +125,17 @@ namespace Caldetix.Studio.Tml
 			}
 
 			AppGen appGen = new AppGen(dte.ActiveDocument.ProjectItem.ContainingProject, ServiceProvider);
-			ITextTemplating texTemplating = ServiceProvider.GetService(typeof(STextTemplating)) as ITextTemplating;
-			if(texTemplating == null)
+			ITextTemplating textTemplating = ServiceProvider.GetService(typeof(STextTemplating)) as ITextTemplating;
+			if(textTemplating == null)
 			{
 				throw new System.InvalidOperationException("Failed to retrieve Text Templating service.");
 			}
 
 			appGen.PurgeGeneratedApplication();
 
-			texTemplating.BeginErrorSession();
-			appGen.GenerateApplication(texTemplating);
-			texTemplating.EndErrorSession();
+			textTemplating.BeginErrorSession();
+			appGen.GenerateApplication(textTemplating);
+			textTemplating.EndErrorSession();
 
 			appGen.AddDirectoriesToProject();
 
