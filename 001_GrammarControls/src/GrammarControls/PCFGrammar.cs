@@ -809,7 +809,7 @@ namespace GrammarControls
 			// note: ranges are sorted alphabetically as they appear
 			// in the group, e.g.: [A-ZA-Za-z] is create from [a-zA-ZA-Z]
 
-			bool bCombinedSmal = false;
+			bool bCombined = false;
 
 			foreach (ExpressionGroupElement pElement in m_vElements )
 			{
@@ -991,7 +991,7 @@ namespace GrammarControls
 					ExpressionGroupElement pElement = pvFoundGroup[k];
 				
 					m_vElements.Remove(pElement);
-					bCombinedSmal = true;
+					bCombined = true;
 				}
 			}
 
@@ -1000,7 +1000,7 @@ namespace GrammarControls
 			for (y=0; y<(int)vCreatedRanges.Count; y++)
 				m_vElements.Add(vCreatedRanges[y]);
 			
-			return bCombinedSmal;
+			return bCombined;
 		}
 		
 		/// <summary>
