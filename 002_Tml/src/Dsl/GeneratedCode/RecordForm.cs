@@ -262,7 +262,7 @@ namespace Caldetix.Studio.Tml
 			this.notes.Modified = false;
 
 			// setup the language combo, and get the first audio presentation
-			this.language.DataSource = AudioTransaction.SetLanguages(fRecord, out fAudioPresentation);
+			this.language.DataSource = AudioTransaction.GetLanguages(fRecord, out fAudioPresentation);
 			
 			// setup the grid to show the Audio and language choices
 			this.audioGrid.AutoGenerateColumns = false;
@@ -408,8 +408,8 @@ namespace Caldetix.Studio.Tml
 				if (frm.DialogResult.Equals(DialogResult.OK))
 				{
 					// rebind the language and select the presentation just added
-					AudioTransaction.SetLanguages(fRecord, out fAudioPresentation);
-					language.DataSource = AudioTransaction.SetLanguages(fRecord, out fAudioPresentation);
+					AudioTransaction.GetLanguages(fRecord, out fAudioPresentation);
+					language.DataSource = AudioTransaction.GetLanguages(fRecord, out fAudioPresentation);
 					fAudioPresentation = fRecord.PresentationBases[fRecord.PresentationBases.Count - 1] as AudioPresentation;
 				}
 				
@@ -459,7 +459,7 @@ namespace Caldetix.Studio.Tml
 				}
 
 				// Finish and clean up
-				language.DataSource = AudioTransaction.SetLanguages(fRecord, out fAudioPresentation);
+				language.DataSource = AudioTransaction.GetLanguages(fRecord, out fAudioPresentation);
 				language.SelectedItem = fAudioPresentation.Language;
 				buildTransactionList();
 				updateAudioControls(0);

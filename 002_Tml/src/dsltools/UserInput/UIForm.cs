@@ -24,7 +24,7 @@ namespace Caldetix.Studio.Tml
       this.inputType.DataSource = Enum.GetValues( typeof( UserInputTypeEnum ) );
       this.gobackStopsHere.DataSource = Enum.GetValues( typeof( GobackStopsHereEnum ) );
 
-      this.language.DataSource = AudioTransaction.SetLanguages( fUserInput, out fAudioPresentation );
+      this.language.DataSource = AudioTransaction.GetLanguages( fUserInput, out fAudioPresentation );
 
       this.inputType.SelectedItem = fUserInput.Type;
       this.gobackStopsHere.SelectedItem = fUserInput.GobackStopsHere;
@@ -235,8 +235,8 @@ namespace Caldetix.Studio.Tml
 
         if ( apf.DialogResult.Equals( DialogResult.OK ) )
         {
-          AudioTransaction.SetLanguages( this.fUserInput, out this.fAudioPresentation );
-          this.language.DataSource = AudioTransaction.SetLanguages( this.fUserInput, out this.fAudioPresentation );
+          AudioTransaction.GetLanguages( this.fUserInput, out this.fAudioPresentation );
+          this.language.DataSource = AudioTransaction.GetLanguages( this.fUserInput, out this.fAudioPresentation );
 
           this.fAudioPresentation = fUserInput.PresentationBases[ fUserInput.PresentationBases.Count - 1 ] as AudioPresentation;
         }
@@ -595,7 +595,7 @@ namespace Caldetix.Studio.Tml
           transaction.Commit();
         }
 
-        this.language.DataSource = AudioTransaction.SetLanguages( this.fUserInput, out this.fAudioPresentation );
+        this.language.DataSource = AudioTransaction.GetLanguages( this.fUserInput, out this.fAudioPresentation );
         language.SelectedItem = this.fAudioPresentation.Language;
 
         this.buildTransactionList();

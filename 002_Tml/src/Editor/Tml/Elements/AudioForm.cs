@@ -280,7 +280,7 @@ namespace Caldetix.Studio.Tml
 			this.notes.Modified = false;
 
 			// setup the language combo, and get the first audio presentation
-			this.language.DataSource = AudioTransaction.SetLanguages(fPresentation, out fAudioPresentation);
+			this.language.DataSource = AudioTransaction.GetLanguages(fPresentation, out fAudioPresentation);
 			this.language.SelectedItem = fAudioPresentation.Language;
 			
 			// setup the grid to show the Audio
@@ -421,7 +421,7 @@ namespace Caldetix.Studio.Tml
 				if (frm.DialogResult.Equals(DialogResult.OK))
 				{
 					// rebind the language and select the presentation just added
-					language.DataSource = AudioTransaction.SetLanguages(fPresentation, out fAudioPresentation);
+					language.DataSource = AudioTransaction.GetLanguages(fPresentation, out fAudioPresentation);
 					fAudioPresentation = fPresentation.PresentationBases[fPresentation.PresentationBases.Count - 1] as AudioPresentation;
 				}
 				
@@ -464,7 +464,7 @@ namespace Caldetix.Studio.Tml
 
 				// Finish and clean up
 				fInitializing = true;
-				language.DataSource = AudioTransaction.SetLanguages(fPresentation, out fAudioPresentation);
+				language.DataSource = AudioTransaction.GetLanguages(fPresentation, out fAudioPresentation);
 				language.SelectedItem = fAudioPresentation.Language;
 				fInitializing = false;
 				buildTransactionList();

@@ -123,7 +123,7 @@ namespace Caldetix.Studio.Tml
 			}
 		}
 
-		public static Array SetLanguages(Presentation presentation, out AudioPresentation ap)
+		public static Array GetLanguages(Presentation presentation, out AudioPresentation ap)
 		{
 			ArrayList list = new ArrayList();
 			ap = null;
