@@ -25,7 +25,7 @@ namespace Caldetix.Studio.Tml
         public static bool CheckModuleExits(State source)
         {
             bool found = false;
-            bool ret = false;
+            bool exitTypeIsReprompt = false;
             bool exitTypeIsReturn = false;
             string name = "";
             if (source as Module != null)
@@ -93,8 +93,8 @@ namespace Caldetix.Studio.Tml
                         else if (source as UserInput != null)
                         {
                             if (exit.Type.Equals(ExitTypeEnum.Return)) exitTypeIsReturn = true;
-                            if (exit.Type.Equals(ExitTypeEnum.Reprompt)) ret = true;
-                            if (ret && exitTypeIsReturn)
+                            if (exit.Type.Equals(ExitTypeEnum.Reprompt)) exitTypeIsReprompt = true;
+                            if (exitTypeIsReprompt && exitTypeIsReturn)
                             {
                                 found = true;
                                 break;
