@@ -41,21 +41,21 @@ namespace GrammarControls
                 Kind kind = (Kind)(i);
                 websters[i] = new Webster(kind);
             }
-            DummyClass = websters[0].GetItem("");
-            TopClass = websters[0].Add("Parser_Root");
-            DummyType = websters[1].GetItem("");
-            VoidType = websters[1].Add("VOID");
-            DummyNonterminal = websters[3].GetItem("");
-            DummyDynamicNT = websters[4].GetItem("");
-            DummySlot = websters[2].GetItem("");
-            UnknownWord = websters[6].GetItem("<unk>");
-            SBWord = websters[6].Add("<s>");
-            SEWord = websters[6].Add("</s>");
-            SBDynamicNT = websters[4].Add("<s>");
-            SEDynamicNT = websters[4].Add("</s>");
-            DictationDynamicNT = websters[4].Add("*D*");
-            WildcardDynamicNT = websters[4].Add("*W*");
-            PoolNGramDynamicNT = websters[4].Add("P_NG");
+            DummyClass = websters[(int)Kind.Class].GetItem("");
+            TopClass = websters[(int)Kind.Class].Add("Parser_Root");
+            DummyType = websters[(int)Kind.Type].GetItem("");
+            VoidType = websters[(int)Kind.Type].Add("VOID");
+            DummyNonterminal = websters[(int)Kind.NonTerminal].GetItem("");
+            DummyDynamicNT = websters[(int)Kind.DynamicNT].GetItem("");
+            DummySlot = websters[(int)Kind.Slot].GetItem("");
+            UnknownWord = websters[(int)Kind.Terminal].GetItem("<unk>");
+            SBWord = websters[(int)Kind.Terminal].Add("<s>");
+            SEWord = websters[(int)Kind.Terminal].Add("</s>");
+            SBDynamicNT = websters[(int)Kind.DynamicNT].Add("<s>");
+            SEDynamicNT = websters[(int)Kind.DynamicNT].Add("</s>");
+            DictationDynamicNT = websters[(int)Kind.DynamicNT].Add("*D*");
+            WildcardDynamicNT = websters[(int)Kind.DynamicNT].Add("*W*");
+            PoolNGramDynamicNT = websters[(int)Kind.DynamicNT].Add("P_NG");
 
             LexicalItem.Lexicon = this;
 
