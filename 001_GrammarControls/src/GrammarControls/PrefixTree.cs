@@ -64,8 +64,7 @@ namespace GrammarControls
 			{
 				string error= "Only objects that implement IGNode interface can be"+
 					" added to a prefix tree";
-				DorsarixGrammarException ggn= new DorsarixGrammarException(error);
-				throw ggn;				
+				throw new DorsarixGrammarException(error);
 			}
 			
 			foreach(PrefixTree node in Children)

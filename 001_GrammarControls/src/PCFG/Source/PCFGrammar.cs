@@ -397,7 +397,7 @@ namespace GrammarControls
                 {
                     string words = 
                         xmlReader.ReadString().TrimStart(new char[] {}).TrimEnd(new char[] {});
-                    string [] tokWords = new System.String [] { words }[0].Split((char[])null);
+                    string [] tokWords = words.Split(null);
 
                     foreach ( string word in tokWords )
                     {
@@ -549,7 +549,7 @@ namespace GrammarControls
                     // read all words separated by space
                     string words = 
                         xmlReader.ReadString().TrimStart(new char[] {}).TrimEnd(new char[] {});
-                    string [] tokWords = new System.String [] { words }[0].Split((char[])null);
+                    string [] tokWords = words.Split(null);
 
                     foreach ( string word in tokWords )
                     {
@@ -613,7 +613,7 @@ namespace GrammarControls
             }
             else
             {
-                string [] minMaxRepeat = new System.String [] { strRepeat }[0].Split(new char[]{'-'});
+                string [] minMaxRepeat = strRepeat.Split(new char[]{'-'});
                 if ( minMaxRepeat[0].Length == 0 )
                 {
                     string debugMessage = "The lower bound of repetition must be specified";
@@ -636,7 +636,7 @@ namespace GrammarControls
         {
             if ( null == fileRule )
                 throw new System.ArgumentException("Invalid null URI for grammar module name in PCFGrammar::String2URI");
-            string [] pair = new System.String [] { fileRule }[0].Split(new char[]{'#'});
+            string [] pair = fileRule.Split(new char[]{'#'});
             if ( pair.Length < 2 )
                 return new string[] { pair[0], null };
             return pair;
