@@ -586,16 +586,16 @@ namespace GrammarControls
             {
                 LexicalItem first = (LexicalItem)ngram[0];
                 //Ignore begin of sentence token
-                if (first == Lexicon.SBWord)
+                if (first.Equals(Lexicon.SBWord))
                     str = "";
                 else
                 {
                     foreach (LexicalItem item in ngram)	//each term is prepended
                     {
                         string term = item.ToString();
-                        if (item == Lexicon.SBWord)
+                        if (item.Equals(Lexicon.SBWord))
                             term = "INIT";
-                        else if (item == Lexicon.SEWord)
+                        else if (item.Equals(Lexicon.SEWord))
                             term = "FNL";
                         str = "_" + RemoveSlotTag(term) + str;	//INIT should come from <s>
                     }

@@ -53,11 +53,11 @@ namespace GrammarControls.Tests
         public void OrdinalsAreSpokenAndDtmfNumbersKeyed()
         {
             var p = NewProject("ordinals");
+            var keyed = NewProject("keyed"); // two sessions: each project and each load keep their own lexicon
             p.AddConcept("place", Concept.DefinitionType.ORDINAL_SET, "1, 22, 300", true);
             Assert.Equal("first / twenty second / three hundredth", Rules(SaveAndLoad(p).Item1, "place"));
-            p = NewProject("keyed"); // a new Lexicon (the load's) replaces the project's: one project a load
-            p.AddConcept("day", Concept.DefinitionType.NUMBER_RANGE, "8-12", true);
-            var g = SaveAndLoad(p, true).Item1;
+            keyed.AddConcept("day", Concept.DefinitionType.NUMBER_RANGE, "8-12", true);
+            var g = SaveAndLoad(keyed, true).Item1;
             Assert.Equal("$ReNT_0 / 1 $ReNT_1", Rules(g, "day"));
             Assert.Equal("8 / 9", Rules(g, "ReNT_0"));
             Assert.Equal("0 / 1 / 2", Rules(g, "ReNT_1"));

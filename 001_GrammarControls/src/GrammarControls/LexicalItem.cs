@@ -7,7 +7,7 @@ namespace GrammarControls
     /// </summary>
     public class LexicalItem : IComparable
     {
-        private static Lexicon lexicon;
+        private Lexicon lexicon;
         private int _id;
         private bool isNgramFeature;
 
@@ -18,6 +18,7 @@ namespace GrammarControls
         {
             _id = item._id;
             isNgramFeature = item.isNgramFeature;
+            lexicon = item.lexicon;
         }
 
         /// <summary>
@@ -26,9 +27,10 @@ namespace GrammarControls
         /// | 29 bits   |   3 bits (type)|
         /// -----------------------------
         /// </summary>
-        public LexicalItem(int in_id)
+        public LexicalItem(int in_id, Lexicon in_lexicon)
         {
             _id = in_id;
+            lexicon = in_lexicon;
             if (Kind != Lexicon.Kind.Terminal && Kind != Lexicon.Kind.DynamicNT)
                 isNgramFeature = false;
             else if (Index == 0)
@@ -63,7 +65,7 @@ namespace GrammarControls
             return this._id;
         }
 
-        public static Lexicon Lexicon
+        public Lexicon Lexicon
         {
             get { return lexicon; }
             set { lexicon = value; }
@@ -76,7 +78,7 @@ namespace GrammarControls
         {
             if (lexicon == null)
             {
-                DorsarixLexiconException e = new DorsarixLexiconException("The static member \"lexicon\" of LexicalItem is not initialized");
+                DorsarixLexiconException e = new DorsarixLexiconException("The member \"lexicon\" of LexicalItem is not initialized");
                 throw e;
             }
             return lexicon[this];

@@ -39,7 +39,7 @@ namespace GrammarControls
             for (int i = 0; i < 8; i++)
             {
                 Kind kind = (Kind)(i);
-                websters[i] = new Webster(kind);
+                websters[i] = new Webster(kind, this);
             }
             DummyClass = websters[(int)Kind.Class].GetItem("");
             TopClass = websters[(int)Kind.Class].Add("Parser_Root");
@@ -56,8 +56,6 @@ namespace GrammarControls
             DictationDynamicNT = websters[(int)Kind.DynamicNT].Add("*D*");
             WildcardDynamicNT = websters[(int)Kind.DynamicNT].Add("*W*");
             PoolNGramDynamicNT = websters[(int)Kind.DynamicNT].Add("P_NG");
-
-            LexicalItem.Lexicon = this;
 
             SBDynamicNT.IsNGramFeature = false;
             SEDynamicNT.IsNGramFeature = false;

@@ -10,8 +10,9 @@ namespace GrammarControls
         private Hashtable htable;
         private ArrayList recycled;
         private Lexicon.Kind kind;
+        private Lexicon lexicon;
 
-        public Webster(Lexicon.Kind _kind)
+        public Webster(Lexicon.Kind _kind, Lexicon _lexicon)
         {
             items = new ArrayList();
             lexical_items = new ArrayList();
@@ -19,11 +20,12 @@ namespace GrammarControls
                 items.Add("<unk>");
             else
                 items.Add("");
-            lexical_items.Add(new LexicalItem((int)_kind));
+            lexical_items.Add(new LexicalItem((int)_kind, _lexicon));
 
             htable = new Hashtable();
             recycled = new ArrayList();
             kind = _kind;
+            lexicon = _lexicon;
         }
 
         public LexicalItem Add(String lexi)
@@ -37,14 +39,14 @@ namespace GrammarControls
                 {
                     index = (int)recycled[0];
                     items[index] = lexi;
-                    lexical_items[index] = new LexicalItem((index << 3) + (int)kind);
+                    lexical_items[index] = new LexicalItem((index << 3) + (int)kind, lexicon);
                     recycled.RemoveAt(0);
                 }
                 else
                 {
                     index = items.Count;
                     items.Add(lexi);
-                    lexical_items.Add(new LexicalItem((index << 3) + (int)kind));
+                    lexical_items.Add(new LexicalItem((index << 3) + (int)kind, lexicon));
                 }
                 htable.Add(lexi, index);
             }
